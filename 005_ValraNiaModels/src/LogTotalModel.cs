@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+namespace ValraNia.Models
+{
+    /// <summary>
+    /// 执行日志
+    /// </summary>
+    public class LogTotalModel
+    {
+        /// <summary>
+        /// 总页数
+        /// </summary>
+        public int totalPage { get; set; }
+        /// <summary>
+        /// 当前页
+        /// </summary>
+        public int currentPage { get; set; }
+        /// <summary>
+        /// 总条数
+        /// </summary>
+        public int totalCount { get; set; }
+        /// <summary>
+        /// 条数
+        /// </summary>
+        public int rows { get; set; }
+        /// <summary>
+        /// 分页结果
+        /// </summary>
+        public List<LogDetailModel> results { get; set; }
+    }
+
+}

@@ -10,10 +10,6 @@ using System.Runtime.CompilerServices;
 namespace ValraNia.BLL.OperateHelper
 {
     /// <summary>
-    /// 邮件监听委托
-    /// </summary>
-    public delegate void EmailListenDelegate(TaskRunInfo taskInfo);
-    /// <summary>
     /// 邮件监听相关操作辅助类
     /// </summary>
     public class EmailListenHelper

@@ -7,10 +7,6 @@ using System.Collections.Generic;
 namespace ValraNia.BLL.OperateHelper
 {
     /// <summary>
-    /// 文件监听委托
-    /// </summary>
-    public delegate void FileListenDelegate(TaskRunInfo taskInfo);
-    /// <summary>
     /// 文件监听相关操作辅助类
     /// </summary>
     public class FileListenHelper

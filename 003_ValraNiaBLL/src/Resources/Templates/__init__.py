@@ -1,0 +1,1 @@
+# Package marker of an app's ibot_robot folder (flows, package.py).

@@ -1,0 +1,2 @@
+{tab}ibot.call("break", {kwargs})
+{tab}break

@@ -1,0 +1,2 @@
+{tab}except Exception:
+{tab}    ibot.call("catch", {kwargs})

@@ -1,0 +1,2 @@
+{tab}ibot.call("continue", {kwargs})
+{tab}continue

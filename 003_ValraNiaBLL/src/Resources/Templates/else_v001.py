@@ -1,0 +1,2 @@
+{tab}else:
+{tab}    ibot.call("else", {kwargs})

@@ -1,0 +1,5 @@
+{tab}try:
+{common-template}
+{tab}    pass
+{tab}except Exception as _error:
+{tab}    ibot.call("errorHandling", error=_error, printErrorLog="{printErrorLog}")

@@ -1,0 +1,2 @@
+{tab}ibot.call("exit", {kwargs})
+{tab}return args

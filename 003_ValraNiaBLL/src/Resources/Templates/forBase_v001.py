@@ -1,0 +1,2 @@
+{tab}for _item in ibot.call("forBase", {kwargs}) or ():
+{tab}    pass

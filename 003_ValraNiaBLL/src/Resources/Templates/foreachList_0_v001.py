@@ -1,0 +1,2 @@
+{tab}for _item in ibot.call("foreachList", {kwargs}) or ():
+{tab}    pass

@@ -1,0 +1,2 @@
+{tab}if ibot.call("ifBase", {kwargs}):
+{tab}    pass

@@ -1,0 +1,2 @@
+{tab}if ibot.call("ifConditions", {kwargs}):
+{tab}    pass

@@ -1,0 +1,2 @@
+{tab}if ibot.call("ifElementVisible", {kwargs}):
+{tab}    pass

@@ -1,0 +1,2 @@
+{tab}if ibot.call("ifFileExist", {kwargs}):
+{tab}    pass

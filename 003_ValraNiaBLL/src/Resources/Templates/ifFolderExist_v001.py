@@ -1,0 +1,2 @@
+{tab}if ibot.call("ifFolderExist", {kwargs}):
+{tab}    pass

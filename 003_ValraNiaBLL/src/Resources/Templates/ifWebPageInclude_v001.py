@@ -1,0 +1,2 @@
+{tab}if ibot.call("ifWebPageInclude", {kwargs}):
+{tab}    pass

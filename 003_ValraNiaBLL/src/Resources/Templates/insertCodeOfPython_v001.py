@@ -1,0 +1,2 @@
+{tab}ibot.call("insertCodeOfPython")
+{tab}{codeOfPython}

@@ -1,0 +1,2 @@
+{tab}for _item in ibot.call("loopReadContextFromExcel", {kwargs}) or ():
+{tab}    pass

@@ -1,0 +1,3 @@
+    if args is not None:
+{outputsValue}        pass
+    return args

@@ -1,0 +1,1 @@
+{tab}ibot.call("moveMouse", {kwargs})

@@ -1,0 +1,1 @@
+{tab}{outputs}, = ibot.call("processRunExtension", {kwargs}, _outputs="{outputs}")

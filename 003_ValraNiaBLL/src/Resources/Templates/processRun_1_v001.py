@@ -1,0 +1,1 @@
+{tab}{processResult} = ibot.call("processRun", {kwargs})

@@ -1,0 +1,1 @@
+{tab}raise RuntimeError(ibot.call("raise", {kwargs}))

@@ -1,0 +1,2 @@
+{tab}try:
+{tab}    ibot.call("try", {kwargs})

@@ -1,0 +1,2 @@
+{tab}while ibot.call("whileBase", {kwargs}):
+{tab}    pass

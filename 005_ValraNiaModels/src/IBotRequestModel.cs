@@ -1,3 +1,5 @@
+using Newtonsoft.Json.Linq;
+
 namespace ValraNia.Models
 {
     #region IBot请求类
@@ -25,7 +27,7 @@ namespace ValraNia.Models
         /// <summary>
         /// 需要带来的参数
         /// </summary>
-        public object parameter_object { get; set; }
+        public JObject parameter_object { get; set; }
     }
     #endregion
 }

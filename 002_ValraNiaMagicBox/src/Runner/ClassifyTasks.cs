@@ -42,7 +42,7 @@ namespace ValraNia.MagicBox.Runner
         private Dictionary<Timer, TaskTimeEntity> dicTimeTimers = new Dictionary<Timer, TaskTimeEntity>();
         private List<FileListenHelper> fileListenList = new List<FileListenHelper>();
         private List<EmailListenHelper> emailListenList = new List<EmailListenHelper>();
-        private List<ShortcutListenHelper> shortcutListenList = new List<ShortcutListenHelper>();
+        private List<ShortcutListener> shortcutListenList = new List<ShortcutListener>();
 
         private MagicBoxForm magicBoxForm = null;
 

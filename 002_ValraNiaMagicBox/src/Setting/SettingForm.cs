@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static ValraNia.MagicBox.Delegate;
+using ValraNia.MagicBox.Delegate;
 
 namespace ValraNia.MagicBox.Setting
 {

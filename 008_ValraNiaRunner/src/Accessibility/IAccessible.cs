@@ -37,17 +37,21 @@ namespace Accessibility
 		get; }
 
 		/// <summary>
-		/// <para>Gets the name of the specified UI element.</para>
+		/// <para>Gets or sets the name of the specified UI element.</para>
 		/// </summary>
-		/// <param name="varChild"><para>Variant that specifies the child to be queried. Pass CHILDID_SELF to get the name of the object or its certain child objects.</para></param>
 		/// <returns>
 		/// <para>The name of the object or the string "#error" if an error occurs while processing this request.</para>
 		/// </returns>
+		[IndexerName("accName")]
 		[DispId(-5003)]
-		[return : MarshalAs(UnmanagedType.BStr)]
+		string this[[Optional] [MarshalAs(UnmanagedType.Struct)] [In] object varChild] { [return : MarshalAs(UnmanagedType.BStr)]
+		[DispId(-5003)]
 		[MethodImpl(MethodImplOptions.InternalCall)]
-		[SpecialName]
-		string get_accName([Optional] [MarshalAs(UnmanagedType.Struct)] [In] object varChild);
+		get; [DispId(-5003)]
+		[param : In]
+		[param : MarshalAs(UnmanagedType.BStr)]
+		[MethodImpl(MethodImplOptions.InternalCall)]
+		set; }
 
 		/// <summary>
 		/// <para>Gets a string that represents the value of a UI element.</para>

@@ -1,0 +1,152 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using ValraNia.BLL.Application;
+using ValraNia.BLL.Fee;
+using ValraNia.Models;
+using ValraNia.Models.WindowsFormModels.GetSystemFolder;
+using ValraNia.Models.WindowsFormModels.OpenChooseDialog;
+using ValraNia.Models.WindowsFormModels.OpenInputDialog;
+using ValraNia.Runner.WinFormInstruction;
+using ValraNia.StubServer;
+using ValraNia.Utils.Extensions;
+using ValraNia.Utils.Utils;
+using Xunit;
+
+namespace ValraNia.Tests
+{
+    /// <summary>Robot commands called as RobotPipeServer calls them, read back as the JSON it writes.</summary>
+    [Collection("Global")]
+    public class RunnerCommandTests
+    {
+        // The request as the pipe reads it and the parameter text it makes.
+        static JObject Send(string command, object parameters, Func<IBotRequestModel, string, IBotResponseModel> call)
+        {
+            IBotRequestModel r = new JObject { ["command"] = command, ["version"] = "1", ["request_serial_no"] = "s-" + command, ["parameter_object"] = JObject.FromObject(parameters) }
+                .ToString().FromJson<IBotRequestModel>();
+            JObject reply = JObject.Parse(call(r, JsonConvert.SerializeObject(r.parameter_object)).ToJson());
+            Assert.Equal("s-" + command, reply.Value<string>("request_serial_no"));
+            return reply;
+        }
+
+        [Fact]
+        public void SaveStorage_ThenQueryStorage_GivesContentBack()
+        {
+            string db = Path.Combine(TestEnv.TempDir(), "storage.db"), content = "\"it's\" {\"a\":1}";
+            JObject Storage(string command, object parameters) => Send(command, parameters, (r, p) =>
+            {
+                var bll = new CustomDataBLL(r.parameter_object.ToString().FromJson<CustomDataModel>(), db);
+                return command == "saveStorage" ? bll.SaveCustomData(r.command, r.version, r.request_serial_no) : bll.QueryCustomData(r.command, r.version, r.request_serial_no);
+            });
+            Assert.Equal(0, Storage("saveStorage", new { appId = "app-1", key = "k1", content }).Value<int>("result_status"));
+            JObject found = Storage("queryStorage", new { appId = "app-1", key = "k1" });
+            Assert.Equal((0, content), (found.Value<int>("result_status"), found["parameter_object"].Value<string>("content")));
+        }
+
+        [Fact]
+        public void GetSystemFolder_AnswersTheFolderPath()
+        {
+            string Folder(string name) => Send("getSystemFolder", new { systemFolderName = name }, (r, p) =>
+                new GetSystemFolder(p.FromJson<GetFolderPathRequestParameter>().systemFolderName).GetBotResponseModel(r.command, r.version, r.request_serial_no))["parameter_object"].Value<string>("resultFolderPath");
+            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Folder("桌面"));
+            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + @"\Downloads\", Folder("下载"));
+        }
+
+        // The command finds processes by "<name>.exe": a copy of the program gets a name of its own.
+        static JObject RunOrOpen(string program, object parameters, out string name)
+        {
+            name = "robot-" + Guid.NewGuid().ToString("N");
+            JObject p = JObject.FromObject(parameters);
+            p["windowFormat"] = p["isAdmin"] = 0;
+            File.Copy(program, (string)(p["pathOrCommand"] = Path.Combine(TestEnv.TempDir(), name + ".exe")));
+            return Send("runOrOpen", p, (r, _) => new RunOrOpen0227(r).Execute());
+        }
+
+        [Fact]
+        public void RunOrOpen_StartsTheProgram_ReturnsItsProcessId()
+        {
+            // cat waits on its redirected input: it still runs when looked for.
+            JObject reply = RunOrOpen("/bin/cat", new { afterRun = 0 }, out string name);
+            var started = Process.GetProcessesByName(name).Single();
+            started.Kill();
+            Assert.Equal((0, started.Id), (reply.Value<int>("result_status"), reply["parameter_object"]["processInfo"].Value<int>("pid")));
+        }
+
+        [Fact]
+        public void RunOrOpen_ProgramNotFoundWithinTheWait_AnswersStatus1()
+        {
+            // Element commands reach UI Automation (Windows only) first; this not-found branch doesn't.
+            JObject reply = RunOrOpen("/bin/true", new { afterRun = 1, waitingTimeoutFlag = 1, waitingTimeout = 1 }, out _);
+            Assert.Equal((1, "超时"), (reply.Value<int>("result_status"), reply.Value<string>("result_status_reason")));
+        }
+
+        [Fact]
+        public void DeductionAndAppOrderInfo_AnswerFromTheServer()
+        {
+            const string App = "app-greeting-001";
+            ServiceStub server = new ServiceStub();
+            server.Start(0);
+            JObject login = new JObject { ["loginAccount"] = "13800000000", ["password"] = EncryptUtil.MD5Encrypt("LOGIN_PASSWORD_magic123") };
+            string token = HttpRequest.PostRequest(server.BaseUrl + "/account/login", login.ToString()).FromJson<LoginResponseModel>().data.token;
+            // Status 0 always; "result" holds the server's answer, or "" when it refuses.
+            string Result(string command, string appId) => Send(command, new { appId }, (r, p) =>
+            {
+                string id = JObject.Parse(r.parameter_object.ToString()).Value<string>("appId");
+                return command == "getAppOrderInfo" ? new ApplicationBLL(server.BaseUrl).GetApplicationOrderReleaseInfo(r.command, r.version, r.request_serial_no, id, token)
+                    : new FeeBLL(server.BaseUrl).DeductionFee(r.command, r.version, r.request_serial_no, id, token);
+            })["parameter_object"].Value<string>("result");
+
+            JObject info = JObject.Parse(Result("getAppOrderInfo", App));
+            Assert.Equal(("问候示例", 0m), (info.Value<string>("appName"), info.Value<decimal>("balance"))); // unpaid
+            Assert.Equal("", Result("deductionFeeOfPerUse", App));
+            HttpRequest.PostRequest(server.BaseUrl + "/test/topUp", new JObject { ["token"] = token, ["amount"] = 5 }.ToString());
+            Assert.Equal(4m, JObject.Parse(Result("deductionFeeOfPerUse", App)).Value<decimal>("balance"));
+        }
+
+        // Sends a dialog command on this thread; a timer answers the dialog when open.
+        static (string, string) Answering(Action<Form> answer, Func<JObject> send)
+        {
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "对话框");
+                    if (form == null) return;
+                    timer.Stop();
+                    answer(form);
+                    form.Close(); // if the answer didn't
+                };
+                timer.Start();
+                var result = send()["parameter_object"].First.First;
+                return (result.Value<string>("pressed_button"), result.Value<string>("value"));
+            }
+        }
+
+        [Fact]
+        public void InputAndChooseDialogs_ReturnAnswerAndButton()
+        {
+            (string, string) Input(Action<Form> answer) => Answering(answer, () =>
+                Send("openInputDialog", new { dialogType = 0, title = "对话框", instruction = "名字", defaultValue = "无" }, (r, p) =>
+                {
+                    var q = p.FromJson<InputDialogRequestParameter>();
+                    return new OpenInputDialog(q.dialogType, q.title, q.instruction, q.defaultValue).GetBotResponseModel(r.command, r.version, r.request_serial_no);
+                }));
+            (string, string) Choose(int dialogType, int chooseType, Action<Form> answer) => Answering(answer, () =>
+                Send("openChooseDialog", new { dialogType, title = "对话框", chooseType, chooseList = "甲;乙;丙", defaultChooseFirst = 1, instruction = "选" }, (r, p) =>
+                {
+                    var q = p.FromJson<ChooseDialogRequestParameter>();
+                    return new OpenChooseDialog(q.dialogType, q.title, q.chooseType, q.chooseList, q.defaultChooseFirst, q.instruction).GetBotResponseModel(r.command, r.version, r.request_serial_no);
+                }));
+
+            Assert.Equal(("确定", "张三"), Input(f => { f.Controls.OfType<TextBox>().Single().Text = "张三"; f.AcceptButton.PerformClick(); }));
+            Assert.Equal(("取消", ""), Input(f => f.CancelButton.PerformClick()));
+            Assert.Equal(("确定", "乙"), Choose(0, 0, f => { f.Controls.OfType<ComboBox>().Single().SelectedItem = "乙"; f.AcceptButton.PerformClick(); }));
+            // Several items: the first is ticked at the start, the third here.
+            Assert.Equal(("确定", "甲;丙"), Choose(1, 1, f => { f.Controls.OfType<DataGridView>().Single().Rows[2].Cells[0].Value = true; f.AcceptButton.PerformClick(); }));
+        }
+    }
+}

@@ -69,8 +69,15 @@ namespace ValraNia.Tests
         [Fact]
         public void RunOrOpen_StartsTheProgram_ReturnsItsProcessId()
         {
-            // cat waits on its redirected input: it still runs when looked for.
-            JObject reply = RunOrOpen("/bin/cat", new { afterRun = 0 }, out string name);
+            // A program that only waits, whatever becomes of its redirected input and output.
+            string sleeper = Path.Combine(TestEnv.TempDir(), "sleeper");
+            using (Process gcc = Process.Start(new ProcessStartInfo("gcc", "-x c -o " + sleeper + " -") { UseShellExecute = false, RedirectStandardInput = true }))
+            {
+                gcc.StandardInput.Write("#include <unistd.h>\nint main(void) { for (;;) pause(); }\n");
+                gcc.StandardInput.Close();
+                gcc.WaitForExit();
+            }
+            JObject reply = RunOrOpen(sleeper, new { afterRun = 0 }, out string name);
             var started = Process.GetProcessesByName(name).Single();
             started.Kill();
             Assert.Equal((0, started.Id), (reply.Value<int>("result_status"), reply["parameter_object"]["processInfo"].Value<int>("pid")));

@@ -812,9 +812,8 @@ namespace ValraNia.MagicBox.Runner
                 else
                 {
                     #region 星期
-                    // The weekday branch has no hour or minute check. It queues the job on every
-                    // one-minute tick for the whole matching day.
-                    if (DateTime.Now.DayOfWeek.ToString() != entity.Week)
+                    // The weekday branch fires on the matching day at NextTime's hour and minute.
+                    if (DateTime.Now.DayOfWeek.ToString() != entity.Week || entity.NextTime.Hour != DateTime.Now.Hour || entity.NextTime.Minute != DateTime.Now.Minute)
                     {
                         return;
                     }
@@ -965,9 +964,8 @@ namespace ValraNia.MagicBox.Runner
 
         public void Dispose()
         {
-            // This only stops the drain timer. Schedule timers, watchers and hotkeys keep running,
-            // and runTaskTimer must not be null here.
-            runTaskTimer.Enabled = false;
+            // Logout: every trigger and the drain timer stop, so none queues runs for a later login.
+            CancelTasks();
             GC.SuppressFinalize(this);
         }
     }

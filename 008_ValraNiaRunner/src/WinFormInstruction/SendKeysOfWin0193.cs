@@ -23,6 +23,14 @@ namespace ValraNia.Runner.WinFormInstruction
         /// </summary>
         public IBotResponseModel SendText()
         {
+            return SendToElement(parameters["text"].Value<string>());
+        }
+
+        /// <summary>
+        /// Focuses the element and sends the keys to it.
+        /// </summary>
+        protected IBotResponseModel SendToElement(string keys)
+        {
             IBotResponseModel responseData = new IBotResponseModel();
             responseData.command = request.command;
             responseData.version = request.version;
@@ -56,7 +64,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 return responseData;
             }
             // The keys go to the focused control, which is the element just focused.
-            System.Windows.Forms.SendKeys.SendWait(parameters["text"].Value<string>());
+            System.Windows.Forms.SendKeys.SendWait(keys);
             responseData.result_status = 0;
             responseData.result_status_reason = "success";
             return responseData;

@@ -1,21 +1,16 @@
 using Newtonsoft.Json.Linq;
-using System;
 using System.Text.RegularExpressions;
-using System.Windows.Automation;
 using ValraNia.Models;
-using ValraNia.Selector;
 
 namespace ValraNia.Runner.WinFormInstruction
 {
     /// <summary>
     /// 0198.向元素输入密码
     /// </summary>
-    public class SendPasswordOfWin0198 : BaseInstruction
+    public class SendPasswordOfWin0198 : SendKeysOfWin0193
     {
-        public SendPasswordOfWin0198(IBotRequestModel request)
+        public SendPasswordOfWin0198(IBotRequestModel request) : base(request)
         {
-            this.request = request;
-            parameters = request.parameter_object;
         }
 
         /// <summary>
@@ -24,43 +19,8 @@ namespace ValraNia.Runner.WinFormInstruction
         /// </summary>
         public IBotResponseModel SendPassword()
         {
-            IBotResponseModel responseData = new IBotResponseModel();
-            responseData.command = request.command;
-            responseData.version = request.version;
-            responseData.type = 1;
-            responseData.request_serial_no = request.request_serial_no;
-            responseData.result_serial_no = Guid.NewGuid().ToString();
-
-            WinAutoObject winObj = new WinAutoObject(parameters["elementObject"].Value<string>());
-            if (winObj.Java != null)
-            {
-                responseData.result_status = -1;
-                responseData.result_status_reason = "指令不支持Java";
-                return responseData;
-            }
-            winObj.ActivateWindow();
-            AutomationElement element = winObj.findUIATarget();
-            if (element == null)
-            {
-                responseData.result_status = 1;
-                responseData.result_status_reason = "元素未找到";
-                return responseData;
-            }
-            try
-            {
-                element.SetFocus();
-            }
-            catch (Exception ex)
-            {
-                responseData.result_status = 1;
-                responseData.result_status_reason = "元素无法获得焦点:" + ex.Message;
-                return responseData;
-            }
             string password = parameters["password"].Value<string>();
-            System.Windows.Forms.SendKeys.SendWait(Regex.Replace(password, @"[+^%~(){}\[\]]", "{$0}"));
-            responseData.result_status = 0;
-            responseData.result_status_reason = "success";
-            return responseData;
+            return SendToElement(Regex.Replace(password, @"[+^%~(){}\[\]]", "{$0}"));
         }
     }
 }

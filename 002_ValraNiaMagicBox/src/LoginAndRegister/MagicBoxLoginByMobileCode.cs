@@ -695,6 +695,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
         {
             // 保存Token
             GlobalVariables.token = resData.data.token;
+            RecordToken(resData.data.token);
 
             Hide();
             if (magicBox != null)

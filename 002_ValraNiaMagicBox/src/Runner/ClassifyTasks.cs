@@ -18,6 +18,7 @@ using ValraNia.MagicBox.Runner;
 using ValraNia.BLL.Log;
 using ValraNia.BLL.Python;
 using ValraNia.BLL.DataRecord;
+using ValraNia.BLL.MessageHandler;
 using Timer = System.Timers.Timer;
 
 namespace ValraNia.MagicBox.Runner
@@ -89,6 +90,8 @@ namespace ValraNia.MagicBox.Runner
             runnerProcess = new PythonRunnerProcess(_pathHelper, "magicbox", _webView);
             runnerProcess.UpdateBalanceEvent += RunnerProcess_UpdateBalanceEvent;
             runnerProcess.NoticeEvent += RunnerProcess_NoticeEvent;
+            // The page's stop request (STOPEXECUTE) reaches the running robot.
+            MessageBLL.StopExecuteEvent += runnerProcess.StopRunFromMainForm;
 
             // This call must come before InitRunTaskTimer so that the watchers exist before the
             // queue starts draining. The fetch is a synchronous server call inside the
@@ -966,6 +969,7 @@ namespace ValraNia.MagicBox.Runner
         {
             // Logout: every trigger and the drain timer stop, so none queues runs for a later login.
             CancelTasks();
+            MessageBLL.StopExecuteEvent -= runnerProcess.StopRunFromMainForm;
             GC.SuppressFinalize(this);
         }
     }

@@ -744,7 +744,9 @@ namespace ValraNia.Runner
                         NoticeEvent?.Invoke();
                         form.Dispose();
                         form = null;
-                        mainFrm.Show();
+                        // The main window is shown on its own thread, as it is hidden above: from
+                        // this thread it was a cross-thread call, which under Mono never returned.
+                        mainFrm.Invoke(new MethodInvoker(mainFrm.Show));
                         //恢复窗体为非顶置
                         Win32Helper.SetWindowPos(mainFrm.Handle, -2, 0, 0, 0, 0, 3);
                     }));
@@ -871,13 +873,15 @@ namespace ValraNia.Runner
                 var process = Process.GetProcessById(pyProcessId);
                 if (!process.HasExited)
                 {
+                    // The process is killed, and the lines it wrote before are handled, before the
+                    // stop is recorded and the end handled; a line handled after WordProcessEnd
+                    // cleared logRun began a second log of its own.
+                    process.Kill();
+                    pyProcess.WaitForExit();
                     if (runType == "1")
                     {
                         RecordLog(type, logContent, "消息");
                     }
-                    // The process is killed before the end handling, so no more output arrives
-                    // while fees are released and the next interpreter is started.
-                    process.Kill();
                     WordProcessEnd("fail");
                     InitRunnerCondition();
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -28,70 +29,220 @@ using Xunit;
 namespace ValraNia.Tests
 {
     /// <summary>
-    /// A run taken from the queue as ClassifyTasks drains it, with the billing stand-in unpaid.
+    /// Runs taken from the queue as ClassifyTasks drains it: run check, generated flow, the interpreter
+    /// stand-in, the runner window, the run log and the fee. The main window is on the test's thread.
     /// </summary>
     [Collection("Global")]
-    public class RobotRunTests
+    public class RobotRunTests : IDisposable
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic;
+        private readonly ServiceStub server = new ServiceStub();
+        private readonly object[] saved = { GlobalVariables.url, GlobalVariables.appController, GlobalVariables.feeController, GlobalVariables.resController, GlobalVariables.token };
+        private readonly ChromiumWebBrowser web = new ChromiumWebBrowser("about:blank");
+        private readonly LoginResponseModel account;
+        private readonly PathHelper paths;
+        private readonly MessageBLL page;
+        private readonly PythonRunnerProcess runner;
+        private readonly List<string> balances = new List<string>();
+        private readonly Host form;
+        private readonly ClassifyTasks tasks;
+        private int notices;
 
         private class Host : MagicBoxForm
         {
             public Host() : base("魔盒测试", 0m) { }
+
+            protected override void OnLoad(EventArgs e) { } // the window's own start (browser, data thread) is not this job
         }
 
-        [Fact]
-        public void Unpaid_RunIsRefusedAtTheRunCheck_LoggedAndNeverStarted()
+        public RobotRunTests()
         {
-            ServiceStub server = new ServiceStub();
-            JObject seed = JObject.Parse(File.ReadAllText(Path.Combine(TestEnv.BaseDir, "seed.json")));
-            seed["tasks"] = new JArray(); // the run comes from this test
-            string seedFile = Path.Combine(TestEnv.TempDir(), "seed.json");
-            File.WriteAllText(seedFile, seed.ToString());
-            server.Start(0, seedFile);
+            // Mono keeps the runner window's WinForms context on its pool thread after the run, and
+            // later HTTP calls on that thread wait on it for ever; the .NET Framework's pool drops it.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            server.Start(0, Seed());
             string url = GlobalVariables.url = server.BaseUrl; // GlobalVariables built these from the ServiceUrl placeholder
             GlobalVariables.appController = new ApplicationController(url);
             GlobalVariables.feeController = new FeeController(url);
             GlobalVariables.resController = new ResourceController(url);
-            LoginResponseModel account = HttpRequest.PostRequest(url + "/account/login", "{\"loginAccount\":\"13800000000\",\"password\":\""
+            account = HttpRequest.PostRequest(url + "/account/login", "{\"loginAccount\":\"13800000000\",\"password\":\""
                 + EncryptUtil.MD5Encrypt("LOGIN_PASSWORD_magic123") + "\"}").FromJson<LoginResponseModel>();
             GlobalVariables.token = account.data.token;
-            PathHelper paths = new PathHelper(account.data.userId, "magicbox");
-            ChromiumWebBrowser web = new ChromiumWebBrowser("about:blank");
-            Host form = new Host();
+            paths = new PathHelper(account.data.userId, "magicbox");
+            // As MagicBoxForm.InitVariables, then StartUpBackgroundTasks on the window's thread.
+            page = new MessageBLL(web, new ApplicationBLL(paths, account, url), new FlowBLL(paths), new VariablesBLL(paths),
+                new CustomOrderBLL(paths, account, url), new LogBLL(url, account), paths, account, new UserInfoBLL(url, account.data.token));
+            form = new Host();
             _ = form.Handle;
-            ClassifyTasks tasks = null;
-            try
-            {
-                // As MagicBoxForm: MessageBLL loads the app list, then the background tasks start.
-                new MessageBLL(web, new ApplicationBLL(paths, account, url), new FlowBLL(paths), new VariablesBLL(paths),
-                    new CustomOrderBLL(paths, account, url), new LogBLL(url, account), paths, account, new UserInfoBLL(url, account.data.token));
-                tasks = new ClassifyTasks(account, url, form, paths, web);
-                PythonRunnerProcess runner = (PythonRunnerProcess)typeof(ClassifyTasks).GetField("runnerProcess", Any).GetValue(tasks);
-                int idle = runner.PyProcessId;
-                string flow = paths.GetPythonFilePath("app-greeting-001", "main");
-                File.Delete(flow);
-                GlobalVariables.taskConQueue.Enqueue(new TaskRunInfo { AppId = "app-greeting-001", AppName = "问候示例", TaskName = "定时任务", RunId = "app-greeting-001_1" });
+            tasks = new ClassifyTasks(account, url, form, paths, web);
+            tasks.UpdateBalanceEvent += balances.Add;
+            tasks.NoticeEvent += () => notices++;
+            runner = (PythonRunnerProcess)typeof(ClassifyTasks).GetField("runnerProcess", Any).GetValue(tasks);
+        }
 
-                var logs = (IDictionary<int, LogAddForm>)typeof(ServiceStub).GetField("logs", Any).GetValue(server);
-                for (DateTime end = DateTime.Now.AddSeconds(20); logs.Count == 0 && DateTime.Now < end; Thread.Sleep(50))
-                {
-                    Application.DoEvents();
-                }
-                LogAddForm log = logs.Values.Single();
-                Assert.Equal(("6", "账户余额不足", "问候示例", "1"), (log.status, log.failInfo, log.appName, log.type));
-                Thread.Sleep(1000);
-                Assert.False(File.Exists(flow));
-                Assert.Equal(idle, runner.PyProcessId);
-                Assert.Empty(runner.OutStringList);
-                Assert.Empty(Application.OpenForms.OfType<NewRunnerFrm>());
-            }
-            finally
+        public void Dispose()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = true;
+            tasks.Dispose();
+            Interpreter()?.Kill();
+            form.Dispose(); // not Close: MagicBoxForm's closing ends the process
+            server.Stop();
+            GlobalVariables.url = (string)saved[0];
+            GlobalVariables.appController = (ApplicationController)saved[1];
+            GlobalVariables.feeController = (FeeController)saved[2];
+            GlobalVariables.resController = (ResourceController)saved[3];
+            GlobalVariables.token = (string)saved[4];
+        }
+
+        /// <summary>The seed without its triggers (runs come from this test), plus an app whose step raises and a long one.</summary>
+        private static string Seed()
+        {
+            JObject seed = JObject.Parse(File.ReadAllText(Path.Combine(TestEnv.BaseDir, "seed.json")));
+            seed["tasks"] = new JArray();
+            JArray apps = (JArray)seed["apps"], greet = (JArray)apps[0]["flow"]["main"]["flowSteps"];
+            JToken Step(int i, int no, string template = null)
             {
-                tasks?.Dispose();
-                form.Dispose();
-                server.Stop();
+                JToken step = greet[i].DeepClone();
+                step["stepNo"] = no;
+                step["templateId"] = template ?? step["templateId"];
+                return step;
             }
+            void App(string appId, params JToken[] steps)
+            {
+                JToken app = apps[0].DeepClone();
+                app["id"] = apps.Count + 1;
+                app["appId"] = app["appName"] = appId;
+                app["flow"]["main"]["flowSteps"] = new JArray(steps);
+                apps.Add(app);
+            }
+            App("app-raise", Step(0, 1), Step(0, 2, "raise"), Step(3, 3));
+            App("app-wait", Enumerable.Range(1, 20).Select(i => Step(2, i)).ToArray());
+            string file = Path.Combine(TestEnv.TempDir(), "seed.json");
+            File.WriteAllText(file, seed.ToString());
+            return file;
+        }
+
+        private static bool Until(Func<bool> done, int ms = 20000)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(20))
+            {
+                Application.DoEvents(); // the main window's thread: the runner hides and shows it through Invoke
+                if (done()) return true;
+            }
+            return false;
+        }
+
+        private Process Interpreter()
+        {
+            try { return Process.GetProcessById(runner.PyProcessId); } catch (ArgumentException) { return null; }
+        }
+
+        // The runner's thread has told the page (NoticeEvent) and given the main window back.
+        private bool Ended(int runs) => notices == runs && !(bool)typeof(ClassifyTasks).GetField("isRunning", Any).GetValue(tasks) && form.Visible;
+
+        private static NewRunnerFrm Window => Application.OpenForms.OfType<NewRunnerFrm>().FirstOrDefault();
+
+        private decimal Balance() => Convert.ToDecimal(new FeeController(server.BaseUrl).QueryAccountBalance(account.data.token).data);
+
+        private List<LogAddForm> Logs => ((IDictionary<int, LogAddForm>)typeof(ServiceStub).GetField("logs", Any).GetValue(server)).Values.ToList();
+
+        private List<LogDetailModel> Details(string logId) => new LogBLL(server.BaseUrl, account).ExportLog(logId);
+
+        private void TopUp() => HttpRequest.PostRequest(server.BaseUrl + "/test/topUp", "{\"mobile\":\"13800000000\",\"amount\":5}");
+
+        // As a trigger queues it.
+        private static void Queue(string appId) =>
+            GlobalVariables.taskConQueue.Enqueue(new TaskRunInfo { AppId = appId, AppName = appId, TaskName = "定时任务", RunId = appId + "_1" });
+
+        private string Flow(string appId) => paths.GetPythonFilePath(appId, "main");
+
+        [Fact]
+        public void Unpaid_RunIsRefusedAtTheRunCheck_LoggedAndNeverStarted()
+        {
+            int idle = runner.PyProcessId;
+            File.Delete(Flow("app-greeting-001"));
+            Queue("app-greeting-001");
+
+            Assert.True(Until(() => Logs.Count == 1));
+            LogAddForm log = Logs[0];
+            Assert.Equal(("6", "账户余额不足", "问候示例", "1"), (log.status, log.failInfo, log.appName, log.type));
+            Thread.Sleep(1500);
+            Assert.False(File.Exists(Flow("app-greeting-001")));
+            Assert.Equal(idle, runner.PyProcessId);
+            Assert.False(Interpreter().HasExited);
+            Assert.Empty(runner.OutStringList);
+            Assert.Null(Window);
+        }
+
+        [Fact]
+        public void Paid_ManualRun_GeneratesStartsShowsLogsAndSettles()
+        {
+            TopUp();
+            int idle = runner.PyProcessId;
+            File.Delete(Flow("app-greeting-001"));
+            string jsParam = "", nJs = "", eJs = "";
+            page.MessageProcessing((int)MessageType.WM_CODE_EXECUTECHAIN, new MsgParams { id = "r1", project = "app-greeting-001", content = "1" }, ref jsParam, ref nJs, ref eJs);
+
+            Assert.True(Until(() => Window?.Visible == true));
+            Assert.True(Until(() => Ended(1)));
+            Assert.Null(Window);
+            Assert.True(File.Exists(Flow("app-greeting-001")));
+            Assert.Contains(runner.OutStringList, l => l.Contains("\"processEnd\""));
+            Assert.NotEqual(idle, runner.PyProcessId); // a fresh interpreter waits for the next run
+            Assert.Equal(new[] { "4.00" }, balances);
+            Assert.Equal(4m, Balance());
+            LogAddForm log = Logs.Single();
+            Assert.Equal(("2", "app-greeting-001", "0"), (log.status, log.appId, log.type));
+            string details = string.Join("\n", Details(log.id).Select(d => d.content));
+            Assert.Contains("printLog(content='问候开始')", details);
+            Assert.Contains("printLog(content='问候结束')", details);
+        }
+
+        [Fact]
+        public void RaisingStep_EndsTheRunAsFailed_AndReleasesTheFee()
+        {
+            TopUp();
+            Queue("app-raise");
+
+            Assert.True(Until(() => Ended(1)));
+            Assert.Contains(runner.OutStringList, l => l.Contains("\"orderError\""));
+            LogAddForm log = Logs.Single();
+            Assert.Equal("1", log.status);
+            Assert.Contains("raise", log.failInfo);
+            Assert.Equal(5m, Balance());
+            Assert.Empty(balances);
+            Assert.Equal("10004", new FeeController(server.BaseUrl).EndPay("app-raise", account.data.token).code); // nothing held
+        }
+
+        [Fact]
+        public void StopButton_AndThePagesStop_EndTheRunningRobot()
+        {
+            TopUp();
+            for (int run = 1; run <= 2; run++)
+            {
+                Queue("app-wait");
+                Assert.True(Until(() => runner.OutStringList.Any(l => l.Contains("\"orderStart\"")) && Window?.Visible == true));
+                Process robot = Interpreter();
+                NewRunnerFrm window = Window;
+                if (run == 1) // the window's stop button
+                {
+                    Button stop = (Button)typeof(NewRunnerFrm).GetField("btnStop", Any).GetValue(window);
+                    window.Invoke(new Action(stop.PerformClick));
+                }
+                else // collapsed to its icon, then the page's stop (STOPEXECUTE)
+                {
+                    window.Invoke(new Action(() => typeof(NewRunnerFrm).GetMethod("lblPutOff_Click", Any).Invoke(window, new object[] { null, EventArgs.Empty })));
+                    Assert.True(Until(() => window.Opacity == 0 && Application.OpenForms.OfType<NewIconFrm>().Any(f => f.Visible)));
+                    string jsParam = "", nJs = "", eJs = "";
+                    page.MessageProcessing((int)MessageType.WM_CODE_STOPEXECUTE, new MsgParams { id = "s1" }, ref jsParam, ref nJs, ref eJs);
+                }
+                Assert.True(Until(() => robot.HasExited && Window == null && Ended(run) && !Application.OpenForms.OfType<NewIconFrm>().Any(), 10000));
+                Assert.DoesNotContain(runner.OutStringList, l => l.Contains("\"processEnd\""));
+            }
+            Assert.Equal(5m, Balance());
+            Assert.Equal("10004", new FeeController(server.BaseUrl).EndPay("app-wait", account.data.token).code); // released, nothing held
+            Assert.Equal(new[] { "0", "0" }, Logs.Select(l => l.status)); // each run's log ends with the stop
+            Assert.All(Logs, l => Assert.Equal("取消运行", Details(l.id).Last().content));
         }
     }
 }

@@ -873,13 +873,13 @@ namespace ValraNia.Runner
                 var process = Process.GetProcessById(pyProcessId);
                 if (!process.HasExited)
                 {
-                    // The process is killed, and the lines it wrote before are handled, before the
-                    // stop is recorded and the end handled; a line handled after WordProcessEnd
-                    // cleared logRun began a second log of its own.
+                    // The process is killed before the end handling. In a normal run the lines it
+                    // wrote before are handled before the stop is recorded: one handled after
+                    // WordProcessEnd cleared logRun began a second log of its own.
                     process.Kill();
-                    pyProcess.WaitForExit();
                     if (runType == "1")
                     {
+                        pyProcess.WaitForExit();
                         RecordLog(type, logContent, "消息");
                     }
                     WordProcessEnd("fail");

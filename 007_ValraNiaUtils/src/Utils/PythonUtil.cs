@@ -10,12 +10,7 @@ namespace ValraNia.Utils.Utils
         /// </summary>
         public static void CreatePyFile(string path, string content)
         {
-            string folder = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
-            {
-                Directory.CreateDirectory(folder);
-            }
-            File.WriteAllText(path, content, new UTF8Encoding(false));
+            JsonFileUtil.WriteJsonToFile(path, content);
         }
 
         public static int CountLine(string path)

@@ -14,13 +14,18 @@ namespace ValraNia.Utils.Utils
     {
         public const string TokenHeader = "token";
 
-        public static HttpWebResponse PostRequest(string url, string json, out string errorMessage, string token)
+        /// <param name="sign">the "sign" header, sent when not empty</param>
+        public static HttpWebResponse PostRequest(string url, string json, out string errorMessage, string token, string sign = "")
         {
             errorMessage = string.Empty;
             try
             {
                 HttpWebRequest request = CreateRequest(url, "POST", token);
                 request.ContentType = "application/json;charset=UTF-8";
+                if (!string.IsNullOrEmpty(sign))
+                {
+                    request.Headers.Add("sign", sign);
+                }
                 byte[] body = Encoding.UTF8.GetBytes(json ?? string.Empty);
                 using (Stream stream = request.GetRequestStream())
                 {

@@ -73,10 +73,12 @@ namespace ValraNia.Selector
             if (target == null || string.IsNullOrEmpty(win.UIATarget.Path)) return null;
             var parent = TreeWalker.ControlViewWalker.GetParent(target);
             var children = parent.FindAll(TreeScope.Children, Condition.TrueCondition);
+            ControlType type = target.Current.ControlType;
+            string className = target.Current.ClassName;
             var similar = new Dictionary<int, AutomationElement>();
             for (int i = 0; i < children.Count; i++)
             {
-                if (children[i].Current.ControlType == target.Current.ControlType && children[i].Current.ClassName == target.Current.ClassName)
+                if (children[i].Current.ControlType == type && children[i].Current.ClassName == className)
                     similar.Add(i, children[i]);
             }
             return similar;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ValraNia.BLL.Global;
+using ValraNia.BLL.MessageHandler;
 using ValraNia.Models;
 
 namespace ValraNia.BLL.OperateHelper
@@ -44,9 +45,9 @@ namespace ValraNia.BLL.OperateHelper
             param.keyFlags = (uint)((shortcutModel.isAlt == "1" ? 1 : 0) | (shortcutModel.isCtrl == "1" ? 2 : 0) | (shortcutModel.isShift == "1" ? 4 : 0));
             param.key = (uint)(Keys)Enum.Parse(typeof(Keys), shortcutModel.options, true);
             GlobalVariables.dicShortcut[param.id] = runInfo;
-            // 2305 is WM_MAGIC_REGIST_HRESKEY: the form registers the hotkey on its own thread;
-            // ClassifyTasks undoes it with 2306 (WM_MAGIC_UNREGIST_HRESKEY) and GlobalDeleteAtom.
-            Win32Helper.SendMessage(formHandle, 2305, 0, ref param);
+            // The form registers the hotkey on its own thread; ClassifyTasks undoes it with 2306
+            // (WM_MAGIC_UNREGIST_HRESKEY) and GlobalDeleteAtom.
+            Win32Helper.SendMessage(formHandle, (int)MessageType.WM_MAGIC_REGIST_HRESKEY, 0, ref param);
         }
     }
 }

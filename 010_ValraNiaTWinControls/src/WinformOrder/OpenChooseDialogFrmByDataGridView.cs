@@ -20,15 +20,6 @@ namespace ValraNia.TWinControls.WinformOrder
         /// <param name="chooseList">the items, separated by ';'</param>
         public OpenChooseDialogFrmByDataGridView(string title, int defaultChooseFirst, int chooseType, string chooseList, string instruction)
         {
-            Text = title;
-            Font = new Font("微软雅黑", 9F);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterScreen;
-            Padding = new Padding(12);
-            ClientSize = new Size(420, 320);
-
             bool multiple = chooseType == 1;
             DataGridView grid = new DataGridView
             {
@@ -57,9 +48,7 @@ namespace ValraNia.TWinControls.WinformOrder
                 }
             };
 
-            Label label = new Label { Text = instruction ?? string.Empty, Dock = DockStyle.Top, AutoSize = false, Height = 32 };
-            Button ok = new Button { Text = "确定", DialogResult = DialogResult.OK };
-            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel };
+            Button ok = DialogShell.Build(this, title, 320, grid, instruction);
             ok.Click += (s, e) =>
             {
                 grid.EndEdit();
@@ -71,15 +60,6 @@ namespace ValraNia.TWinControls.WinformOrder
                 selectedButtonName = "确定";
                 selectedString = string.Join(";", chosen);
             };
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            buttons.Controls.Add(cancel);
-            buttons.Controls.Add(ok);
-
-            Controls.Add(grid);
-            Controls.Add(label);
-            Controls.Add(buttons);
-            AcceptButton = ok;
-            CancelButton = cancel;
         }
     }
 }

@@ -3,13 +3,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using CefSharp;
 using CefSharp.WinForms;
+using ValraNia.TWinControls.TWinForm;
 
 namespace ValraNia.TWinControls.WinformOrder
 {
     /// <summary>
     /// 账号下拉框：显示在标题栏用户面板下方，含“我的订单”和“退出登录”
     /// </summary>
-    public class OrderForm : Form
+    public class OrderForm : TWinBaseForm
     {
         private readonly ChromiumWebBrowser webView;
         private readonly int panelHeight;
@@ -25,7 +26,6 @@ namespace ValraNia.TWinControls.WinformOrder
         {
             this.webView = webView;
             panelHeight = height;
-            FormBorderStyle = FormBorderStyle.None;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.Manual;
             BackColor = Color.White;
@@ -68,18 +68,6 @@ namespace ValraNia.TWinControls.WinformOrder
             // Moving back up onto the user panel keeps it shown; the panel's MouseLeave decides then.
             Rectangle panel = new Rectangle(Left, Top - panelHeight, Width, panelHeight);
             if (!Bounds.Contains(p) && !panel.Contains(p)) Visible = false;
-        }
-
-        protected override void OnMouseLeave(EventArgs e)
-        {
-            base.OnMouseLeave(e);
-            HideIfMouseOut();
-        }
-
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, Color.LightGray, ButtonBorderStyle.Solid);
         }
     }
 }

@@ -168,8 +168,8 @@ namespace ValraNia.StubServer
             }
             if (path == "/img/download" || path == "/resources/download" || path == "/resources/downloadVideo")
             {
-                string key = path == "/img/download" ? "img:" + query["appId"] + "/" + query["imgName"]
-                    : path == "/resources/download" ? ResourceKey(query["appId"], query["fileName"]) : "video:" + query["fileName"];
+                string key = path == "/img/download" ? ImgKey(query["appId"], query["imgName"])
+                    : path == "/resources/download" ? ResourceKey(query["appId"], query["fileName"]) : VideoKey(query["fileName"]);
                 if (files.TryGetValue(key, out byte[] data))
                 {
                     Write(response, data, "application/octet-stream", 200);
@@ -277,14 +277,15 @@ namespace ValraNia.StubServer
                 case "/padkage/enterpriseApp/page":
                     return Ok(Page(Orders(body.Value<string>("appName")), body.Value<int?>("page"), body.Value<int?>("size")));
                 case "/padkage/newestInstalledList":
-                    return Ok(app == null ? new List<InstalledOrderModel>() : app.installedOrderList.Select(p => Orders(null).FirstOrDefault(o => o.orderCode == p.orderCode))
+                    List<ApplicationModel> orders = Orders(null);
+                    return Ok(app == null ? new List<InstalledOrderModel>() : app.installedOrderList.Select(p => orders.FirstOrDefault(o => o.orderCode == p.orderCode))
                         .Where(o => o != null).Select(o => new InstalledOrderModel { appId = o.appId, appName = o.appName, orderCode = o.orderCode, commit = o.commit, version = o.version,
                             versionNum = o.versionNum, latestVersion = o.version, latestCustomVersion = o.version, latestVersionNum = o.versionNum }).ToList());
                 case "/api/appinfo/getAppOrderInfo":
                     return app == null ? Fail("10001", "应用不存在")
                         : Ok(new JObject { ["appId"] = app.appId, ["appName"] = app.appName, ["version"] = app.version, ["versionNum"] = app.versionNum, ["price"] = pricePerRun, ["balance"] = acc.balance });
                 case "/img/del":
-                    files.Remove("img:" + appId + "/" + (body.Value<string>("imgName") ?? body.Value<string>("name")));
+                    files.Remove(ImgKey(appId, body.Value<string>("imgName") ?? body.Value<string>("name")));
                     return Ok(null);
                 case "/resources/del":
                     files.Remove(ResourceKey(appId, body.Value<string>("name")));
@@ -323,7 +324,7 @@ namespace ValraNia.StubServer
                     acc.balance -= pricePerRun;
                     return Ok(new JObject { ["success"] = true, ["balance"] = acc.balance });
                 case "/test/topUp":
-                    acc = FindAccount(body.Value<string>("mobile")) ?? (tokens.TryGetValue(body.Value<string>("token") ?? "", out Account owner) ? owner : null);
+                    acc = FindAccount(body.Value<string>("mobile"));
                     if (acc == null)
                         return Fail("10001", "账号不存在");
                     acc.balance += body.Value<decimal>("amount");
@@ -513,13 +514,13 @@ namespace ValraNia.StubServer
             switch (path)
             {
                 case "/img/upload":
-                    files["img:" + appId + "/" + fileName] = file;
+                    files[ImgKey(appId, fileName)] = file;
                     return Ok(new JObject { ["imgName"] = fileName });
                 case "/resources/upload":
                     files[ResourceKey(appId, fileName)] = file;
                     return Ok(new JObject { ["fileName"] = appId + "/" + fileName, ["fileSize"] = file.Length });
                 case "/resources/uploadVideo":
-                    files["video:" + fileName] = file;
+                    files[VideoKey(fileName)] = file;
                     return Ok(new JObject { ["fileName"] = fileName });
                 default:
                     return Fail("404", "接口不存在: " + path);
@@ -532,6 +533,16 @@ namespace ValraNia.StubServer
         private static string ResourceKey(string appId, string fileName)
         {
             return "res:" + (fileName != null && fileName.Contains("/") ? fileName : appId + "/" + fileName);
+        }
+
+        private static string ImgKey(string appId, string imgName)
+        {
+            return "img:" + appId + "/" + imgName;
+        }
+
+        private static string VideoKey(string fileName)
+        {
+            return "video:" + fileName;
         }
 
         private static JObject Ok(object data)

@@ -49,9 +49,7 @@ namespace ValraNia.Tests
             // The forms read ServiceUrl; Mono makes AppSettings anew from the loaded section.
             object config = typeof(ConfigurationManager).GetField("configSystem", Any).GetValue(null);
             ((Configuration)config.GetType().GetProperty("Configuration", Any).GetValue(config)).AppSettings.Settings["ServiceUrl"].Value = server.BaseUrl;
-            GlobalVariables.url = server.BaseUrl;
-            GlobalVariables.appController = new ApplicationController(server.BaseUrl);
-            GlobalVariables.feeController = new FeeController(server.BaseUrl);
+            TestEnv.UseServer(server.BaseUrl);
             saved = new[] { AccountXml, ConfigXml }.ToDictionary(p => p, p => File.Exists(p) ? File.ReadAllBytes(p) : null);
             File.Delete(AccountXml);
             using (var run = Registry.CurrentUser.CreateSubKey(RunKey)) { runValue = run.GetValue(App); run.DeleteValue(App, false); }

@@ -35,41 +35,28 @@ namespace ValraNia.Tests
         {
             ServiceStub server = new ServiceStub();
             server.Start(0);
-            // GlobalVariables built these from the ServiceUrl placeholder.
-            string url = GlobalVariables.url = server.BaseUrl;
-            GlobalVariables.appController = new ApplicationController(url);
-            GlobalVariables.feeController = new FeeController(url);
-            GlobalVariables.resController = new ResourceController(url);
+            TestEnv.UseServer(server.BaseUrl);
             return server;
         }
 
         public MessageBLLTests()
         {
-            JObject login = new JObject { ["loginAccount"] = "13800000000", ["password"] = EncryptUtil.MD5Encrypt("LOGIN_PASSWORD_magic123") };
-            account = HttpRequest.PostRequest(Server.BaseUrl + "/account/login", login.ToString()).FromJson<LoginResponseModel>();
+            account = TestEnv.Login(Server);
             GlobalVariables.token = account.data.token;
             paths = new PathHelper(account.data.userId, "magicbox");
             bll = Create(Server.BaseUrl);
         }
 
-        MessageBLL Create(string url) => new MessageBLL(web, new ApplicationBLL(paths, account, url), new FlowBLL(paths), new VariablesBLL(paths),
-            new CustomOrderBLL(paths, account, url), new LogBLL(url, account), paths, account, new UserInfoBLL(url, account.data.token));
+        MessageBLL Create(string url) => TestEnv.Page(web, paths, account, url);
 
-        // As WndProc: the strings start empty, only jsParam is read back.
-        string Send(MessageType type, MsgParams p, MessageBLL target = null)
-        {
-            string jsParam = string.Empty, nJs = string.Empty, eJs = string.Empty;
-            (target ?? bll).MessageProcessing((int)type, p, ref jsParam, ref nJs, ref eJs);
-            return jsParam;
-        }
+        string Send(MessageType type, MsgParams p, MessageBLL target = null) => TestEnv.Send(target ?? bll, type, p);
 
         string Answer(string id) => web.Scripts.Last(s => s.StartsWith($"JSBridge.finishEvent('{id}'"));
 
         [Fact]
         public void Balance_FillsJsParam_AndAnswersThePage()
         {
-            string topUp = new JObject { ["token"] = account.data.token, ["amount"] = 5 }.ToString();
-            decimal balance = decimal.Parse(HttpRequest.PostRequest(Server.BaseUrl + "/test/topUp", topUp).FromJson<ResponseModel>().data.ToString());
+            decimal balance = TestEnv.TopUp(Server);
 
             string jsParam = Send(WM_CODE_GetRPAAccountBalance, new MsgParams { id = "b1" });
 

@@ -61,20 +61,15 @@ namespace ValraNia.Tests
             // later HTTP calls on that thread wait on it for ever; the .NET Framework's pool drops it.
             WindowsFormsSynchronizationContext.AutoInstall = false;
             server.Start(0, Seed());
-            string url = GlobalVariables.url = server.BaseUrl; // GlobalVariables built these from the ServiceUrl placeholder
-            GlobalVariables.appController = new ApplicationController(url);
-            GlobalVariables.feeController = new FeeController(url);
-            GlobalVariables.resController = new ResourceController(url);
-            account = HttpRequest.PostRequest(url + "/account/login", "{\"loginAccount\":\"13800000000\",\"password\":\""
-                + EncryptUtil.MD5Encrypt("LOGIN_PASSWORD_magic123") + "\"}").FromJson<LoginResponseModel>();
+            TestEnv.UseServer(server.BaseUrl);
+            account = TestEnv.Login(server);
             GlobalVariables.token = account.data.token;
             paths = new PathHelper(account.data.userId, "magicbox");
             // As MagicBoxForm.InitVariables, then StartUpBackgroundTasks on the window's thread.
-            page = new MessageBLL(web, new ApplicationBLL(paths, account, url), new FlowBLL(paths), new VariablesBLL(paths),
-                new CustomOrderBLL(paths, account, url), new LogBLL(url, account), paths, account, new UserInfoBLL(url, account.data.token));
+            page = TestEnv.Page(web, paths, account, server.BaseUrl);
             form = new Host();
             _ = form.Handle;
-            tasks = new ClassifyTasks(account, url, form, paths, web);
+            tasks = new ClassifyTasks(account, server.BaseUrl, form, paths, web);
             tasks.UpdateBalanceEvent += balances.Add;
             tasks.NoticeEvent += () => notices++;
             runner = (PythonRunnerProcess)typeof(ClassifyTasks).GetField("runnerProcess", Any).GetValue(tasks);
@@ -148,8 +143,6 @@ namespace ValraNia.Tests
 
         private List<LogDetailModel> Details(string logId) => new LogBLL(server.BaseUrl, account).ExportLog(logId);
 
-        private void TopUp() => HttpRequest.PostRequest(server.BaseUrl + "/test/topUp", "{\"mobile\":\"13800000000\",\"amount\":5}");
-
         // As a trigger queues it.
         private static void Queue(string appId) =>
             GlobalVariables.taskConQueue.Enqueue(new TaskRunInfo { AppId = appId, AppName = appId, TaskName = "定时任务", RunId = appId + "_1" });
@@ -177,11 +170,10 @@ namespace ValraNia.Tests
         [Fact]
         public void Paid_ManualRun_GeneratesStartsShowsLogsAndSettles()
         {
-            TopUp();
+            TestEnv.TopUp(server);
             int idle = runner.PyProcessId;
             File.Delete(Flow("app-greeting-001"));
-            string jsParam = "", nJs = "", eJs = "";
-            page.MessageProcessing((int)MessageType.WM_CODE_EXECUTECHAIN, new MsgParams { id = "r1", project = "app-greeting-001", content = "1" }, ref jsParam, ref nJs, ref eJs);
+            TestEnv.Send(page, MessageType.WM_CODE_EXECUTECHAIN, new MsgParams { id = "r1", project = "app-greeting-001", content = "1" });
 
             Assert.True(Until(() => Window?.Visible == true));
             Assert.True(Until(() => Ended(1)));
@@ -201,7 +193,7 @@ namespace ValraNia.Tests
         [Fact]
         public void RaisingStep_EndsTheRunAsFailed_AndReleasesTheFee()
         {
-            TopUp();
+            TestEnv.TopUp(server);
             Queue("app-raise");
 
             Assert.True(Until(() => Ended(1)));
@@ -217,7 +209,7 @@ namespace ValraNia.Tests
         [Fact]
         public void StopButton_AndThePagesStop_EndTheRunningRobot()
         {
-            TopUp();
+            TestEnv.TopUp(server);
             for (int run = 1; run <= 2; run++)
             {
                 Queue("app-wait");
@@ -233,8 +225,7 @@ namespace ValraNia.Tests
                 {
                     window.Invoke(new Action(() => typeof(NewRunnerFrm).GetMethod("lblPutOff_Click", Any).Invoke(window, new object[] { null, EventArgs.Empty })));
                     Assert.True(Until(() => window.Opacity == 0 && Application.OpenForms.OfType<NewIconFrm>().Any(f => f.Visible)));
-                    string jsParam = "", nJs = "", eJs = "";
-                    page.MessageProcessing((int)MessageType.WM_CODE_STOPEXECUTE, new MsgParams { id = "s1" }, ref jsParam, ref nJs, ref eJs);
+                    TestEnv.Send(page, MessageType.WM_CODE_STOPEXECUTE, new MsgParams { id = "s1" });
                 }
                 Assert.True(Until(() => robot.HasExited && Window == null && Ended(run) && !Application.OpenForms.OfType<NewIconFrm>().Any(), 10000));
                 Assert.DoesNotContain(runner.OutStringList, l => l.Contains("\"processEnd\""));

@@ -97,8 +97,7 @@ namespace ValraNia.Tests
             const string App = "app-greeting-001";
             ServiceStub server = new ServiceStub();
             server.Start(0);
-            JObject login = new JObject { ["loginAccount"] = "13800000000", ["password"] = EncryptUtil.MD5Encrypt("LOGIN_PASSWORD_magic123") };
-            string token = HttpRequest.PostRequest(server.BaseUrl + "/account/login", login.ToString()).FromJson<LoginResponseModel>().data.token;
+            string token = TestEnv.Login(server).data.token;
             // Status 0 always; "result" holds the server's answer, or "" when it refuses.
             string Result(string command, string appId) => Send(command, new { appId }, (r, p) =>
             {
@@ -110,7 +109,7 @@ namespace ValraNia.Tests
             JObject info = JObject.Parse(Result("getAppOrderInfo", App));
             Assert.Equal(("问候示例", 0m), (info.Value<string>("appName"), info.Value<decimal>("balance"))); // unpaid
             Assert.Equal("", Result("deductionFeeOfPerUse", App));
-            HttpRequest.PostRequest(server.BaseUrl + "/test/topUp", new JObject { ["token"] = token, ["amount"] = 5 }.ToString());
+            TestEnv.TopUp(server);
             Assert.Equal(4m, JObject.Parse(Result("deductionFeeOfPerUse", App)).Value<decimal>("balance"));
         }
 

@@ -50,8 +50,7 @@ namespace ValraNia.Tests
         {
             Directory.CreateDirectory(WatchDir);
             server.Start(0);
-            LoginResponseModel account = HttpRequest.PostRequest(server.BaseUrl + "/account/login", "{\"loginAccount\":\"13800000000\",\"password\":\""
-                + EncryptUtil.MD5Encrypt("LOGIN_PASSWORD_magic123") + "\"}").FromJson<LoginResponseModel>();
+            LoginResponseModel account = TestEnv.Login(server);
             form = new Host();
             tasks = new ClassifyTasks(account, server.BaseUrl, form, new PathHelper(account.data.userId, "magicbox"), new ChromiumWebBrowser(""));
             typeof(ClassifyTasks).GetField("isRunning", Any).SetValue(tasks, true);

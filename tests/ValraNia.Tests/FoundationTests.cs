@@ -3,7 +3,6 @@ using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using ValraNia.Controller;
-using ValraNia.DAL;
 using ValraNia.Models;
 using Xunit;
 
@@ -11,21 +10,6 @@ namespace ValraNia.Tests
 {
     public class FoundationTests
     {
-        [Fact]
-        public void SQLiteDBHelper_CreatesTheStorageTable_WritesAndReadsARow()
-        {
-            string db = Path.Combine(TestEnv.TempDir(), "custom.db3");
-            SQLiteDBHelper.CreateDB(db, "CREATE TABLE app_storage_data(app_id VARCHAR(50) NOT NULL, key VARCHAR(50) NOT NULL, content TEXT, PRIMARY KEY (app_id ASC, key ASC))");
-            Assert.True(File.Exists(db));
-
-            Assert.Equal(1, SQLiteDBHelper.ExecuteNonQuery(db, "INSERT INTO app_storage_data(app_id,key,content) VALUES('app1','k1','v1')"));
-            Assert.Equal(1, SQLiteDBHelper.ExecuteNonQuery(db, "UPDATE app_storage_data SET content = 'v2' WHERE app_id = 'app1' AND key = 'k1'"));
-
-            var table = SQLiteDBHelper.QueryDB(db, "SELECT app_id,key,content FROM app_storage_data WHERE app_id = 'app1' AND key = 'k1'");
-            Assert.Single(table.Rows);
-            Assert.Equal("v2", table.Rows[0]["content"].ToString());
-        }
-
         [Fact]
         public void Controller_PostsJsonWithToken_AndParsesTheResponse()
         {

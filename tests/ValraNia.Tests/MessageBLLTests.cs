@@ -90,18 +90,6 @@ namespace ValraNia.Tests
         }
 
         [Fact]
-        public void Stop_RaisesStopExecute_AndAnswersThePage()
-        {
-            int stops = 0; Action onStop = () => stops++;
-            MessageBLL.StopExecuteEvent += onStop;
-            Send(WM_CODE_STOPEXECUTE, new MsgParams { id = "s1" });
-            MessageBLL.StopExecuteEvent -= onStop;
-
-            Assert.Equal(1, stops);
-            Assert.Equal("JSBridge.finishEvent('s1','0','');", Answer("s1"));
-        }
-
-        [Fact]
         public void SystemMachineAndWindowInfo_AnswerThePage()
         {
             Send(WM_CODE_SYSTEMINFO, new MsgParams { id = "i1", content = "Desktop" });

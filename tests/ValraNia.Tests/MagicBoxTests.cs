@@ -228,6 +228,8 @@ namespace ValraNia.Tests
                 Click(Get(pw, "注册账号"));
                 Click(Get(pw, "立即登录"));
             });
+            Type(login, "txtEmail", Mobile);
+            Click(Get(login, "lblGetVerifyCode")); // its countdown goes on after the password form
             Click(Get(login, "lblMobileLogin"));
             var main = Main();
             Assert.EndsWith("/useAgreement", agreement);
@@ -235,6 +237,7 @@ namespace ValraNia.Tests
             Assert.Equal(NewMobile, UserInfo().Value<string>("mobile"));
             Assert.Equal("0", XmlUtil.ReadNodeText(Path.Combine(NewUser, "config.xml"), "Setting/AboutClose"));
             Logout(main, login);
+            Until(() => Get(login, "lblGetVerifyCode").Text.StartsWith("重新获取"), "countdown");
         }
 
         [Fact]

@@ -679,7 +679,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
         {
             DataRecordBLL bll = new DataRecordBLL(serviceUrl);
             bll.UploadDataByDescription("", "0a33fe5f854e48d7ab164fafb4fce03a", "点击账号密码登录按钮");
-            // The SMS countdown is stopped while the password dialog is up.
+            // The SMS countdown is stopped while the password dialog is up and goes on when it returns.
             timer.Enabled = false;
             // ShowDialog blocks here. A password sign-in raises LoginByPasswordEvent, which opens
             // the main window before the dialog is disposed.
@@ -689,6 +689,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 loginForm.LoginByPasswordEvent += new LoginByPasswordDelegate(LoginForm_LoginByPasswordEvent);
                 loginForm.ShowDialog();
             }
+            timer.Enabled = isGetCaptcha;
         }
 
         private void LoginForm_LoginByPasswordEvent(LoginResponseModel resData)

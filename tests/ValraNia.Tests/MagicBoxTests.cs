@@ -12,6 +12,7 @@ using CefSharp.WinForms;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using ValraNia.BLL.Global;
+using ValraNia.BLL.MessageHandler;
 using ValraNia.Controller;
 using ValraNia.MagicBox;
 using ValraNia.MagicBox.LoginAndRegister;
@@ -193,6 +194,8 @@ namespace ValraNia.Tests
             var next = Start();
             main = Main();
             Assert.False(next.Visible);
+            Assert.Single(Application.OpenForms.OfType<MagicBoxForm>()); // and one set of armed triggers:
+            Assert.Single(((Delegate)typeof(MessageBLL).GetField("StopExecuteEvent", Any).GetValue(null)).GetInvocationList());
             Assert.Equal(1001, UserInfo().Value<int>("id"));
             Logout(main, next);
 

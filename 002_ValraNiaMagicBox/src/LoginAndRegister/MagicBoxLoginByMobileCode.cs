@@ -117,6 +117,14 @@ namespace ValraNia.MagicBox.LoginAndRegister
 
         private void MagicBoxLogin_Load(object sender, System.EventArgs e)
         {
+            // Load comes once on Windows. Under Mono, once a ShowInTaskbar change (ReadAccount's,
+            // the logout's) has recreated the handle, showing the form raises Load again; that pass
+            // would sign in a second time and build a main window in place of the first, whose
+            // tasks go on running.
+            if (timer != null)
+            {
+                return;
+            }
             InitXmlPath();
             SetUserAgreementLocation();
             InitUrls();

@@ -38,7 +38,7 @@ namespace ValraNia.Runner.WinFormInstruction
             {
                 string className = win.Current.ClassName;
                 // "#32769" is the class name the lookup also treats as the desktop, which has no
-                // window to restore, so the shell's ToggleDesktop is used instead.
+                // window to restore, so the shell's MinimizeAll is used instead.
                 if ("#32769".Equals(className))
                 {
                     //通过快捷键显示桌面
@@ -46,9 +46,9 @@ namespace ValraNia.Runner.WinFormInstruction
                     Type shellApplicationType = Type.GetTypeFromProgID("Shell.Application");
                     // 创建Shell.Application的实例  
                     object shellApplicationInstance = Activator.CreateInstance(shellApplicationType);
-                    // ToggleDesktop toggles, so a second call on the desktop hides the desktop
-                    // again rather than keeping it shown.
-                    shellApplicationType.InvokeMember("ToggleDesktop", BindingFlags.InvokeMethod, null, shellApplicationInstance, null);
+                    // MinimizeAll keeps the desktop shown when the step runs again, where
+                    // ToggleDesktop would hide it and restore the windows.
+                    shellApplicationType.InvokeMember("MinimizeAll", BindingFlags.InvokeMethod, null, shellApplicationInstance, null);
 
                     response.result_status = 0;
                     response.result_status_reason = "success";

@@ -18,7 +18,7 @@ namespace ValraNia.Runner.WinFormInstruction
     {
         /// <summary>
         /// Set as a side effect by FindParent. It holds the last root visited, so it is only
-        /// meaningful right after FindParent returns true.
+        /// meaningful right after FindParent returns true; the callers report status 1 otherwise.
         /// </summary>
         private AutomationElement parent = null;
 
@@ -84,9 +84,14 @@ namespace ValraNia.Runner.WinFormInstruction
                             return resultM;
                         }
                         // FindParent searches depth first from the main window. If no match is
-                        // found, parent is left at whatever root was visited last, so the result
-                        // is not guaranteed to be the real parent.
-                        this.FindParent(winObj.findMainWindow(), element);
+                        // found, parent is left at whatever root was visited last, so that case
+                        // is reported as a failure rather than as a parent.
+                        if (!this.FindParent(winObj.findMainWindow(), element))
+                        {
+                            resultM.result_status = 1;
+                            resultM.result_status_reason = "获取关联元素失败";
+                            return resultM;
+                        }
                         winObj.UIATarget.AutomationId = parent.Current.AutomationId;
                         winObj.UIATarget.Name = parent.Current.Name;
                         winObj.UIATarget.ClassName = parent.Current.ClassName;
@@ -144,16 +149,20 @@ namespace ValraNia.Runner.WinFormInstruction
                     else if (associateType == 2)
                     {
                         // The sibling is found by locating the element among its parent's children
-                        // and taking the next one. If the element is the last child, or its
-                        // identity string never matches, the result is null.
-                        FindParent(winObj.findMainWindow(), element);
+                        // and taking the next one. If the element is the last child, the result is
+                        // null; if its parent is not found, the status is 1.
+                        if (!FindParent(winObj.findMainWindow(), element))
+                        {
+                            resultM.result_status = 1;
+                            resultM.result_status_reason = "获取关联元素失败";
+                            return resultM;
+                        }
                         AutomationElementCollection elements = parent.FindAll(TreeScope.Children, Condition.TrueCondition);
                         bool result = false;
                         for (int i = 0; i < elements.Count; i++)
                         {
-                            // The loop does not break. If several siblings have the same identity
-                            // string, the later match overwrites the earlier one, and the second
-                            // Add with the same key throws, which ends in status 1.
+                            // IsSameElement compares runtime IDs, so only the element itself
+                            // matches, even among siblings with the same properties.
                             if (IsSameElement(elements[i], element) && (i < elements.Count - 1))
                             {
                                 AutomationElement neighbor = elements[i + 1];
@@ -273,12 +282,12 @@ namespace ValraNia.Runner.WinFormInstruction
         }
 
         /// <summary>
-        /// Identity is the concatenation of AutomationId, Name, ClassName and ControlType. Two
-        /// distinct elements with identical properties count as the same element.
+        /// Identity is the UI Automation runtime ID, so two distinct elements with identical
+        /// AutomationId, Name, ClassName and ControlType are told apart.
         /// </summary>
         private bool IsSameElement(AutomationElement e1, AutomationElement e2)
         {
-            return GetInfo(e1).Equals(GetInfo(e2));
+            return Automation.Compare(e1, e2);
         }
 
         private String GetInfo(AutomationElement element)

@@ -97,6 +97,8 @@ namespace ValraNia.Runner.WinFormInstruction
                     }
                     if (!"ControlType.List".Equals(listEle.Current.ControlType.ProgrammaticName))
                     {
+                        SetCursorPos(x, y);
+                        mouse_event(MOUSEEVENTF_LEFTDOWN | MOUSEEVENTF_LEFTUP, x, y, 0, UIntPtr.Zero);
                         resultM.result_status = 1;
                         resultM.result_status_reason = "指令操作对象不能识别为下拉选择框.";
                         return resultM;
@@ -145,6 +147,8 @@ namespace ValraNia.Runner.WinFormInstruction
                         }
                         if (!"ControlType.List".Equals(listEle.Current.ControlType.ProgrammaticName))
                         {
+                            SetCursorPos(x, y);
+                            mouse_event(MOUSEEVENTF_LEFTDOWN | MOUSEEVENTF_LEFTUP, x, y, 0, UIntPtr.Zero);
                             resultM.result_status = 1;
                             resultM.result_status_reason = "指令操作对象不能识别为下拉选择框.";
                             return resultM;
@@ -214,16 +218,27 @@ namespace ValraNia.Runner.WinFormInstruction
                                             selectList.Add(name);
                                         }
                                     }
-                                    // If the box has more than one Button child, a second
-                                    // successful listing adds the same key again and throws. That
-                                    // exception is not caught here.
-                                    resultPoj.Add("selectItems", selectList);
+                                    // If the box has more than one Button child, a later
+                                    // successful listing replaces the earlier one.
+                                    resultPoj["selectItems"] = selectList;
                                 }
                                 SetCursorPos(x, y);
                                 mouse_event(MOUSEEVENTF_LEFTDOWN | MOUSEEVENTF_LEFTUP, x, y, 0, UIntPtr.Zero);
                             }
                         }
+                        if (!resultPoj.ContainsKey("selectItems"))
+                        {
+                            resultM.result_status = 1;
+                            resultM.result_status_reason = "指令操作对象不能识别为下拉选择框.";
+                            return resultM;
+                        }
                     }
+                }
+                else
+                {
+                    resultM.result_status = 1;
+                    resultM.result_status_reason = "元素不支持获取下拉选项";
+                    return resultM;
                 }
                 resultM.parameter_object = resultPoj;
                 resultM.result_status = 0;

@@ -54,7 +54,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 var uiaTarget = elementObject.findUIATarget();
                 var position = uiaTarget.Current.BoundingRectangle;
                 Dictionary<string, object> dic1 = new Dictionary<string, object>();
-                // relativeType 0 reports screen coordinates. With 1, left, top and the centre are
+                // relativeType 0 reports screen coordinates. With 1, the edges and the centre are
                 // taken relative to the main window's top-left corner. Any other value yields an
                 // empty winElementPosition.
                 if (relativeType == 0)
@@ -78,8 +78,8 @@ namespace ValraNia.Runner.WinFormInstruction
                     dic1.Add("height", (int)position.Height);
                     dic1.Add("left", (int)(position.X - mainPosition.X));
                     dic1.Add("top", (int)(position.Y - mainPosition.Y));
-                    dic1.Add("right", (int)position.Right);
-                    dic1.Add("bottom", (int)position.Bottom);
+                    dic1.Add("right", (int)(position.Right - mainPosition.X));
+                    dic1.Add("bottom", (int)(position.Bottom - mainPosition.Y));
                     dic1.Add("center_x", (int)(position.X - mainPosition.X) + (int)position.Width / 2);
                     dic1.Add("center_y", (int)(position.Y - mainPosition.Y) + (int)position.Height / 2);
                 }

@@ -416,17 +416,17 @@ namespace ValraNia.Runner.WinFormInstruction
         private IAccessible[] GetAccessibleChildren(IAccessible paccContainer)
         {
             //分配出一个和子元素个数相对应的内存空间 
-            IAccessible[] accEleArray = new IAccessible[paccContainer.accChildCount];
+            object[] accEleArray = new object[paccContainer.accChildCount];
             // The array is sized from accChildCount and read again here. If the count changes
             // between the two reads, unfilled slots stay null.
             IAccessible rgvarChildren = paccContainer; int iChildStart = 0; int cChildren = paccContainer.accChildCount; int pcObtained;
             object[] rgvarChildren1 = accEleArray;
 
             // The return code and pcObtained are ignored. Children that come back as plain child
-            // IDs rather than IAccessible objects may not be stored as usable objects.
+            // IDs rather than IAccessible objects, and unfilled slots, are skipped.
             AccessibleChildren(rgvarChildren, iChildStart, cChildren, rgvarChildren1, out pcObtained);
 
-            return accEleArray;
+            return accEleArray.OfType<IAccessible>().ToArray();
 
         }
 
@@ -443,8 +443,8 @@ namespace ValraNia.Runner.WinFormInstruction
             {
                 var state = acc.get_accState(0);
                 // 0x8000 is STATE_SYSTEM_INVISIBLE. An invisible element contributes no text, and
-                // its children are not visited.
-                if (Convert.ToInt32(state) == 0x00008000) return respons;
+                // its children are not visited, whatever other state bits are set.
+                if ((Convert.ToInt32(state) & 0x00008000) != 0) return respons;
             }
             catch (Exception ex)
             {

@@ -94,9 +94,9 @@ namespace ValraNia.Runner.WinFormInstruction
                 AutomationElement winform = targetTreeNodeWinObj.findMainWindow();
                 if (winform != null)
                 {
-                    // The JSON is built by concatenation, so the values are not escaped. A quote
-                    // or backslash in a window name yields a string that will not parse.
-                    respparameters.Add("winObject", "{\"Name\":\"" + targetTreeNodeWinObj.MainWindow.Name + "\",\"ClassName\":\"" + targetTreeNodeWinObj.MainWindow.ClassName + "\",\"ControlType\":\"" + targetTreeNodeWinObj.MainWindow.ControlType + "\"}");
+                    // The JSON is built as a JObject, so a quote or backslash in a window name is
+                    // escaped and the string parses again in getWinformType 0.
+                    respparameters.Add("winObject", new JObject { { "Name", targetTreeNodeWinObj.MainWindow.Name }, { "ClassName", targetTreeNodeWinObj.MainWindow.ClassName }, { "ControlType", targetTreeNodeWinObj.MainWindow.ControlType } }.ToString(Newtonsoft.Json.Formatting.None));
                     flag = true;
                 }
             }
@@ -108,7 +108,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 AutomationElement winform = AutomationElement.FromHandle(handle);
                 if (winform != null)
                 {
-                    respparameters.Add("winObject", "{\"Name\":\"" + winform.Current.Name + "\",\"ClassName\":\"" + winform.Current.ClassName + "\",\"ControlType\":\"" + winform.Current.ControlType + "\"}");
+                    respparameters.Add("winObject", new JObject { { "Name", winform.Current.Name }, { "ClassName", winform.Current.ClassName }, { "ControlType", winform.Current.ControlType.ProgrammaticName } }.ToString(Newtonsoft.Json.Formatting.None));
                     flag = true;
                 }
             }
@@ -128,7 +128,7 @@ namespace ValraNia.Runner.WinFormInstruction
                     AutomationElement winform = AutomationElement.FromHandle(winformHWND);
                     if (winform != null)
                     {
-                        respparameters.Add("winObject", "{\"Name\":\"" + winform.Current.Name + "\",\"ClassName\":\"" + winform.Current.ClassName + "\",\"ControlType\":\"" + winform.Current.ControlType + "\"}");
+                        respparameters.Add("winObject", new JObject { { "Name", winform.Current.Name }, { "ClassName", winform.Current.ClassName }, { "ControlType", winform.Current.ControlType.ProgrammaticName } }.ToString(Newtonsoft.Json.Formatting.None));
                         flag = true;
                     }
                 }
@@ -149,7 +149,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 AutomationElement winform = AutomationElement.RootElement;
                 if (winform != null)
                 {
-                    respparameters.Add("winObject", "{\"Name\":\"" + winform.Current.Name + "\",\"ClassName\":\"" + winform.Current.ClassName + "\",\"ControlType\":\"" + winform.Current.ControlType + "\"}");
+                    respparameters.Add("winObject", new JObject { { "Name", winform.Current.Name }, { "ClassName", winform.Current.ClassName }, { "ControlType", winform.Current.ControlType.ProgrammaticName } }.ToString(Newtonsoft.Json.Formatting.None));
                     flag = true;
                 }
             }

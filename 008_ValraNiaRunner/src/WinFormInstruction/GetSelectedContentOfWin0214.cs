@@ -59,19 +59,33 @@ namespace ValraNia.Runner.WinFormInstruction
             System.Threading.Thread.Sleep(100); //增加100ms延时 
             string content = string.Empty;
             // The Clipboard API requires an STA thread, so the read runs on a dedicated STA
-            // thread.
+            // thread. A clipboard that another application holds open makes the read throw;
+            // content is then null.
             Thread t1 = new Thread(() => {
-                content = Clipboard.GetText(TextDataFormat.Text);
+                try
+                {
+                    content = Clipboard.GetText(TextDataFormat.Text);
+                }
+                catch (ExternalException)
+                {
+                    content = null;
+                }
             });
             t1.SetApartmentState(ApartmentState.STA);
             t1.Start();
             int i = 0;
-            // Polls for up to about 1 second. If nothing arrives, or the clipboard is empty, an
-            // empty string is returned, still with status 0.
-            while (i < 10 && string.IsNullOrEmpty(content))
+            // Waits up to about 1 second for the read. An empty clipboard gives an empty string
+            // with status 0; a read that failed or has not finished gives status 1.
+            while (i < 10 && t1.IsAlive)
             {
                 i++;
                 Thread.Sleep(100);
+            }
+            if (!t1.Join(0) || content == null)
+            {
+                response.result_status = 1;
+                response.result_status_reason = "读取剪贴板失败";
+                return response;
             }
             dic.Add("selectContent", content);
             response.parameter_object = dic;

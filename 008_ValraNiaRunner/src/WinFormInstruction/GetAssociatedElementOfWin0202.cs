@@ -126,8 +126,8 @@ namespace ValraNia.Runner.WinFormInstruction
                         }
                         else if (subElementType == 1)
                         {
-                            // The position is 1-based. A position above the child count leaves
-                            // winObj unchanged. A position of 0 or less throws inside the indexer,
+                            // The position is 1-based. A position above the child count gives
+                            // status 1. A position of 0 or less throws inside the indexer,
                             // which becomes status 1.
                             int position = (int)parameters["subElementPosition"];
                             AutomationElementCollection elements = element.FindAll(TreeScope.Children, Condition.TrueCondition);
@@ -141,6 +141,12 @@ namespace ValraNia.Runner.WinFormInstruction
                                 uiaObj.ControlType = subEle.Current.ControlType.ProgrammaticName;
                                 winObj.UIATarget = uiaObj;
                                 winObj.Label = winObj.Label + "第" + position + "个子元素";
+                            }
+                            else
+                            {
+                                resultM.result_status = 1;
+                                resultM.result_status_reason = "获取关联元素失败";
+                                return resultM;
                             }
                             resultPoj.Add("winElementResult", winObj);
                             resultM.parameter_object = resultPoj;

@@ -56,7 +56,7 @@ namespace ValraNia.Selector
             JObject obj = JObject.Parse(json);
             JObject group = obj["group"].Value<JObject>();
             //查找应用程序
-            String xpath = String.Format("group[@name='{0}']", group["name"].Value<String>());
+            String xpath = String.Format("group[@name={0}]", XPathLiteral(group["name"].Value<String>()));
             XmlElement groupElement = (XmlElement)root.SelectSingleNode(xpath);
             //如果组为空，则新增一个组
             if (groupElement == null)
@@ -76,7 +76,7 @@ namespace ValraNia.Selector
             }
             //查找元素查找器是否存在
             String selectorName = obj["name"].Value<String>();
-            String selectorXPath = String.Format("group/selector[@name='{0}']", selectorName);
+            String selectorXPath = String.Format("group/selector[@name={0}]", XPathLiteral(selectorName));
             int n = 1;
             // The search covers selectors in every group, so names are unique across the whole
             // library, not just within one group. A taken "btn" becomes "btn2", then "btn3", and
@@ -87,7 +87,7 @@ namespace ValraNia.Selector
                 // The counter suffix is always appended to the original requested name, never to
                 // the previous candidate, so "btn" yields "btn2" and not "btn22".
                 selectorName = obj["name"].Value<String>() + n;//生成唯一的查找器名称，如果重复了就在后面加上数字
-                selectorXPath = String.Format("group/selector[@name='{0}']", selectorName);
+                selectorXPath = String.Format("group/selector[@name={0}]", XPathLiteral(selectorName));
             }
             XmlElement selectorElement = doc.CreateElement("selector");
             selectorElement.SetAttribute("name", selectorName);
@@ -192,7 +192,7 @@ namespace ValraNia.Selector
             JObject obj = JObject.Parse(json);
             JObject group = obj["group"].Value<JObject>();
             //查找应用程序
-            String xpath = String.Format("group[@name='{0}']", group["name"].Value<String>());
+            String xpath = String.Format("group[@name={0}]", XPathLiteral(group["name"].Value<String>()));
             XmlElement groupElement = (XmlElement)root.SelectSingleNode(xpath);
             //如果组为空，则新增一个组
             if (groupElement == null)
@@ -216,13 +216,13 @@ namespace ValraNia.Selector
             }
             //查找元素查找器是否存在
             String selectorName = obj["name"].Value<String>();
-            String selectorXPath = String.Format("group/selector[@name='{0}']", selectorName);
+            String selectorXPath = String.Format("group/selector[@name={0}]", XPathLiteral(selectorName));
             int n = 1;
             while (root.SelectSingleNode(selectorXPath) != null)
             {
                 n++;
                 selectorName = obj["name"].Value<String>() + n;//生成唯一的查找器名称，如果重复了就在后面加上数字
-                selectorXPath = String.Format("group/selector[@name='{0}']", selectorName);
+                selectorXPath = String.Format("group/selector[@name={0}]", XPathLiteral(selectorName));
             }
             XmlElement selectorElement = doc.CreateElement("selector");
             selectorElement.SetAttribute("name", selectorName);
@@ -271,18 +271,18 @@ namespace ValraNia.Selector
         {
             XmlDocument doc = this.LoadDoc();
             XmlElement root = doc.DocumentElement;
-            String xpath = String.Format("group/selector[@name='{0}']", nodename);
+            String xpath = String.Format("group/selector[@name={0}]", XPathLiteral(nodename));
             // The source selector must exist; if no selector has this name, nodeElement is null
             // and the GetAttribute calls below throw.
             XmlElement nodeElement = (XmlElement)root.SelectSingleNode(xpath);
             String newname = nodename + "_相似元素组";
-            String xpath2 = String.Format("group/selector[@name='{0}']", newname);
+            String xpath2 = String.Format("group/selector[@name={0}]", XPathLiteral(newname));
             int n = 1;
             while (root.SelectSingleNode(xpath2) != null)//生成唯一的查找器名称，如果重复了就在后面加上数字
             {
                 n++;
                 newname = nodename + "_相似元素组" + n;
-                xpath2 = String.Format("group/selector[@name='{0}']", newname);
+                xpath2 = String.Format("group/selector[@name={0}]", XPathLiteral(newname));
             }
             XmlElement similarElement = doc.CreateElement("selector");
             similarElement.SetAttribute("name", newname);
@@ -331,13 +331,22 @@ namespace ValraNia.Selector
         {
             XmlDocument doc = this.LoadDoc();
             XmlElement root = doc.DocumentElement;
-            String xpath = String.Format("group/selector[@name='{0}']", selectorName);
+            String xpath = String.Format("group/selector[@name={0}]", XPathLiteral(selectorName));
             //查找selector节点
             XmlElement selectorElement = (XmlElement)root.SelectSingleNode(xpath);
             // Selector names are unique library-wide by construction in the insert methods, so the
             // first match is the only one.
             selectorElement.ParentNode.RemoveChild(selectorElement);
             doc.Save(this.selectorsFile);
+        }
+        //名称作为XPath字符串字面量，名称中可以含有引号
+        private static String XPathLiteral(String value)
+        {
+            if (!value.Contains("'"))
+                return "'" + value + "'";
+            if (!value.Contains("\""))
+                return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
         //下载图片到本地
         private String downloadImageToLocal(String url)

@@ -44,6 +44,18 @@ namespace ValraNia.Tests
         }
 
         [Fact]
+        public void InsertSelector_NamesWithApostrophes()
+        {
+            ElementLib lib = NewLib();
+            string web = Web.Replace("'example.com'", "\"Bob's shop\"").Replace("'btn'", "\"Bob's btn\"");
+            Assert.Equal("Bob's btn", lib.InsertSelector(web));
+            Assert.Equal("Bob's btn2", lib.InsertSelector(web));
+            Assert.Equal(1, lib.LoadDoc().SelectNodes("repository/group").Count);
+            lib.DeleteSelector("Bob's btn");
+            Assert.Equal("Bob's btn2", Node(lib, "repository/group/selector").GetAttribute("name"));
+        }
+
+        [Fact]
         public void InsertSelectorForWin_WndKeepsProperties_OthersMoveThemToOptional_AndSimilarGroupCopiesThePath()
         {
             ElementLib lib = NewLib();

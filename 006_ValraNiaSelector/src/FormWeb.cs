@@ -72,6 +72,11 @@ namespace ValraNia.Selector
         //页面加载完成
         private void Webview_LoadingStateChanged(object sender, LoadingStateChangedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(() => Webview_LoadingStateChanged(sender, e)));
+                return;
+            }
             if (!e.IsLoading && inChooseMode)
             {
                 initRPA();
@@ -100,12 +105,17 @@ namespace ValraNia.Selector
                     param.Add("time", DateTime.Now);
                     history.Add(param);
                 }
-                this.txtUrl.Text = url;
+                this.txtUrl.Text = e.Browser.MainFrame.Url;
             }
         }
         //标题改变
         private void Webview_TitleChanged(object sender, TitleChangedEventArgs e)
         {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(() => Webview_TitleChanged(sender, e)));
+                return;
+            }
             if (!string.IsNullOrEmpty(title) && title.Equals(e.Title)) return;
             title = e.Title;
             if (inChooseMode)
@@ -184,6 +194,7 @@ namespace ValraNia.Selector
                 {
                     tagType = (int)webview.Tag;
                 }
+                if (webview != null) webview.Dispose();
                 webview = new ChromiumWebBrowser(url);
                 jsEvent = new JSEvent(this);
                 webview.JavascriptObjectRepository.Register("winForm", jsEvent);
@@ -376,7 +387,7 @@ namespace ValraNia.Selector
                 string last = record[record.Count - 1].ToString();
                 last = last.Replace("https", "http").TrimEnd('/');
                 string newHost = url.Replace("https", "http").TrimEnd('/');
-                if (last.Contains(newHost)) bad = false;
+                if (last.Equals(newHost)) bad = false;
             }
             return bad;
         }
@@ -422,7 +433,7 @@ namespace ValraNia.Selector
                 panel.BackColor = Color.FromArgb(244, 244, 244);
                 panelHistory.Controls.Add(panel);
                 Label label1 = new Label();
-                label1.Text = ht["title"].ToString();
+                label1.Text = Convert.ToString(ht["title"]);
                 label1.AutoSize = true;
                 label1.Left = 5;
                 label1.Top = 5;
@@ -501,8 +512,8 @@ namespace ValraNia.Selector
                 int i = record.Count - 1 + index;
                 if (i >= 0)
                 {
-                    webview.LoadUrlAsync(record[i].ToString());
-                    txtUrl.Text = record[i].ToString();
+                    webview.LoadUrlAsync(((Hashtable)history[i])["url"].ToString());
+                    txtUrl.Text = ((Hashtable)history[i])["url"].ToString();
                     BtnClose_Click(this, null);
                     webview.Focus();
                 }
@@ -534,8 +545,8 @@ namespace ValraNia.Selector
                 int i = record.Count - 1 + index;
                 if (i >= 0 && i <= (record.Count - 1))
                 {
-                    webview.LoadUrlAsync(record[i].ToString());
-                    txtUrl.Text = record[i].ToString();
+                    webview.LoadUrlAsync(((Hashtable)history[i])["url"].ToString());
+                    txtUrl.Text = ((Hashtable)history[i])["url"].ToString();
                     BtnClose_Click(this, null);
                     webview.Focus();
                 }

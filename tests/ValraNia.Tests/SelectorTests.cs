@@ -1,11 +1,16 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml;
+using CefSharp;
+using CefSharp.WinForms;
 using ValraNia.Selector;
 using Xunit;
 
 namespace ValraNia.Tests
 {
+    [Collection("Global")]
     public class SelectorTests
     {
         const string Web = "{'group':{'name':'example.com','type':'Web','processName':'chrome','icon':''},'name':'btn','type':'web','winTitle':'T','screenshot':'s.png','xpath':'/html[1]/body[1]/button[2]',"
@@ -97,6 +102,35 @@ namespace ValraNia.Tests
             lib.DeleteGroup(id);
             Assert.Null(Node(lib, "repository/group[@id='" + id + "']"));
             Assert.Equal(1, lib.LoadDoc().SelectNodes("repository/group").Count);
+        }
+
+        [Fact]
+        public void FormWeb_ShowsTheLoadedAddress_AndGoesToItsParentPage()
+        {
+            using (FormWeb form = new FormWeb(IntPtr.Zero, "https://example.com/a/b"))
+            {
+                form.Show();
+                for (int i = 0; i < 10; i++) Application.DoEvents(); // the browser's load events
+                Assert.Equal("https://example.com/a/b", form.currentUrl());
+
+                ChromiumWebBrowser first = form.webview;
+                form.navigateTo("https://example.com/a/b/");
+                Assert.Same(first, form.webview);
+                form.navigateTo("https://example.com/a");
+                Assert.Equal("https://example.com/a", form.webview.Address);
+                Assert.True(first.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void FormWeb_History_OfAPageLoadedBeforeItsTitle()
+        {
+            using (FormWeb form = new FormWeb(IntPtr.Zero, "http://example.com/"))
+            {
+                typeof(FormWeb).GetMethod("Webview_LoadingStateChanged", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { form.webview, new LoadingStateChangedEventArgs(form.webview.GetBrowser(), false, false, false) });
+                form.showHistory();
+            }
         }
     }
 }

@@ -338,12 +338,12 @@ namespace ValraNia.Selector
         private Accessibility.IAccessible[] GetAccessibleChildren(Accessibility.IAccessible paccContainer)
         {
             // The array is sized from accChildCount, and AccessibleChildren fills it starting at
-            // child 0. Entries may be VARIANT child IDs rather than IAccessible objects; the
-            // actual count obtained in i is discarded.
-            var accChildren = new Accessibility.IAccessible[paccContainer.accChildCount];
+            // child 0. Entries may be VARIANT child IDs rather than IAccessible objects; those
+            // keep their place as null. The actual count obtained in i is discarded.
+            var accChildren = new object[paccContainer.accChildCount];
             int i;
             AccessibleChildren(paccContainer, 0, paccContainer.accChildCount, accChildren, out i);
-            return accChildren;
+            return accChildren.Select(c => c as Accessibility.IAccessible).ToArray();
         }
 
         /// <summary>
@@ -701,13 +701,15 @@ namespace ValraNia.Selector
                             var child_index_str = child.Substring(child.IndexOf("[") + 1);
                             child_index_str = child_index_str.Substring(0, child_index_str.Length - 1);
                             var children = GetAccessibleChildren(_accTarget);
-                            // A child missing from the path returns null, but _accTarget has
-                            // already been moved partway down the path and is cached. The next
-                            // call returns that intermediate node.
+                            // A child missing from the path returns null and clears the node
+                            // reached partway down the path, so the next call walks it again.
                             if (Convert.ToInt32(child_index_str) < children.Length)
                                 _accTarget = children[Convert.ToInt32(child_index_str)];
                             else
+                            {
+                                _accTarget = null;
                                 return null;
+                            }
                         }
                     }
                 }
@@ -886,12 +888,13 @@ namespace ValraNia.Selector
             try
             {
                 // Only a minimized window is restored to Normal. Otherwise the current state is
-                // set again, which does not by itself bring the window to the front. InvokePattern
+                // set again, and SetForegroundWindow brings the window to the front. InvokePattern
                 // is tried when there is no WindowPattern, and failures are swallowed.
                 WindowPattern patt = (WindowPattern)mainWindow.GetCurrentPattern(WindowPattern.Pattern);
                 WindowVisualState visual = patt.Current.WindowVisualState;
                 if (visual == WindowVisualState.Minimized) visual = WindowVisualState.Normal;
                 patt.SetWindowVisualState(visual);
+                SetForegroundWindow((IntPtr)mainWindow.Current.NativeWindowHandle);
             }
             catch (Exception)
             {

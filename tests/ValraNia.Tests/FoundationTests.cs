@@ -1,9 +1,11 @@
+using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using ValraNia.Controller;
 using ValraNia.Models;
+using ValraNia.Utils.Utils;
 using Xunit;
 
 namespace ValraNia.Tests
@@ -51,6 +53,30 @@ namespace ValraNia.Tests
             Assert.Equal("10000", result.code);
             Assert.Null(result.data);
             Assert.False(string.IsNullOrEmpty(result.message));
+        }
+
+        [Fact]
+        public void ZipUtil_UnZip_WritesAnEntryWhoseSizesFollowItsData()
+        {
+            // Written to a stream that can't seek, the entry's sizes follow its data in a descriptor.
+            string dir = TestEnv.TempDir();
+            byte[] content = Encoding.ASCII.GetBytes(new string('x', 100000) + "end");
+            NoSeekStream zip = new NoSeekStream();
+            using (ZipOutputStream zs = new ZipOutputStream(zip))
+            {
+                zs.PutNextEntry(new ZipEntry("sub/big.txt"));
+                zs.Write(content, 0, content.Length);
+            }
+            File.WriteAllBytes(Path.Combine(dir, "a.zip"), zip.ToArray());
+
+            ZipUtil.UnZip(Path.Combine(dir, "a.zip"));
+
+            Assert.Equal(content, File.ReadAllBytes(Path.Combine(dir, "sub", "big.txt")));
+        }
+
+        private class NoSeekStream : MemoryStream
+        {
+            public override bool CanSeek { get { return false; } }
         }
     }
 }

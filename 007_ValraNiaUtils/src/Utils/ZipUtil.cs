@@ -32,11 +32,9 @@ namespace ValraNia.Utils.Utils
                         if (!finfo.Directory.Exists)
                             finfo.Directory.Create();
                         FileStream streamWriter = finfo.Create();
-                        // The buffer is sized from the current entry's length as reported by the
-                        // stream, and is read with a single Read call.
-                        byte[] data = new byte[s.Length];
-                        s.Read(data, 0, data.Length);
-                        streamWriter.Write(data, 0, data.Length);
+                        // The entry is copied until its end, so an entry whose sizes follow its
+                        // data in a descriptor is written whole as well.
+                        s.CopyTo(streamWriter);
                         streamWriter.Close();
                     }
                     else if (theEntry.IsDirectory)

@@ -77,6 +77,9 @@ namespace ValraNia.ChromeBridge
 
         private string inputMsg = string.Empty;
 
+        // 启动时接收消息的线程已在等待管道客户端连接
+        private bool isWaitingClient = true;
+
         public MessageInAndOut()
         {
         }
@@ -127,6 +130,7 @@ namespace ValraNia.ChromeBridge
             serverStream = new NamedPipeServerStream(pipeName, PipeDirection.InOut, 10, PipeTransmissionMode.Message,
                                                        PipeOptions.None, 1048576, 1048576);
             serverStream.WaitForConnection();
+            isWaitingClient = false;
 
             ChromeBridgeLog.WriteInfoLog("等待消息......");
 
@@ -157,13 +161,20 @@ namespace ValraNia.ChromeBridge
             while (true)
             {
                 // 接收ChromeExtension输入的消息
-                inputMsg = OpenStandardStreamIn();
+                string msg = OpenStandardStreamIn();
 
                 // 如果接收到ChromeExtension输入的消息，写到日志
-                if (!String.IsNullOrWhiteSpace(inputMsg))
+                if (!String.IsNullOrWhiteSpace(msg))
                 {
-                    ChromeBridgeLog.WriteInfoLog("ChromeBridgeApp接收ChromeExtension输入消息:" + inputMsg);
+                    ChromeBridgeLog.WriteInfoLog("ChromeBridgeApp接收ChromeExtension输入消息:" + msg);
                 }
+
+                // 上一条消息写到管道之前不覆盖它，后来的消息留在标准输入里等待
+                while (!String.IsNullOrWhiteSpace(inputMsg))
+                {
+                    Thread.Sleep(10);
+                }
+                inputMsg = msg;
             }
         }
 
@@ -202,11 +213,20 @@ namespace ValraNia.ChromeBridge
                             serverStream.Disconnect();
                             serverStream.Close();
                         }
+                        else
+                        {
+                            ChromeBridgeLog.WriteInfoLog("没有管道客户端连接，消息未转发:" + inputMsg);
+                        }
                             
 
                         inputMsg = string.Empty;
                     }
-                    ReceiveMessageFromClient();
+                    // 仍有管道在等待客户端连接时不再创建第二个
+                    if (!isWaitingClient)
+                    {
+                        isWaitingClient = true;
+                        ReceiveMessageFromClient();
+                    }
                 }
 
             }

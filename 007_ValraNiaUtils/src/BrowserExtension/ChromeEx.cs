@@ -23,13 +23,14 @@ namespace ValraNia.Utils.BrowserExtension
             {
                 // Creates the Extensions key if it is missing, so this check can write to the
                 // registry.
-                var googleExtKey = OpenOrCreateSubRegistryKey(registryKey, @"SOFTWARE\Google\Chrome\Extensions");
-
-                foreach (var subKeyItem in googleExtKey.GetSubKeyNames())
+                using (var googleExtKey = OpenOrCreateSubRegistryKey(registryKey, @"SOFTWARE\Google\Chrome\Extensions"))
                 {
-                    if (subKeyItem.Equals(crxId))
+                    foreach (var subKeyItem in googleExtKey.GetSubKeyNames())
                     {
-                        return true;
+                        if (subKeyItem.Equals(crxId))
+                        {
+                            return true;
+                        }
                     }
                 }
             }
@@ -76,9 +77,8 @@ namespace ValraNia.Utils.BrowserExtension
             if (File.Exists(jsonFileName))
             {
                 var jsonFile = (JObject)JsonConvert.DeserializeObject(File.ReadAllText(jsonFileName, Encoding.UTF8));
-                // If the "extensions" property is absent, this indexing throws before the null
-                // check can help.
-                if (jsonFile["extensions"]["external_uninstalls"] != null)
+                // A profile without an "extensions" property has no external uninstalls either.
+                if (jsonFile["extensions"]?["external_uninstalls"] != null)
                 {
                     var externalUninstallLst = jsonFile["extensions"]["external_uninstalls"].Children().ToList();
                     foreach (var extItem in externalUninstallLst)

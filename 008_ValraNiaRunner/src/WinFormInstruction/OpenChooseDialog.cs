@@ -49,6 +49,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 openChooseDialog.ShowDialog();
                 chooseOption.value = openChooseDialog.selectedString;
                 chooseOption.pressed_button = openChooseDialog.selectedButtonName;
+                openChooseDialog.Dispose();
             }
             else if (dialogType == 1)
             {
@@ -57,6 +58,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 openChooseDialog.ShowDialog();
                 chooseOption.value = openChooseDialog.selectedString;
                 chooseOption.pressed_button = openChooseDialog.selectedButtonName;
+                openChooseDialog.Dispose();
             }
             return chooseOption;
         }

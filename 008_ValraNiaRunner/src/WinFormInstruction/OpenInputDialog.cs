@@ -40,6 +40,7 @@ namespace ValraNia.Runner.WinFormInstruction
             DialogReturnObject result = new DialogReturnObject();
             result.pressed_button = inputFrm.buttonName;
             result.value = inputFrm.retString;
+            inputFrm.Dispose();
             return result;
 
 

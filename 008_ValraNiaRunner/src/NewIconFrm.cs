@@ -32,7 +32,7 @@ namespace ValraNia.Runner
         {
             // Flush with the right edge of the primary screen's working area, which leaves the
             // icon over the spot where the panel was.
-            int pleft = Screen.PrimaryScreen.WorkingArea.Size.Width - this.Width;
+            int pleft = Screen.PrimaryScreen.WorkingArea.Right - this.Width;
             Point point = new Point(pleft, height);
             this.PointToScreen(point);
             this.Location = point;

@@ -106,8 +106,8 @@ namespace ValraNia.Runner
         {
             // Bottom-right of the primary working area with a 5px margin. For example, a 1920x1040
             // working area and a 280x260 form give (1635, 775).
-            int pleft = Screen.PrimaryScreen.WorkingArea.Size.Width - this.Width - 5;
-            int ptop = Screen.PrimaryScreen.WorkingArea.Size.Height - this.Height - 5;
+            int pleft = Screen.PrimaryScreen.WorkingArea.Right - this.Width - 5;
+            int ptop = Screen.PrimaryScreen.WorkingArea.Bottom - this.Height - 5;
             Point point = new Point(pleft, ptop);
             this.PointToScreen(point);
             this.Location = point;
@@ -146,10 +146,13 @@ namespace ValraNia.Runner
         private void SetFormRoundRectRgn(Form form, int rgnRadius)
         {
             // The region is one pixel larger than the form so the right and bottom edges are not
-            // clipped. The handle is deleted straight after SetWindowRgn.
+            // clipped. Once SetWindowRgn succeeds the system owns the handle, so it is deleted only
+            // when SetWindowRgn fails.
             int ptr = Win32Helper.CreateRoundRectRgn(0, 0, form.Width + 1, form.Height + 1, rgnRadius, rgnRadius);// 传窗体的长和宽
-            Win32Helper.SetWindowRgn(form.Handle, ptr, true);
-            Win32Helper.DeleteObject(ptr);
+            if (Win32Helper.SetWindowRgn(form.Handle, ptr, true) == 0)
+            {
+                Win32Helper.DeleteObject(ptr);
+            }
         }
         private void InitTimer()
         {
@@ -225,8 +228,8 @@ namespace ValraNia.Runner
                     if (this.FlowName != string.Empty)
                     {
                         // "main" is shown as the main flow. Any other name is shown as the
-                        // sub-flow label followed by its last character, so "sub3" becomes 子流程3
-                        // and "sub12" becomes 子流程2.
+                        // sub-flow label followed by its trailing digits, so "sub3" becomes 子流程3
+                        // and "sub12" becomes 子流程12.
                         string flowNameText = "主流程";
                         if (this.FlowName == "main")
                         {
@@ -234,7 +237,7 @@ namespace ValraNia.Runner
                         }
                         else
                         {
-                            flowNameText = "子流程" + this.FlowName.Substring(this.FlowName.Length - 1, 1);
+                            flowNameText = "子流程" + this.FlowName.Substring(this.FlowName.TrimEnd("0123456789".ToCharArray()).Length);
                         }
                         lblFlowName.BeginInvoke(new Action(() =>
                         {

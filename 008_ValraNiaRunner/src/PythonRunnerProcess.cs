@@ -123,6 +123,8 @@ namespace ValraNia.Runner
             if (_runType == "0")
             {
                 debugType = _debugType;
+                // A debug run takes the app's inputs, not those of an earlier task run.
+                currentTaskInfo = null;
             }
             else if (_runType == "1")
             {
@@ -165,6 +167,9 @@ namespace ValraNia.Runner
             pyProcess.ErrorDataReceived += new DataReceivedEventHandler(PyProcess_ErrorDataReceived);
             pyProcess.Exited += new EventHandler(PyProcess_Exited);
             pyProcess.BeginOutputReadLine();
+            // The error stream is read too, so warnings or tracebacks cannot fill its pipe and
+            // block the interpreter.
+            pyProcess.BeginErrorReadLine();
             if (runType == "0")
             {
                 // In debug mode the writer is wrapped by DebugModel, and all later pdb commands go
@@ -869,9 +874,11 @@ namespace ValraNia.Runner
             try
             {
                 // The stored id is used rather than pyProcess, because pyProcess is replaced when
-                // a run ends; if no such process exists the exception is only logged.
+                // a run ends; if no such process exists the exception is only logged. After a run
+                // has ended (isProcessStoping still set) the id is the fresh interpreter's, which
+                // is left waiting for the next run.
                 var process = Process.GetProcessById(pyProcessId);
-                if (!process.HasExited)
+                if (!process.HasExited && !isProcessStoping)
                 {
                     // The process is killed before the end handling. In a normal run the lines it
                     // wrote before are handled before the stop is recorded: one handled after

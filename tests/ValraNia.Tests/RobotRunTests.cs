@@ -207,6 +207,20 @@ namespace ValraNia.Tests
         }
 
         [Fact]
+        public void InterpreterWritingMuchToItsErrorStream_RunsToItsEnd()
+        {
+            TestEnv.TopUp(server);
+            // Python's own import trace (over 64 KB) on stderr, from the interpreter started after the first run.
+            ((ProcessStartInfo)typeof(PythonRunnerProcess).GetField("startInfo", Any).GetValue(runner)).EnvironmentVariables["PYTHONVERBOSE"] = "2";
+            for (int run = 1; run <= 2; run++)
+            {
+                Queue("app-greeting-001");
+                Assert.True(Until(() => Ended(run)));
+            }
+            Assert.Contains(runner.OutStringList, l => l.Contains("\"processEnd\""));
+        }
+
+        [Fact]
         public void StopButton_AndThePagesStop_EndTheRunningRobot()
         {
             TestEnv.TopUp(server);
@@ -234,6 +248,21 @@ namespace ValraNia.Tests
             Assert.Equal("10004", new FeeController(server.BaseUrl).EndPay("app-wait", account.data.token).code); // released, nothing held
             Assert.Equal(new[] { "0", "0" }, Logs.Select(l => l.status)); // each run's log ends with the stop
             Assert.All(Logs, l => Assert.Equal("取消运行", Details(l.id).Last().content));
+        }
+
+        [Fact]
+        public void PagesStop_AfterTheRunEnded_LeavesTheNextRunToStartAndEnd()
+        {
+            TestEnv.TopUp(server);
+            Queue("app-greeting-001");
+            Assert.True(Until(() => Ended(1)));
+            Process idle = Interpreter();
+            TestEnv.Send(page, MessageType.WM_CODE_STOPEXECUTE, new MsgParams { id = "s1" });
+            Assert.False(idle.WaitForExit(1000));
+            Queue("app-greeting-001");
+            Assert.True(Until(() => Ended(2)));
+            Assert.Contains(runner.OutStringList, l => l.Contains("\"processEnd\""));
+            Assert.Equal(new[] { "2", "2" }, Logs.Select(l => l.status)); // no stop logged between the runs
         }
     }
 }

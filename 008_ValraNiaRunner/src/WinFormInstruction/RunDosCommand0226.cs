@@ -51,16 +51,19 @@ namespace ValraNia.Runner.WinFormInstruction
             process.Start();
             process.StandardInput.WriteLine(dosCommand);
             process.StandardInput.WriteLine("exit");
-            // Only standard output is read, and reading it to the end blocks until cmd exits. If a
-            // command waits for more input, this call never returns.
+            // Standard error is read alongside standard output, so neither pipe can fill and block
+            // cmd; reading to the end blocks until cmd exits. If a command waits for more input,
+            // this call never returns.
+            var errorTask = process.StandardError.ReadToEndAsync();
             string outputInfo = process.StandardOutput.ReadToEnd();
+            string errInfo = errorTask.Result;
+            process.WaitForExit();
+            int exitCode = process.ExitCode;
             process.Close();
-            // The exit code is always 0 and the error text always empty; stderr is redirected but
-            // never read.
             Dictionary<string, Object> parameter_object = new Dictionary<string, object> {
-                    { "exitCode", 0},
+                    { "exitCode", exitCode},
                     {"outputInfo",outputInfo },
-                    {"errInfo" ,string.Empty }
+                    {"errInfo" ,errInfo }
                 };
             response.parameter_object = parameter_object;
             response.result_status = 0;

@@ -57,26 +57,43 @@ namespace ValraNia.Tests
         }
 
         // The command finds processes by "<name>.exe": a copy of the program gets a name of its own.
-        static JObject RunOrOpen(string program, object parameters, out string name)
+        static JObject RunOrOpen(string program, object parameters, out string name, string extension = ".exe")
         {
             name = "robot-" + Guid.NewGuid().ToString("N");
             JObject p = JObject.FromObject(parameters);
             p["windowFormat"] = p["isAdmin"] = 0;
-            File.Copy(program, (string)(p["pathOrCommand"] = Path.Combine(TestEnv.TempDir(), name + ".exe")));
+            File.Copy(program, (string)(p["pathOrCommand"] = Path.Combine(TestEnv.TempDir(), name + extension)));
             return Send("runOrOpen", p, (r, _) => new RunOrOpen0227(r).Execute());
+        }
+
+        // A C program built from its main's body.
+        static string Program(string main)
+        {
+            string file = Path.Combine(TestEnv.TempDir(), "program");
+            using (Process gcc = Process.Start(new ProcessStartInfo("gcc", "-x c -o " + file + " -") { UseShellExecute = false, RedirectStandardInput = true }))
+            {
+                gcc.StandardInput.Write("#include <unistd.h>\nint main(void) { " + main + " }\n");
+                gcc.StandardInput.Close();
+                gcc.WaitForExit();
+            }
+            return file;
+        }
+
+        // The reply, or null when the command hasn't answered within 20 s (its program is then ended).
+        static JObject RunOrOpenWithin(string program, object parameters, string extension = ".exe")
+        {
+            string name = null;
+            var call = System.Threading.Tasks.Task.Run(() => RunOrOpen(program, parameters, out name, extension));
+            if (call.Wait(20000)) return call.Result;
+            foreach (Process p in Process.GetProcessesByName(name)) p.Kill();
+            return null;
         }
 
         [Fact]
         public void RunOrOpen_StartsTheProgram_ReturnsItsProcessId()
         {
-            // A program that only waits, whatever becomes of its redirected input and output.
-            string sleeper = Path.Combine(TestEnv.TempDir(), "sleeper");
-            using (Process gcc = Process.Start(new ProcessStartInfo("gcc", "-x c -o " + sleeper + " -") { UseShellExecute = false, RedirectStandardInput = true }))
-            {
-                gcc.StandardInput.Write("#include <unistd.h>\nint main(void) { for (;;) pause(); }\n");
-                gcc.StandardInput.Close();
-                gcc.WaitForExit();
-            }
+            // A program that only waits, whatever becomes of its input and output.
+            string sleeper = Program("for (;;) pause();");
             JObject reply = RunOrOpen(sleeper, new { afterRun = 0 }, out string name);
             var started = Process.GetProcessesByName(name).Single();
             started.Kill();
@@ -89,6 +106,23 @@ namespace ValraNia.Tests
             // Element commands reach UI Automation (Windows only) first; this not-found branch doesn't.
             JObject reply = RunOrOpen("/bin/true", new { afterRun = 1, waitingTimeoutFlag = 1, waitingTimeout = 1 }, out _);
             Assert.Equal((1, "超时"), (reply.Value<int>("result_status"), reply.Value<string>("result_status_reason")));
+        }
+
+        [Fact]
+        public void RunOrOpen_WaitingWithoutLimit_EndsForAPathWithoutExe_AndForAProgramThatHasExited()
+        {
+            JObject found = RunOrOpenWithin(Program("for (;;) pause();"), new { afterRun = 1, waitingTimeoutFlag = 0 }, "");
+            Assert.Equal(0, found?.Value<int>("result_status"));
+            Process.GetProcessById(found["parameter_object"]["processInfo"].Value<int>("pid")).Kill();
+            JObject ended = RunOrOpenWithin("/bin/true", new { afterRun = 1, waitingTimeoutFlag = 0 });
+            Assert.Equal(1, ended?.Value<int>("result_status"));
+        }
+
+        [Fact]
+        public void RunOrOpen_WaitingForTheExit_EndsWhenAProgramWritingMuchOutputEnds()
+        {
+            JObject reply = RunOrOpenWithin(Program("static char text[200000]; return write(1, text, sizeof text) < 0;"), new { afterRun = 2 });
+            Assert.Equal(0, reply?.Value<int>("result_status"));
         }
 
         [Fact]

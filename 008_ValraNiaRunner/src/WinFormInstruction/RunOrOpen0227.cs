@@ -24,6 +24,7 @@ namespace ValraNia.Runner.WinFormInstruction
             response.request_serial_no = request.request_serial_no;
             response.result_serial_no = Guid.NewGuid().ToString();
             string pathOrCommand = parameters["pathOrCommand"].Value<string>();
+            string processName = System.IO.Path.GetFileNameWithoutExtension(pathOrCommand);
             int afterRun = parameters["afterRun"].Value<int>();
             int windowFormat = parameters["windowFormat"].Value<int>();
             int isAdmin = parameters["isAdmin"].Value<int>();
@@ -38,9 +39,11 @@ namespace ValraNia.Runner.WinFormInstruction
             // no effect here, and documents or URLs cannot be opened this way.
             process.StartInfo.FileName = pathOrCommand;
             process.StartInfo.UseShellExecute = false;
-            process.StartInfo.RedirectStandardError = true;
-            process.StartInfo.RedirectStandardInput = true;
-            process.StartInfo.RedirectStandardOutput = true;
+            // The program's streams are not redirected: nothing here reads or writes them, and a
+            // full pipe would block a program that writes much output.
+            process.StartInfo.RedirectStandardError = false;
+            process.StartInfo.RedirectStandardInput = false;
+            process.StartInfo.RedirectStandardOutput = false;
             //windowFormat 窗口格式： 0：正常  1:最小化 2：最大化
             if (windowFormat == 0)
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
@@ -59,10 +62,10 @@ namespace ValraNia.Runner.WinFormInstruction
                 Process[] ps_all = Process.GetProcesses();
                 foreach (Process p in ps_all)
                 {
-                    // Processes are matched by name against the end of the path, not through the
-                    // Process just started, so another running instance with the same exe name may
-                    // be picked. A path without .exe never matches.
-                    if (pathOrCommand.EndsWith(p.ProcessName + ".exe"))
+                    // Processes are matched by the program's file name in any letter case, with or
+                    // without .exe, not through the Process just started, so another running
+                    // instance with the same exe name may be picked.
+                    if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                     {
                         processInfo.Add("pid", p.Id);
                         processInfo.Add("mainWindowHandle", p.MainWindowHandle);
@@ -76,17 +79,17 @@ namespace ValraNia.Runner.WinFormInstruction
             {
                 Process process_for_process = null;
                 // Mode 1 waits for a matching process: with flag 0 it retries every 2.5 seconds
-                // with no limit, and with flag 1 it tries about once a second up to
-                // waitingTimeout+1 times.
+                // while the started program runs, and with flag 1 it tries about once a second up
+                // to waitingTimeout+1 times.
                 int waitingTimeoutFlag = parameters["waitingTimeoutFlag"].Value<int>();
                 if (waitingTimeoutFlag == 0)
                 {
-                    while (process_for_process == null)
+                    while (process_for_process == null && !process.HasExited)
                     {
                         Process[] ps_all = Process.GetProcesses();
                         foreach (Process p in ps_all)
                         {
-                            if (pathOrCommand.EndsWith(p.ProcessName + ".exe"))
+                            if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                             {
                                 process_for_process = p;
                                 break;
@@ -96,6 +99,13 @@ namespace ValraNia.Runner.WinFormInstruction
                         {
                             Thread.Sleep(2500);
                         }
+                    }
+                    // The started program has ended with no matching process left to report.
+                    if (process_for_process == null)
+                    {
+                        response.result_status = 1;
+                        response.result_status_reason = "进程已退出";
+                        return response;
                     }
                 }
                 else if (waitingTimeoutFlag == 1)
@@ -107,7 +117,7 @@ namespace ValraNia.Runner.WinFormInstruction
                         Process[] ps_all = Process.GetProcesses();
                         foreach (Process p in ps_all)
                         {
-                            if (pathOrCommand.EndsWith(p.ProcessName + ".exe"))
+                            if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                             {
                                 process_for_process = p;
                                 break;
@@ -142,7 +152,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 Process[] ps_all = Process.GetProcesses();
                 foreach (Process p in ps_all)
                 {
-                    if (pathOrCommand.EndsWith(p.ProcessName + ".exe"))
+                    if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                     {
                         process_for_process = p;
                         break;
@@ -160,7 +170,7 @@ namespace ValraNia.Runner.WinFormInstruction
                     Process[] ps = Process.GetProcesses();
                     foreach (Process p in ps)
                     {
-                        if (pathOrCommand.EndsWith(p.ProcessName + ".exe"))
+                        if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                         {
                             process_for_process = p;
                             break;

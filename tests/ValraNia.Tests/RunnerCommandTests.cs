@@ -53,6 +53,7 @@ namespace ValraNia.Tests
             string Folder(string name) => Send("getSystemFolder", new { systemFolderName = name }, (r, p) =>
                 new GetSystemFolder(p.FromJson<GetFolderPathRequestParameter>().systemFolderName).GetBotResponseModel(r.command, r.version, r.request_serial_no))["parameter_object"].Value<string>("resultFolderPath");
             Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), Folder("桌面"));
+            Assert.Equal(Path.GetTempPath(), Folder("临时"));
             Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + @"\Downloads\", Folder("下载"));
         }
 

@@ -27,10 +27,9 @@ namespace ValraNia.Runner.WinFormInstruction
             string path = string.Empty;
             switch (systemFolderName)
             {
-                // "temp" is appended under the Documents folder, which is not the system temp
-                // directory. The returned path has a trailing backslash.
+                // The system temp directory; the returned path has a trailing backslash.
                 case "临时":
-                    path = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\temp\";
+                    path = System.IO.Path.GetTempPath();
                     break;
                 case "桌面":
                     path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);

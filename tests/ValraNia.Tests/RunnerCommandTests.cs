@@ -11,6 +11,7 @@ using ValraNia.Models;
 using ValraNia.Models.WindowsFormModels.GetSystemFolder;
 using ValraNia.Models.WindowsFormModels.OpenChooseDialog;
 using ValraNia.Models.WindowsFormModels.OpenInputDialog;
+using ValraNia.Models.WindowsFormModels.OpenSelectFileDialog;
 using ValraNia.Runner.WinFormInstruction;
 using ValraNia.StubServer;
 using ValraNia.Utils.Extensions;
@@ -188,6 +189,27 @@ namespace ValraNia.Tests
             Assert.Equal(("确定", "乙"), Choose(0, 0, f => { f.Controls.OfType<ComboBox>().Single().SelectedItem = "乙"; f.AcceptButton.PerformClick(); }));
             // Several items: the first is ticked at the start, the third here.
             Assert.Equal(("确定", "甲;丙"), Choose(1, 1, f => { f.Controls.OfType<DataGridView>().Single().Rows[2].Cells[0].Value = true; f.AcceptButton.PerformClick(); }));
+        }
+
+        [Fact]
+        public void SelectFileDialog_WithMultiSelect_ReturnsEveryPickedFile()
+        {
+            string dir = TestEnv.TempDir(), a = Path.Combine(dir, "a.txt"), b = Path.Combine(dir, "b.txt");
+            File.WriteAllText(a, "a");
+            File.WriteAllText(b, "b");
+            // Mono's file dialog takes several quoted names typed into its file name box.
+            var picked = Answering(f =>
+            {
+                ComboBox Names(Control c) => c.Controls.Cast<Control>().Select(Names).FirstOrDefault(n => n != null)
+                    ?? (c is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDown ? box : null);
+                Names(f).Text = "\"a.txt\" \"b.txt\"";
+                f.AcceptButton.PerformClick();
+            }, () => Send("openSelectFileDialog", new { title = "对话框", fileType = 0, multiSelect = 1, checkFileExist = 1, defaultPath = dir }, (r, p) =>
+            {
+                var q = p.FromJson<SelectFileDialogRequestParameter>();
+                return new OpenSelectFileDialog(q.title, q.fileType, q.multiSelect, q.checkFileExist, q.defaultPath, action => action()).GetBotResponseModel(r.command, r.version, r.request_serial_no);
+            }));
+            Assert.Equal(("确定", a + ";" + b), picked);
         }
     }
 }

@@ -79,14 +79,14 @@ namespace ValraNia.Runner.WinFormInstruction
                 if (!string.IsNullOrWhiteSpace(initDirectory)) {
                     openFileDialog.InitialDirectory = initDirectory;
                 }
-                // Even with Multiselect on, only FileName is returned, which is the first selected
-                // file.
+                // Every selected file is returned, joined by ";" as the choose dialog joins its
+                // items; a single pick is its file name alone.
                 DialogResult result = openFileDialog.ShowDialog();
                 if (result == DialogResult.OK)
                 {
                     select_folder_dialog = new DialogReturnObject();
                     select_folder_dialog.pressed_button = "确定";
-                    select_folder_dialog.value = openFileDialog.FileName;
+                    select_folder_dialog.value = string.Join(";", openFileDialog.FileNames);
                 }
                 else {
                     select_folder_dialog = new DialogReturnObject();

@@ -124,10 +124,14 @@ namespace ValraNia.Runner.NamedPipe
                         
                         if(isFirstMsg) //第一次点击时进行Chrome扩展校验
                         {
-                            // Loops with no limit: as long as no "chrome" process exists, Chrome
-                            // is launched again every second.
+                            // As long as no "chrome" process exists, Chrome is launched again every
+                            // second; if it cannot be launched the run stops and this client gets no
+                            // reply.
                             while (!IsChromeOn()) {
-                                OpenBrowser();
+                                if (!OpenBrowser()) {
+                                    StopEvent("Chrome浏览器未找到");
+                                    return;
+                                }
                                 System.Threading.Thread.Sleep(1000);
                             }
                             string crxId = System.Configuration.ConfigurationManager.AppSettings["CrxId"].ToString();
@@ -251,10 +255,15 @@ namespace ValraNia.Runner.NamedPipe
 
             char[] charBuffer = new char[0x100000];
             Decoder decoder = UTF8Encoding.UTF8.GetDecoder();
-            // A single Read is done; a reply longer than one read of up to 1 MB gets cut off.
-            int bufferLength = _streamWriter.Read(totalSize, 0, totalSize.Length);
-            int length = decoder.GetChars(totalSize, 0, bufferLength, charBuffer, 0);
-            str += new string(charBuffer, 0, length);
+            // The reply is read in message mode until the whole message has arrived, as the read
+            // loop above does.
+            _streamWriter.ReadMode = PipeTransmissionMode.Message;
+            do
+            {
+                int bufferLength = _streamWriter.Read(totalSize, 0, totalSize.Length);
+                int length = decoder.GetChars(totalSize, 0, bufferLength, charBuffer, 0);
+                str += new string(charBuffer, 0, length);
+            } while (_streamWriter.IsConnected && !_streamWriter.IsMessageComplete);
             _streamWriter.Close();
             _streamWriter.Dispose();
             return str;
@@ -291,7 +300,7 @@ namespace ValraNia.Runner.NamedPipe
         /// <summary>
         /// 打开浏览器
         /// </summary>
-        private void OpenBrowser()
+        private bool OpenBrowser()
         {
             try
             {
@@ -299,6 +308,7 @@ namespace ValraNia.Runner.NamedPipe
                 if (!File.Exists(chromeExePath)) 
                 {
                     System.Windows.Forms.MessageBox.Show(chromeExePath + "不存在", "打开Chrome异常", System.Windows.Forms.MessageBoxButtons.OK);
+                    return false;
                 }
 
                 Process.Start(chromeExePath);
@@ -306,8 +316,9 @@ namespace ValraNia.Runner.NamedPipe
             catch (Exception ex)
             {
                 RPALog.Error("启动Chorme浏览器异常:" + ex.ToString(), null);
+                return false;
             }
-          
+            return true;
         }
 
         /// <summary>

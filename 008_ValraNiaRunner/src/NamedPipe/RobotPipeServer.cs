@@ -91,10 +91,13 @@ namespace ValraNia.Runner.NamedPipe
             int numBytes;
             var builder = string.Empty;
 
-            try
-            {             
-                while (PipeStream.IsConnected)
-                {
+            // Each message is handled in its own try, so one failing request is answered with status 1
+            // and the pipe goes on serving the next.
+            while (PipeStream.IsConnected)
+            {
+                IBotRequestModel request = null;
+                try
+                {             
                     do
                     {
                         numBytes = PipeStream.Read(bytes, 0, bytes.Length);
@@ -109,7 +112,7 @@ namespace ValraNia.Runner.NamedPipe
                     else
                     {
                         RPALog.Info("接收robot管道客户端消息: " + (builder.Contains("\"sendPasswordOfWin\"") ? "sendPasswordOfWin" : builder));
-                        var request = builder.FromJson<IBotRequestModel>();
+                        request = builder.FromJson<IBotRequestModel>();
                         string parameter = JsonConvert.SerializeObject(request.parameter_object);
                         var response = (IBotResponseModel)null;
                         if("getObjectOfWin".Equals(request.command))
@@ -365,11 +368,19 @@ namespace ValraNia.Runner.NamedPipe
                     }
                    
                 }
-
-            }
-            catch (Exception ex)
-            {
-                RPALog.Error("robot管道读取消息报错:" + ex.Message +"\r\n"+ex.StackTrace, ex);
+                catch (Exception ex)
+                {
+                    RPALog.Error("robot管道读取消息报错:" + ex.Message +"\r\n"+ex.StackTrace, ex);
+                    Byte[] bError = encoder.GetBytes(new IBotResponseModel() { command = request?.command, version = request?.version, type = 1, request_serial_no = request?.request_serial_no, result_serial_no = Guid.NewGuid().ToString(), result_status = 1, result_status_reason = ex.Message }.ToJson());
+                    lock (obj)
+                    {
+                        if (PipeStream.IsConnected)
+                        {
+                            PipeStream.Write(bError, 0, bError.Length);
+                        }
+                    }
+                    builder = string.Empty;
+                }
             }
         }
 

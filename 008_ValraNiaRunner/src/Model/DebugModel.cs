@@ -118,8 +118,8 @@ namespace ValraNia.Runner.Model
 				for (int i = 0; i < BpStringManualList.Count; i++)
 				{
 					// Swapping the leading word turns "break p:n" into "clear p:n", matching the
-					// stored command exactly.
-					string clearCommand = BpStringManualList[i].Replace("break", "clear");
+					// stored command exactly; a "break" inside the path is kept.
+					string clearCommand = "clear" + BpStringManualList[i].Substring("break".Length);
 					ExecuteCommand(clearCommand);
 				}
 			}
@@ -127,7 +127,7 @@ namespace ValraNia.Runner.Model
 			{
 				for (int i = 0; i < BpStringAutoList.Count; i++)
 				{
-					string clearCommand = BpStringAutoList[i].Replace("break", "clear");
+					string clearCommand = "clear" + BpStringAutoList[i].Substring("break".Length);
 					ExecuteCommand(clearCommand);
 				}
 			}

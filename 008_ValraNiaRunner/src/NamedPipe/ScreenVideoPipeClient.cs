@@ -46,16 +46,19 @@ namespace ValraNia.Runner.NamedPipe
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread, so it may overlap WriteEnd on the same writer.
+        /// Runs on a thread-pool thread; the lock keeps it from overlapping WriteEnd on the same
+        /// writer.
         /// </summary>
         private void ClientTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
+            lock (pipeClient)
             if(pipeClient.IsConnected) { 
                 streamWriter?.WriteLine($"OK");
             }
         }
 
         public void WriteEnd() {
+            lock (pipeClient)
             if (pipeClient.IsConnected) {
                 streamWriter.WriteLine("end");
             }
@@ -66,6 +69,7 @@ namespace ValraNia.Runner.NamedPipe
         }
 
         public void Dispose() {
+            clientTimer?.Dispose();
             pipeClient?.Dispose();
         }
 

@@ -95,11 +95,12 @@ namespace ValraNia.Runner.NamedPipe
             int bufferLength;
             string dataString = string.Empty;
 
-            try
+            // A read that returns 0 bytes still ends with IsMessageComplete, so the empty string is
+            // skipped and IsConnected is checked again. Each message is handled in its own try, so
+            // one failing message is answered with the error and the next one is read.
+            while (PipeStream.IsConnected)
             {
-                // A read that returns 0 bytes still ends with IsMessageComplete, so the empty
-                // string is skipped and IsConnected is checked again.
-                while (PipeStream.IsConnected)
+                try
                 {
                     do
                     {
@@ -115,7 +116,7 @@ namespace ValraNia.Runner.NamedPipe
 
                     RPALog.Info("接收uia管道客户端消息: " + dataString);
                     // Input that is not a JSON object leaves jObj null, and the
-                    // NullReferenceException on the next line ends the session through the catch
+                    // NullReferenceException on the next line is answered through the catch
                     // below.
                     JObject jObj = JsonConvert.DeserializeObject(dataString) as JObject;
                     string cmd = jObj["command"].ToString();
@@ -208,12 +209,17 @@ namespace ValraNia.Runner.NamedPipe
                     // Reset so the next message does not get appended to this one.
                     dataString = string.Empty;
                 }
-
-               
-            }
-            catch (Exception ex)
-            {
-                RPALog.Error("uia管道读取消息报错:" + ex.Message + "\r\n" + ex.StackTrace,ex);
+                catch (Exception ex)
+                {
+                    RPALog.Error("uia管道读取消息报错:" + ex.Message + "\r\n" + ex.StackTrace,ex);
+                    // The error text goes back as the reply, as a failed bridge connection does.
+                    byte[] errByte = encoder.GetBytes("uia管道读取消息报错:" + ex.Message);
+                    if (PipeStream.IsConnected)
+                    {
+                        PipeStream.Write(errByte, 0, errByte.Length);
+                    }
+                    dataString = string.Empty;
+                }
             }
 
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -58,6 +59,46 @@ namespace ValraNia.Tests
                 Assert.Contains("ibot.call(\"wait\", seconds=1, _block=(\"sub1\", 1, \"wait\"))", File.ReadAllText(pathHelper.GetPythonFilePath(app.appId, "sub1")));
                 string package = File.ReadAllText(Path.Combine(pathHelper.GetIBotRoBotPath(app.appId), "package.py"));
                 Assert.Equal("variables = {}\r\nvariables[\"g1\"] = \"x\"\r\nvariables[\"g2\"] = 5", package);
+
+                // A null flow writes nothing.
+                string none = pathHelper.GetPythonFilePath(app.appId, "none");
+                Assert.False(new PythonProcessFile(app.appId, null).CreatePythonFile(none));
+                Assert.False(File.Exists(none));
+            }
+            finally
+            {
+                Directory.Delete(pathHelper.GetUserIdPath(), true);
+            }
+        }
+
+        [Fact]
+        public void GeneratePython_TextValuesWithQuotesBackslashesAndLineBreaks_RunAsWritten()
+        {
+            ApplicationModel app = File.ReadAllText(Path.Combine(TestEnv.BaseDir, "TestData", "flow_app.json")).FromJson<ApplicationModel>();
+            string text = "it's \"C:\\dir\\\"\nnext";
+            app.flow.main.flowVariables[0].value = text;
+            app.flow.package.variables[0].value = text;
+            PathHelper pathHelper = new PathHelper("test-" + Guid.NewGuid().ToString("N"), "magicbox");
+            try
+            {
+                GlobalVariables.applicationBLL = new ApplicationBLL(pathHelper);
+                GlobalVariables.applicationBLL.CreateApplicationDirectory(app.appId);
+                string msg = string.Empty;
+                GeneratePythonFileBLL generator = new GeneratePythonFileBLL("http://127.0.0.1:1", null, pathHelper);
+                generator.GenerateFlowFile(app, ref msg);
+                generator.GeneratePackageFile(app, ref msg);
+
+                // The interpreter stand-in's python imports both scripts and hands back the two values.
+                ProcessStartInfo start = new ProcessStartInfo(Path.Combine(TestEnv.BaseDir, "python", "python.exe"),
+                    "-c \"import json; from ibot_robot import package, main; print(json.dumps([package.variables['g1'], main.main({})['greeting']]))\"")
+                { WorkingDirectory = pathHelper.GetAppPath(app.appId).Replace('\\', Path.DirectorySeparatorChar), UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+                using (Process python = Process.Start(start))
+                {
+                    string output = python.StandardOutput.ReadToEnd();
+                    python.WaitForExit();
+                    Assert.True(python.ExitCode == 0, python.StandardError.ReadToEnd());
+                    Assert.Equal(new[] { text, text }, output.Trim().Split('\n').Last().FromJson<string[]>());
+                }
             }
             finally
             {

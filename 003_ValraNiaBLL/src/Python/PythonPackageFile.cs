@@ -29,11 +29,12 @@ namespace ValraNia.BLL.Python
                 string name = gv.name;
                 string value = gv.value;
                 string kind = gv.kind;
-                // Text values are wrapped in double quotes without escaping; other kinds are
-                // written as raw Python, so an empty value leaves nothing after the equals sign.
+                // Text values become a double-quoted Python string with backslashes, quotes and line
+                // breaks escaped; other kinds are written as raw Python, so an empty value leaves
+                // nothing after the equals sign.
                 if (kind.Equals("text"))
                 {
-                    value = "\"" + value + "\"";
+                    value = "\"" + value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\"";
                 }
                 txt = txt + OrderTemplate.NewLine + "variables[\"" + name + "\"] = " + value;
             }

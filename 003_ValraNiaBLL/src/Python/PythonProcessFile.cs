@@ -66,11 +66,10 @@ namespace ValraNia.BLL.Python
 
         public bool CreatePythonFile(string filePath)
         {
-            // Adding NewLine means this string is never empty, so the check below can't fail even
-            // when MainStart is null.
+            // MainStart stays null when the flow was null, and then nothing is written.
             string strContent = this.MainStart + OrderTemplate.NewLine;
 
-            if (string.IsNullOrEmpty(strContent))
+            if (string.IsNullOrEmpty(this.MainStart))
             {
                 //存在的主程序为空
                 return false;
@@ -120,8 +119,8 @@ namespace ValraNia.BLL.Python
             {
                 string name = flowVariable.name;
                 string value = flowVariable.value;
-                // An empty value becomes Python None; text values are put in single quotes with no
-                // escaping, so a quote inside the value breaks the script.
+                // An empty value becomes Python None; text values are put in single quotes with
+                // backslashes, quotes and line breaks escaped.
                 if (string.IsNullOrEmpty(value))
                 {
                     value = "None";
@@ -130,7 +129,7 @@ namespace ValraNia.BLL.Python
                 {
                     if (flowVariable.kind.Equals("text"))
                     {
-                        value = "'" + value + "'";
+                        value = "'" + value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n") + "'";
                     }
                 }
 

@@ -84,7 +84,11 @@ namespace ValraNia.BLL.Application
             else if (isEnterprise == "1")
             {
                 //APP内容
-                marketOrderAppModel = GetCustomOrderByAppIdAndVersionNum(marketOrderCode, orderVersionNum);
+                marketOrderAppModel = GetCustomOrderByAppIdAndVersionNum(marketOrderCode, orderVersionNum, ref retModel);
+                if (marketOrderAppModel == null)
+                {
+                    return;
+                }
                 WriteRemoteCustomOrderToLocal(marketOrderAppModel);
             }
             #endregion
@@ -161,7 +165,11 @@ namespace ValraNia.BLL.Application
             }
             else if (isEnterprise == "1")
             {
-                orderAppModel = GetCustomOrderByAppIdAndVersionNum(marketOrderCode, orderVersionNum);
+                orderAppModel = GetCustomOrderByAppIdAndVersionNum(marketOrderCode, orderVersionNum, ref retModel);
+                if (orderAppModel == null)
+                {
+                    return;
+                }
 
                 string marketAppPath = pathHelper.GetAppPath(marketOrderCode);
                 if (Directory.Exists(marketAppPath))
@@ -517,13 +525,14 @@ namespace ValraNia.BLL.Application
             packageFile.CreatePythonFile(packagePath);
         }
 
-        private ApplicationModel GetCustomOrderByAppIdAndVersionNum(string appId, int versionNum)
+        private ApplicationModel GetCustomOrderByAppIdAndVersionNum(string appId, int versionNum, ref ResponseModel failModel)
         {
             ResponseModel retModel = appController.QueryByAppId(appId, versionNum, accountData.data.token);
             if (retModel.code != "200")
             {
-                // A failed query returns null, and the callers then dereference that null when
-                // they write it locally.
+                // A failed query returns null and hands the server's response to failModel, which
+                // the callers pass back before anything local changes.
+                failModel = retModel;
                 return null;
             }
 
@@ -567,11 +576,10 @@ namespace ValraNia.BLL.Application
                         continue;
 
                     Stream fileStream = resController.DownloadResourceFile(appModel.appId, appModel.resources[i].fileName, accountData.data.token);
-                    // A null download stops the whole loop, so any later resources in the list are
-                    // not fetched either.
+                    // A null download skips only this resource; the later ones are still fetched.
                     if (fileStream == null)
                     {
-                        return;
+                        continue;
                     }
 
                     // GetFileName strips directory parts from the server-supplied name, so the
@@ -582,6 +590,7 @@ namespace ValraNia.BLL.Application
                         File.Delete(filePath);
                     }
 
+                    using (fileStream)
                     using (Stream output = new FileStream(filePath, FileMode.Create))
                     {
                         // The stream is copied in 1 KB chunks until Read returns 0; a 2500-byte
@@ -594,8 +603,6 @@ namespace ValraNia.BLL.Application
                             streamLength = fileStream.Read(buffer, 0, buffer.Length);
                         }
                     }
-
-                    fileStream.Close();
                 }
             }
         }

@@ -226,9 +226,9 @@ namespace ValraNia.BLL.Global
                     Stream stream = resController.DownloadResourceFile(appModel.appId, appModel.resources[j].fileName, token);
                     if (stream == null)
                     {
-                        // A null stream ends the whole method, so resources after this one are not
-                        // downloaded for this app.
-                        return;
+                        // A null stream skips only this resource; the later ones of this app are
+                        // still downloaded.
+                        continue;
                     }
                     // Only the file name part of the resource name is kept, so every file lands
                     // directly in the app resources folder.
@@ -237,6 +237,7 @@ namespace ValraNia.BLL.Global
                     {
                         File.Delete(filePath);
                     }
+                    using (stream)
                     using (Stream fs = new FileStream(filePath, FileMode.Create))
                     {
                         byte[] bt = new byte[1024];
@@ -247,7 +248,6 @@ namespace ValraNia.BLL.Global
                             temp = stream.Read(bt, 0, bt.Length);
                         }
                     }
-                    stream.Close();
                 }
             }
         }

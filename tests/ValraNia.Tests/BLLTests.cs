@@ -8,6 +8,7 @@ using ValraNia.BLL.Application;
 using ValraNia.BLL.Global;
 using ValraNia.BLL.OperateHelper;
 using ValraNia.BLL.Python;
+using ValraNia.BLL.Variables;
 using ValraNia.DAL;
 using ValraNia.Models;
 using ValraNia.Utils.Extensions;
@@ -99,6 +100,34 @@ namespace ValraNia.Tests
                     Assert.True(python.ExitCode == 0, python.StandardError.ReadToEnd());
                     Assert.Equal(new[] { text, text }, output.Trim().Split('\n').Last().FromJson<string[]>());
                 }
+            }
+            finally
+            {
+                Directory.Delete(pathHelper.GetUserIdPath(), true);
+            }
+        }
+
+        [Fact]
+        public void UpdateGlobalVariable_Succeeds_WhenTwoOtherVariablesShareAName()
+        {
+            // Creating a variable does not check its name, so a package can hold two of one name.
+            PathHelper pathHelper = new PathHelper("test-" + Guid.NewGuid().ToString("N"), "magicbox");
+            try
+            {
+                new ApplicationBLL(pathHelper).CreateApplicationDirectory("app1");
+                File.WriteAllText(pathHelper.GetPackageJsonPath("app1"), "{\"appId\":\"app1\",\"flow\":{\"package\":{\"variables\":[]}}}");
+                VariablesBLL variables = new VariablesBLL(pathHelper);
+                ApplicationModel app = null;
+                foreach (string name in new[] { "a", "a", "b" })
+                {
+                    variables.CreateGlobalVariable("app1", "{\"name\":\"" + name + "\",\"value\":\"1\",\"kind\":\"number\"}", ref app);
+                    File.WriteAllText(pathHelper.GetPackageJsonPath("app1"), app.ToJson());
+                }
+
+                bool isSucceed = false;
+                variables.UpdateGlobalVariable("app1", "b", "{\"name\":\"c\",\"value\":\"2\",\"kind\":\"number\"}", ref app, ref isSucceed);
+                Assert.True(isSucceed);
+                Assert.Equal(new[] { "a", "a", "c" }, app.flow.package.variables.Select(v => v.name).ToArray());
             }
             finally
             {

@@ -93,8 +93,8 @@ namespace ValraNia.BLL.Variables
             ApplicationModel appModel = GetAppModelByAppId(appId);
             GlobalVariableModel newVar = variableJson.FromJson<GlobalVariableModel>();
             int oldIndex = -1;
-            // Maps every other variable's name to its index; Dictionary.Add throws if two of those
-            // share a name.
+            // Maps every other variable's name to its index; when two of those share a name the
+            // later index is kept.
             Dictionary<string, int> map = new Dictionary<string, int>();
             for(int i = 0; i< appModel.flow.package.variables.Count; i++)
             {
@@ -104,7 +104,7 @@ namespace ValraNia.BLL.Variables
                 }
                 else
                 {
-                    map.Add(appModel.flow.package.variables[i].name, i);
+                    map[appModel.flow.package.variables[i].name] = i;
                 }
             }
 

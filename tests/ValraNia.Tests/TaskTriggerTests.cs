@@ -150,6 +150,25 @@ namespace ValraNia.Tests
             Assert.Equal("app-clock-002", Run("新邮件报时")?.AppId);
         }
 
+        [Theory]
+        [InlineData("1")] // any rule: only the title is set, the others are left empty
+        [InlineData("0")] // every rule: the empty recipient holds
+        public void Email_RulesLeftEmpty_DoNotDecide(string screenType)
+        {
+            Start();
+            TaskEmailModel rules = ServerTasks().Single(t => t.taskName == "新邮件报时").taskDetailEmail;
+            rules.screenType = screenType;
+            rules.receiptPeople = "";
+            form.Deliver(MessageType.WM_CODE_TASKCHANGED);
+            ((Timer)Get(((IList)Get(tasks, "emailListenList"))[0], "emailTimer")).Interval = 500;
+
+            Mail("hello");
+            Thread.Sleep(3000);
+            Assert.Empty(GlobalVariables.taskConQueue);
+            Mail("请报时");
+            Assert.Equal("app-clock-002", Run("新邮件报时")?.AppId);
+        }
+
         private static string Mail(string subject)
         {
             string name = Guid.NewGuid().ToString("N") + ".magicbox", tmp = Path.Combine(Maildir, "tmp", name);

@@ -114,19 +114,20 @@ namespace ValraNia.BLL.OperateHelper
                         string sendPeople = msg.From.ToString();
                         List<string> receptiorPeople = msg.To.Select(p => p.Address).ToList();
 
-                        // screenType "1" needs any one criterion to hold, and "0" needs all of
-                        // them. Subject, body and sender use substring matching, while the
-                        // recipient must equal a whole To address.
+                        // screenType "1" needs any one criterion that is set to hold, and "0"
+                        // needs all of them; a criterion left empty does not decide. Subject, body
+                        // and sender use substring matching, while the recipient must equal a
+                        // whole To address.
                         if (this.emailModel.screenType == "1")//1：或
                         {
-                            if (title.Contains(this.emailModel.title) || body.Contains(this.emailModel.content) || sendPeople.Contains(this.emailModel.sendPeople) || receptiorPeople.Contains(this.emailModel.receiptPeople))
+                            if ((this.emailModel.title != "" && title.Contains(this.emailModel.title)) || (this.emailModel.content != "" && body.Contains(this.emailModel.content)) || (this.emailModel.sendPeople != "" && sendPeople.Contains(this.emailModel.sendPeople)) || (this.emailModel.receiptPeople != "" && receptiorPeople.Contains(this.emailModel.receiptPeople)))
                             {
                                 return true;
                             }
                         }
                         else if (this.emailModel.screenType == "0")//0：且
                         {
-                            if (title.Contains(this.emailModel.title) && body.Contains(this.emailModel.content) && sendPeople.Contains(this.emailModel.sendPeople) && receptiorPeople.Contains(this.emailModel.receiptPeople))
+                            if (title.Contains(this.emailModel.title) && body.Contains(this.emailModel.content) && sendPeople.Contains(this.emailModel.sendPeople) && (this.emailModel.receiptPeople == "" || receptiorPeople.Contains(this.emailModel.receiptPeople)))
                             {
                                 return true;
                             }

@@ -11,6 +11,7 @@ using ValraNia.BLL.Python;
 using ValraNia.BLL.Variables;
 using ValraNia.DAL;
 using ValraNia.Models;
+using ValraNia.StubServer;
 using ValraNia.Utils.Extensions;
 using Xunit;
 
@@ -131,6 +132,35 @@ namespace ValraNia.Tests
             }
             finally
             {
+                Directory.Delete(pathHelper.GetUserIdPath(), true);
+            }
+        }
+
+        [Fact]
+        public void ImportResourceFile_SameNameAgain_ReplacesTheLocalCopy()
+        {
+            ServiceStub server = new ServiceStub();
+            server.Start(0);
+            PathHelper pathHelper = new PathHelper("test-" + Guid.NewGuid().ToString("N"), "magicbox");
+            try
+            {
+                ApplicationBLL bll = new ApplicationBLL(pathHelper, TestEnv.Login(server), server.BaseUrl);
+                bll.CreateApplicationDirectory("app1");
+                File.WriteAllText(pathHelper.GetPackageJsonPath("app1"), "{\"appId\":\"app1\",\"resources\":[]}");
+                string file = Path.Combine(TestEnv.TempDir(), "data.txt");
+                foreach (string text in new[] { "old", "new" })
+                {
+                    File.WriteAllText(file, text);
+                    ResponseModel ret = null;
+                    Assert.Equal(0, bll.ImportResourceFile("app1", file, ref ret));
+                    Assert.Null(ret);
+                }
+                Assert.Equal("new", File.ReadAllText(Path.Combine(pathHelper.GetAppResourcesPath("app1"), "data.txt")));
+                Assert.Equal("app1/data.txt", Assert.Single(File.ReadAllText(pathHelper.GetPackageJsonPath("app1")).FromJson<ApplicationModel>().resources).fileName);
+            }
+            finally
+            {
+                server.Stop();
                 Directory.Delete(pathHelper.GetUserIdPath(), true);
             }
         }

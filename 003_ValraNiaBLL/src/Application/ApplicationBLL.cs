@@ -331,6 +331,7 @@ namespace ValraNia.BLL.Application
 
             if (type == (int)ActionResourceType.add)
             {
+                model.resources.RemoveAll(p => p.fileName == fileName);
                 model.resources.Add(new ResourceModel
                 {
                     fileName = fileName,
@@ -366,8 +367,9 @@ namespace ValraNia.BLL.Application
         //拷贝文件到 \AppName\resources 目录下
         private void CopyResourceFile(string appId,string fileName)
         {
+            // A file of the same name is replaced, as the upload replaced it remotely.
             string destFile = Path.Combine(pathHelper.GetAppResourcesPath(appId), Path.GetFileName(fileName));
-            File.Copy(fileName, destFile);
+            File.Copy(fileName, destFile, true);
         }
 
         //删除 \AppName\resources 下面的指定资源文件

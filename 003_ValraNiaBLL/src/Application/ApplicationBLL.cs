@@ -883,7 +883,7 @@ namespace ValraNia.BLL.Application
             return true;
         }
 
-        public void UploadElementXmlToRemote(ref ApplicationModel appModel)
+        public void UploadElementXmlToRemote(ref ApplicationModel appModel, ref ResponseModel retModel)
         {
             string pkgJsonPath = pathHelper.GetPackageJsonPath(appModel.appId);
             string selectorPath = pathHelper.GetSelectorPath(appModel.appId);
@@ -894,6 +894,7 @@ namespace ValraNia.BLL.Application
             ResponseModel responseModel = appController.UpdateApplication(appModel.ToJson(), accountData.data.token);
             if (responseModel.code != "200")
             {
+                retModel = responseModel;
             }
             else
             {

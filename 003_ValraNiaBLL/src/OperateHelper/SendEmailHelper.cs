@@ -32,10 +32,10 @@ namespace ValraNia.BLL.OperateHelper
             message.From = new MailAddress(fromEmailAddress, "运行状态监测通知");
             //添加接收人
             string result = toEmailAddress;
-            // The recipients are split on ',' alone, so spaces around addresses are passed on; an
-            // empty or malformed entry makes MailAddressCollection.Add throw before the try block,
-            // so the method throws instead of returning false.
-            string[] resultofstrArray = result.Split(',');
+            // The recipients are split on ',' alone, so spaces around addresses are passed on; empty
+            // entries are dropped, but a malformed entry makes MailAddressCollection.Add throw
+            // before the try block, so the method throws instead of returning false.
+            string[] resultofstrArray = result.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             Array.ForEach(resultofstrArray.ToArray(), ToMail =>
             {
                 message.To.Add(ToMail);

@@ -52,7 +52,7 @@ namespace ValraNia.BLL.Application
         /// </summary>
         public IBotResponseModel SaveCustomData(string command, string version, string request_serial_no)
         {
-            if (!File.Exists(dbFilePath))
+            if (!File.Exists(dbFilePath) || new FileInfo(dbFilePath).Length == 0)
             {
                 CreateDataBaseFile();
             }
@@ -101,7 +101,7 @@ namespace ValraNia.BLL.Application
         /// <returns></returns>
         public IBotResponseModel QueryCustomData(string command, string version, string request_serial_no)
         {
-            if (!File.Exists(dbFilePath))
+            if (!File.Exists(dbFilePath) || new FileInfo(dbFilePath).Length == 0)
             {
                 CreateDataBaseFile();
             }

@@ -77,11 +77,12 @@ namespace ValraNia.BLL.OperateHelper
         public void CancelListen()
         {
             // Removing new delegate instances works because delegates compare by target and
-            // method. EnableRaisingEvents stays true and the watcher is not disposed.
+            // method. The watcher is then disposed: a cancelled helper is not listened with again.
             watcher.Created -= new FileSystemEventHandler(Watcher_Created);
             watcher.Changed -= new FileSystemEventHandler(Watcher_Changed);
             watcher.Renamed -= new RenamedEventHandler(Watcher_Renamed);
             watcher.Deleted -= new FileSystemEventHandler(Watcher_Deleted);
+            watcher.Dispose();
         }
 
 
@@ -155,19 +156,23 @@ namespace ValraNia.BLL.OperateHelper
             // trigger. Later events with an unchanged LastWriteTime are dropped. This check runs
             // before the type check, so the map is updated even when modify is not watched.
             // Entries are never removed, so the map grows with each distinct path.
-            if (!dicFileTimes.Keys.Contains(e.FullPath))//检测漏洞：不是用实际修改时间，而是用系统发送事件的时间来作为文件修改时间
-                                                        //检测漏洞：通过打开文件,触发watcher_Changed事件
-                                                        //不是用实际修改时间，而是用系统发送事件的时间来作为文件修改时间解决方案：设置词典比较文件的最后修改时间
+            // Changed events come on several pool threads at once, so the map is kept under a lock.
+            lock (dicFileTimes)
             {
-                dicFileTimes.Add(e.FullPath, info.LastWriteTime);
-            }
-            else
-            {
-                if (dicFileTimes[e.FullPath].Equals(info.LastWriteTime))
+                if (!dicFileTimes.Keys.Contains(e.FullPath))//检测漏洞：不是用实际修改时间，而是用系统发送事件的时间来作为文件修改时间
+                                                            //检测漏洞：通过打开文件,触发watcher_Changed事件
+                                                            //不是用实际修改时间，而是用系统发送事件的时间来作为文件修改时间解决方案：设置词典比较文件的最后修改时间
                 {
-                    return;
+                    dicFileTimes.Add(e.FullPath, info.LastWriteTime);
                 }
-                dicFileTimes[e.FullPath] = info.LastWriteTime;
+                else
+                {
+                    if (dicFileTimes[e.FullPath].Equals(info.LastWriteTime))
+                    {
+                        return;
+                    }
+                    dicFileTimes[e.FullPath] = info.LastWriteTime;
+                }
             }
 
             if (fileModel.type.Contains("2")) //2：文件被修改

@@ -74,12 +74,13 @@ namespace ValraNia.Tests
         }
 
         [Fact]
-        public void GeneratePython_TextValuesWithQuotesBackslashesAndLineBreaks_RunAsWritten()
+        public void GeneratePython_TextWithQuotesBackslashesAndLineBreaks_AndAnEmptyNumber_RunAsWritten()
         {
             ApplicationModel app = File.ReadAllText(Path.Combine(TestEnv.BaseDir, "TestData", "flow_app.json")).FromJson<ApplicationModel>();
             string text = "it's \"C:\\dir\\\"\nnext";
             app.flow.main.flowVariables[0].value = text;
             app.flow.package.variables[0].value = text;
+            app.flow.package.variables[1].value = "";
             PathHelper pathHelper = new PathHelper("test-" + Guid.NewGuid().ToString("N"), "magicbox");
             try
             {
@@ -90,16 +91,16 @@ namespace ValraNia.Tests
                 generator.GenerateFlowFile(app, ref msg);
                 generator.GeneratePackageFile(app, ref msg);
 
-                // The interpreter stand-in's python imports both scripts and hands back the two values.
+                // The interpreter stand-in's python imports both scripts and hands back the values.
                 ProcessStartInfo start = new ProcessStartInfo(Path.Combine(TestEnv.BaseDir, "python", "python.exe"),
-                    "-c \"import json; from ibot_robot import package, main; print(json.dumps([package.variables['g1'], main.main({})['greeting']]))\"")
+                    "-c \"import json; from ibot_robot import package, main; print(json.dumps([package.variables['g1'], main.main({})['greeting'], package.variables['g2']]))\"")
                 { WorkingDirectory = pathHelper.GetAppPath(app.appId).Replace('\\', Path.DirectorySeparatorChar), UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
                 using (Process python = Process.Start(start))
                 {
                     string output = python.StandardOutput.ReadToEnd();
                     python.WaitForExit();
                     Assert.True(python.ExitCode == 0, python.StandardError.ReadToEnd());
-                    Assert.Equal(new[] { text, text }, output.Trim().Split('\n').Last().FromJson<string[]>());
+                    Assert.Equal(new[] { text, text, null }, output.Trim().Split('\n').Last().FromJson<string[]>());
                 }
             }
             finally

@@ -30,11 +30,14 @@ namespace ValraNia.BLL.Python
                 string value = gv.value;
                 string kind = gv.kind;
                 // Text values become a double-quoted Python string with backslashes, quotes and line
-                // breaks escaped; other kinds are written as raw Python, so an empty value leaves
-                // nothing after the equals sign.
+                // breaks escaped; other kinds are written as raw Python, and an empty one as None.
                 if (kind.Equals("text"))
                 {
                     value = "\"" + value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\"";
+                }
+                else if (string.IsNullOrEmpty(value))
+                {
+                    value = "None";
                 }
                 txt = txt + OrderTemplate.NewLine + "variables[\"" + name + "\"] = " + value;
             }

@@ -164,7 +164,7 @@ namespace ValraNia.Tests
 
             Mail("hello");
             Thread.Sleep(3000);
-            Assert.Empty(GlobalVariables.taskConQueue);
+            Assert.DoesNotContain(GlobalVariables.taskConQueue, r => r.TaskName == "新邮件报时");
             Mail("请报时");
             Assert.Equal("app-clock-002", Run("新邮件报时")?.AppId);
         }

@@ -168,6 +168,20 @@ namespace ValraNia.Tests
         }
 
         [Fact]
+        public void InterpreterGone_TheRunFails_LaterRunsStillLeaveTheQueue()
+        {
+            TestEnv.TopUp(server);
+            Process idle = Interpreter();
+            idle.Kill();
+            idle.WaitForExit();
+            Queue("app-greeting-001");
+            Queue("app-raise");
+
+            Assert.True(Until(() => GlobalVariables.taskConQueue.IsEmpty));
+            Assert.True(Until(() => !(bool)typeof(ClassifyTasks).GetField("isRunning", Any).GetValue(tasks)));
+        }
+
+        [Fact]
         public void Paid_ManualRun_GeneratesStartsShowsLogsAndSettles()
         {
             TestEnv.TopUp(server);

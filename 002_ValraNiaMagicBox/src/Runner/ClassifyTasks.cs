@@ -309,14 +309,18 @@ namespace ValraNia.MagicBox.Runner
 
                             RPALog.TaskInfo(string.Format("任务名称【{0}】,应用名称【{1}】,AppId = {2},RunId = {3}开始执行", runInfo.TaskName, runInfo.AppName, runInfo.AppId, runInfo.RunId));
 
-                            // isRunning is true only while the Python process call runs. An
-                            // exception from that call skips the reset below and leaves the flag
-                            // set.
+                            // isRunning is true only while the Python process call runs, and is
+                            // reset even when that call throws, so later ticks drain the queue.
                             isRunning = true;
-                            //执行Python主程序
-                            runnerProcess.InitPythonProcess("1", runInfo.AppId, "main", taskUrl, accountData.data.token, accountData.data.userId, "", runInfo, magicBoxForm);
-
-                            isRunning = false;
+                            try
+                            {
+                                //执行Python主程序
+                                runnerProcess.InitPythonProcess("1", runInfo.AppId, "main", taskUrl, accountData.data.token, accountData.data.userId, "", runInfo, magicBoxForm);
+                            }
+                            finally
+                            {
+                                isRunning = false;
+                            }
 
                             RPALog.TaskInfo(string.Format("任务名称【{0}】,应用名称【{1}】,AppId = {2},RunId = {3}执行结束", runInfo.TaskName, runInfo.AppName, runInfo.AppId, runInfo.RunId));
                         }).Invoke();

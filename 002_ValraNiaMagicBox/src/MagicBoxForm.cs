@@ -1009,17 +1009,17 @@ namespace ValraNia.MagicBox
         /// </summary>
         private void StartUpBackgroundTasks()
         {
+            // This background thread waits until the InitVariables thread has set serviceUrl, so
+            // the UI thread stays free. ClassifyTasks is built with serviceUrl, pathHelper and
+            // accountData, so it must not be created before they exist.
+            while (string.IsNullOrWhiteSpace(serviceUrl))
+            {
+                Thread.Sleep(10);
+            }
             // BeginInvoke moves the ClassifyTasks setup onto the UI thread, so its events are
             // wired from the thread that owns this form.
             this.BeginInvoke(new System.Action(() =>
             {             
-                // This runs on the UI thread through BeginInvoke and spins until the InitVariables
-                // thread has set serviceUrl. ClassifyTasks is built with serviceUrl, pathHelper
-                // and accountData, so it must not be created before they exist.
-                while (string.IsNullOrWhiteSpace(serviceUrl))
-                {
-                    Thread.Sleep(10);
-                }
                 ClassifyTasks classifyTasks = new ClassifyTasks(accountData, serviceUrl, this, pathHelper,webView);
                 classifyTasks.windowStateEvent += ClassifyTasks_windowStateEvent;
                 classifyTasks.UpdateBalanceEvent += ClassifyTasks_UpdateBalanceEvent;

@@ -123,6 +123,38 @@ namespace ValraNia.Tests
         }
 
         [Fact]
+        public void Timed_RangeAhead_WaitsForItsStart_MonthWithWeekday_OnThatWeekdayOnly()
+        {
+            if (DateTime.Now.Second > 45) Thread.Sleep((61 - DateTime.Now.Second) * 1000);
+            DateTime now = DateTime.Now;
+            Start();
+            void Add(string name, string type, string minute, int days = 0, DateTime? from = null) =>
+                ServerTasks().Add(new TaskTotalModel { taskName = name, taskType = "0", appId = "app-greeting-001", taskStrategy = "0", status = "1",
+                    taskDetailTime = new TaskTimeModel { type = type, hour = now.Hour + "", minute = minute, month = now.Month + "",
+                        weekType = type == "4" ? ((int)now.AddDays(days).DayOfWeek + 6) % 7 + "" : "", isRange = from == null ? "0" : "1",
+                        startTime = from?.ToString("yyyy-MM-dd HH:mm:ss"), endTime = from?.AddDays(7).ToString("yyyy-MM-dd HH:mm:ss") } });
+            Add("minute-range", "0", "1", from: now.AddMinutes(3)); // NextTime now + 1 minute: three ticks to its start
+            Add("day-range", "2", now.Minute + "", from: now.AddDays(3));
+            Add("month-today", "4", now.Minute + "");
+            Add("month-tomorrow", "4", now.Minute + "", 1);
+            form.Deliver(MessageType.WM_CODE_TASKCHANGED);
+
+            IDictionary timers = (IDictionary)Get(tasks, "dicTimeTimers");
+            foreach (Timer timer in timers.Keys)
+                timer.Interval = 200;
+            Assert.NotNull(Run("minute-range"));
+
+            foreach (object e in timers.Values)
+                if (new[] { "day-range", "month-today", "month-tomorrow" }.Contains((string)Get(e, "taskName")))
+                    e.GetType().GetProperty("NextTime").SetValue(e, DateTime.Now); // the clock reaches NextTime
+            Assert.NotNull(Run("month-today"));
+            Thread.Sleep(1000);
+            Assert.DoesNotContain(GlobalVariables.taskConQueue, r => r.TaskName == "month-tomorrow" || r.TaskName == "day-range");
+            object day = timers.Values.Cast<object>().Single(e => (string)Get(e, "taskName") == "day-range");
+            Assert.Equal(DateTime.Today.AddDays(1), ((DateTime)Get(day, "NextTime")).Date); // it moves on towards its start
+        }
+
+        [Fact]
         public void FileChange_MatchingFile_QueuesTheRun()
         {
             Start();

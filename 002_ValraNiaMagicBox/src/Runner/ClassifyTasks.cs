@@ -622,9 +622,6 @@ namespace ValraNia.MagicBox.Runner
                                             break;
                                     }
 
-                                    // Week is cleared right after the switch, so the weekday
-                                    // branch of MonthTimer_Elapsed is never reached from here.
-                                    entity.Week = string.Empty;
                                     DateTime tomorrow = DateTime.Now.AddDays(1);
                                     int hour = Convert.ToInt32(taskList[i].taskDetailTime.hour);
                                     int minute = Convert.ToInt32(taskList[i].taskDetailTime.minute);
@@ -728,6 +725,7 @@ namespace ValraNia.MagicBox.Runner
                             if (entity.NextTime > entity.EndTime || entity.NextTime < entity.StartTime)
                             {
                                 //超出时间范围
+                                entity.NextTime = entity.NextTime.AddDays(1);
                                 return;
                             }
                         }
@@ -799,6 +797,7 @@ namespace ValraNia.MagicBox.Runner
                             if (entity.NextTime > entity.EndTime || entity.NextTime < entity.StartTime)
                             {
                                 //超出时间范围
+                                entity.NextTime = entity.NextTime.AddDays(1);
                                 return;
                             }
                         }
@@ -860,6 +859,7 @@ namespace ValraNia.MagicBox.Runner
                         if (entity.NextTime > entity.EndTime || entity.NextTime < entity.StartTime)
                         {
                             //超出时间范围
+                            entity.NextTime = entity.NextTime.AddDays(1);
                             return;
                         }
                     }
@@ -898,6 +898,7 @@ namespace ValraNia.MagicBox.Runner
                         if (entity.NextTime > entity.EndTime || entity.NextTime < entity.StartTime)
                         {
                             //超出时间范围
+                            entity.NextTime = entity.NextTime.AddHours(entity.Hour);
                             return;
                         }
                     }
@@ -930,13 +931,14 @@ namespace ValraNia.MagicBox.Runner
             if (timer != null)
             {
                 var entity = dicTimeTimers[timer];
-                // Once NextTime passes EndTime, every later tick returns here without advancing,
-                // so the job stops for good.
+                // Outside the range NextTime still moves on: before StartTime it walks up to the
+                // range, and once it passes EndTime the job stops for good.
                 if (entity.IsRange)
                 {
                     if (entity.NextTime > entity.EndTime || entity.NextTime < entity.StartTime)
                     {
                         //超出时间范围
+                        entity.NextTime = entity.NextTime.AddMinutes(entity.Minute);
                         return;
                     }
                 }

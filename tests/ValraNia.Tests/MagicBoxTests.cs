@@ -35,6 +35,7 @@ namespace ValraNia.Tests
         const string Mobile = "13800000000", RunKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", App = "ValraNia.MagicBox";
         static readonly string Users = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "MagicBox", "users");
         static readonly string AccountXml = Path.Combine(Users, "account.xml"), ConfigXml = Path.Combine(Users, "1001", "config.xml"),
+            RememberXml = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ValraNia", "users", "account.xml"), // the password page's
             NewUser = Path.Combine(Users, "1002"); // the account the stand-in registers next
         readonly ServiceStub server = new ServiceStub();
         readonly Dictionary<string, byte[]> saved;
@@ -51,7 +52,7 @@ namespace ValraNia.Tests
             object config = typeof(ConfigurationManager).GetField("configSystem", Any).GetValue(null);
             ((Configuration)config.GetType().GetProperty("Configuration", Any).GetValue(config)).AppSettings.Settings["ServiceUrl"].Value = server.BaseUrl;
             TestEnv.UseServer(server.BaseUrl);
-            saved = new[] { AccountXml, ConfigXml }.ToDictionary(p => p, p => File.Exists(p) ? File.ReadAllBytes(p) : null);
+            saved = new[] { AccountXml, ConfigXml, RememberXml }.ToDictionary(p => p, p => File.Exists(p) ? File.ReadAllBytes(p) : null);
             File.Delete(AccountXml);
             using (var run = Registry.CurrentUser.CreateSubKey(RunKey)) { runValue = run.GetValue(App); run.DeleteValue(App, false); }
             Application.ThreadException += OnThreadException;
@@ -264,11 +265,21 @@ namespace ValraNia.Tests
                 Click(Get(set, "btnAccountInfo"));
                 Type(set, "输入名称", "魔盒改名");
                 Click(Get(set, "保存"));
+                Click(Get(set, "修改密码"));
+                Type(set, "输入原密码", "magic123");
+                Type(set, "设置新密码", "secret12");
+                Type(set, "新密码确认", "secret12");
+                Click(Get(set, "btnUpdate"));
                 Click(Get(set, "pictureBoxClose"));
             });
+            Directory.CreateDirectory(Path.GetDirectoryName(RememberXml));
+            File.WriteAllText(RememberXml, "<users><magicbox><user><password /><remember>true</remember></user></magicbox></users>");
             Click(Get(main, "btnSet"));
-            Until(() => boxes.Count == 2, "saved");
-            Assert.Equal(new[] { "提示|保存成功", "提示|名称修改成功" }, boxes);
+            Until(() => boxes.Count == 3, "saved");
+            Assert.Equal(new[] { "提示|保存成功", "提示|名称修改成功", "提示|密码修改成功" }, boxes);
+            string remembered = XmlUtil.ReadNodeText(RememberXml, "users/magicbox/user/password");
+            Assert.NotEmpty(remembered);
+            Assert.DoesNotContain("secret12", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(remembered))); // not the password itself
             Assert.EndsWith(" --autorun", (string)Registry.CurrentUser.OpenSubKey(RunKey).GetValue(App));
             Assert.Equal("0", XmlUtil.ReadNodeText(ConfigXml, "Setting/AboutClose"));
             Assert.Equal("魔盒改名", UserInfo().Value<string>("name"));

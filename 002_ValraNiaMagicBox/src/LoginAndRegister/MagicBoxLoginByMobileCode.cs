@@ -27,7 +27,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
     /// </summary>
     public class MagicBoxLoginByMobileCode : Form
     {
-        private const string AES_KEY = "AES_KEY_PLACEHOLDER_32_CHARS_XXX";
+        internal const string AES_KEY = "AES_KEY_PLACEHOLDER_32_CHARS_XXX";
         [DllImport("user32.dll", EntryPoint = "MessageBoxTimeout")]
         public static extern int MessageBoxTimeout(IntPtr hWnd, string msg, string Caps, int type, int Id, int time);
 

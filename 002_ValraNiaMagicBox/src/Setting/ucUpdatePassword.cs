@@ -146,11 +146,10 @@ namespace ValraNia.MagicBox.Setting
             string remember = XmlUtil.ReadNodeText(accountXmlPath, "users/magicbox/user/remember");
             if(remember=="true")
             {
-                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(this.txtNewPwd.InputText.Trim());
+                // Stored AES-encrypted with the key the sign-in uses for the saved token.
+                string passwordEncrypt = EncryptUtil.AESEncryptString(LoginAndRegister.MagicBoxLoginByMobileCode.AES_KEY, this.txtNewPwd.InputText.Trim());
 
-                string base64 = Convert.ToBase64String(bytes);
-
-                XmlUtil.UpdateXmlNodeText(accountXmlPath, "users/magicbox/user/password", base64);
+                XmlUtil.UpdateXmlNodeText(accountXmlPath, "users/magicbox/user/password", passwordEncrypt);
             }
         }
     }

@@ -700,6 +700,15 @@ namespace ValraNia.MagicBox
             {
                 return;
             }
+            // Page requests handed to the business objects are dropped, as WM_CODE_HASLOGIN is
+            // below, until the InitVariables thread has built them.
+            if (isDataLoaded == false && Array.IndexOf(new[] { MessageType.WM_CODE_EXECUTECHAIN, MessageType.WM_CODE_ManualData, MessageType.WM_CODE_SWITCH,
+                MessageType.WM_CODE_SYSTEMINFO, MessageType.WM_CODE_GetMachineCode, MessageType.WM_CODE_GetRPAAccountBalance, MessageType.WM_CODE_RPAVideo,
+                MessageType.WM_CODE_STOPEXECUTE, MessageType.WM_CODE_RUNNINGSTATUS, MessageType.WM_CODE_STARTEXECUTE, MessageType.WM_CODE_PAGEURL,
+                MessageType.WM_CODE_SENDMOBILECODE, MessageType.WM_CODE_GETWINDOWINFO, MessageType.WM_CODE_INTELLIGENTRECORD }, (MessageType)m.Msg) >= 0)
+            {
+                return;
+            }
             var jsParam = string.Empty;
             var nJs = string.Empty;
             var eJs = string.Empty;
@@ -819,7 +828,8 @@ namespace ValraNia.MagicBox
             }
             else if (m.Msg == (int)MessageType.WM_CODE_TASKCHANGED)
             {
-                taskReLoadEvent();
+                // Before ClassifyTasks is built nobody listens; it fetches the task list itself then.
+                taskReLoadEvent?.Invoke();
             }
             else if (m.Msg == (int)MessageType.WM_CODE_PAGEURL)
             {

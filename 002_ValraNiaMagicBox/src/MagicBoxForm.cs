@@ -274,6 +274,7 @@ namespace ValraNia.MagicBox
                 webView?.Invoke(new System.Action(() =>
                 {
                     this.panelCef.Controls.Remove(ucStarting);
+                    ucStarting = null;
                     this.panelCef.Refresh();
 
                     //设置当前窗体的最大尺寸为全屏状态下的桌面尺寸

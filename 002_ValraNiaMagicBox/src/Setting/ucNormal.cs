@@ -63,11 +63,11 @@ namespace ValraNia.MagicBox.Setting
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            this.AutoRunning();
+            bool isAutoRunSaved = this.AutoRunning();
 
             this.SaveAboutClose();
 
-            MessageBox.Show("保存成功", "提示");
+            MessageBox.Show(isAutoRunSaved ? "保存成功" : "开机启动设置失败", "提示");
 
         }
 
@@ -94,12 +94,13 @@ namespace ValraNia.MagicBox.Setting
             RegistryKey LocalMachine = Registry.CurrentUser;
             try
             {
-                RegistryKey rk = LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                RegistryKey rk = LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false);
                 if (rk == null)
                     return false;
                 string appName = "ValraNia.MagicBox";
                 // 获取该子项下所有键值的名称。  
                 string[] valuenames = rk.GetValueNames();
+                rk.Close();
 
                 foreach (string valuename in valuenames)
                 {
@@ -117,7 +118,7 @@ namespace ValraNia.MagicBox.Setting
             }
         }
 
-        private void AutoRunning()
+        private bool AutoRunning()
         {
             try
             {
@@ -148,10 +149,12 @@ namespace ValraNia.MagicBox.Setting
                         }
                     }
                 }
+                return true;
             }
             catch (Exception ex)
             {
                 RPALog.Error(ex.ToString());
+                return false;
             }
 
         }

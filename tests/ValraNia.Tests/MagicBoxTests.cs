@@ -48,9 +48,7 @@ namespace ValraNia.Tests
         public MagicBoxTests()
         {
             server.Start(0);
-            // The forms read ServiceUrl; Mono makes AppSettings anew from the loaded section.
-            object config = typeof(ConfigurationManager).GetField("configSystem", Any).GetValue(null);
-            ((Configuration)config.GetType().GetProperty("Configuration", Any).GetValue(config)).AppSettings.Settings["ServiceUrl"].Value = server.BaseUrl;
+            ServiceUrl(server.BaseUrl);
             TestEnv.UseServer(server.BaseUrl);
             saved = new[] { AccountXml, ConfigXml, RememberXml }.ToDictionary(p => p, p => File.Exists(p) ? File.ReadAllBytes(p) : null);
             File.Delete(AccountXml);
@@ -81,6 +79,13 @@ namespace ValraNia.Tests
                 if (runValue == null) run.DeleteValue(App, false); else run.SetValue(App, runValue);
             if (Directory.Exists(NewUser)) Directory.Delete(NewUser, true);
             server.Stop();
+        }
+
+        // The forms read ServiceUrl; Mono makes AppSettings anew from the loaded section.
+        static void ServiceUrl(string url)
+        {
+            object config = typeof(ConfigurationManager).GetField("configSystem", Any).GetValue(null);
+            ((Configuration)config.GetType().GetProperty("Configuration", Any).GetValue(config)).AppSettings.Settings["ServiceUrl"].Value = url;
         }
 
         // Mono still posts pointer moves to windows of disposed forms.
@@ -207,6 +212,24 @@ namespace ValraNia.Tests
             On<PicValidationCodeFrm>(p => { picture = All(p).OfType<PictureBox>().Single().Image; p.Close(); });
             Click(Get(next, "lblGetVerifyCode"));
             Until(() => picture != null, "picture captcha");
+        }
+
+        [Fact]
+        public void MainWindow_KeepsAnswering_UntilTheServiceUrlIsSet()
+        {
+            var login = Start();
+            Type(login, "txtEmail", Mobile);
+            Click(Get(login, "lblGetVerifyCode"));
+            Type(login, "txtEmailVerifyCode", server.LastSmsCode(Mobile));
+            ServiceUrl(""); // the main window's loader finds none: it is set later here
+            Click(Get(login, "btnLogin"));
+            var main = Application.OpenForms.OfType<MagicBoxForm>().Single();
+            var ticks = new List<DateTime> { DateTime.Now };
+            Every(() => ticks.Add(DateTime.Now));
+            new Thread(() => { Thread.Sleep(5000); typeof(MagicBoxForm).GetField("serviceUrl", Any).SetValue(main, server.BaseUrl); }).Start();
+            Main();
+            Assert.All(ticks.Zip(ticks.Skip(1), (a, b) => b - a), gap => Assert.True(gap.TotalSeconds < 4));
+            Logout(main, login);
         }
 
         [Fact]

@@ -314,7 +314,7 @@ namespace ValraNia.MagicBox
             // unhooked so PythonRunnerProcess no longer refers to this form.
             if(closeType=="relogin")
             {
-                reloadEvent();
+                reloadEvent?.Invoke();
                 PythonRunnerProcess.chooseFolderEvent -= PythonRunnerProcess_chooseFolderEvent;
                 GC.Collect();
             }

@@ -20,6 +20,18 @@ namespace ValraNia.Tests
     [Collection("Global")]
     public class BLLTests
     {
+        // As the queue runner does: the app folders, then the flow and package scripts; answers the generator's message.
+        static string Generate(ApplicationModel app, PathHelper pathHelper)
+        {
+            GlobalVariables.applicationBLL = new ApplicationBLL(pathHelper);
+            GlobalVariables.applicationBLL.CreateApplicationDirectory(app.appId);
+            string msg = string.Empty;
+            GeneratePythonFileBLL generator = new GeneratePythonFileBLL("http://127.0.0.1:1", null, pathHelper);
+            generator.GenerateFlowFile(app, ref msg);
+            generator.GeneratePackageFile(app, ref msg);
+            return msg;
+        }
+
         [Fact]
         public void GeneratePython_WritesFlowFilesStepLineMapAndPackage()
         {
@@ -28,13 +40,7 @@ namespace ValraNia.Tests
             PathHelper pathHelper = new PathHelper("test-" + Guid.NewGuid().ToString("N"), "magicbox");
             try
             {
-                GlobalVariables.applicationBLL = new ApplicationBLL(pathHelper);
-                GlobalVariables.applicationBLL.CreateApplicationDirectory(app.appId);
-                string msg = string.Empty;
-                GeneratePythonFileBLL generator = new GeneratePythonFileBLL("http://127.0.0.1:1", null, pathHelper);
-                generator.GenerateFlowFile(app, ref msg);
-                generator.GeneratePackageFile(app, ref msg);
-                Assert.Equal(string.Empty, msg);
+                Assert.Equal(string.Empty, Generate(app, pathHelper));
 
                 string[] lines = File.ReadAllLines(pathHelper.GetPythonFilePath(app.appId, "main"));
                 Assert.Equal("import ibot_interpreter as ibot", lines[0]);
@@ -84,12 +90,7 @@ namespace ValraNia.Tests
             PathHelper pathHelper = new PathHelper("test-" + Guid.NewGuid().ToString("N"), "magicbox");
             try
             {
-                GlobalVariables.applicationBLL = new ApplicationBLL(pathHelper);
-                GlobalVariables.applicationBLL.CreateApplicationDirectory(app.appId);
-                string msg = string.Empty;
-                GeneratePythonFileBLL generator = new GeneratePythonFileBLL("http://127.0.0.1:1", null, pathHelper);
-                generator.GenerateFlowFile(app, ref msg);
-                generator.GeneratePackageFile(app, ref msg);
+                Generate(app, pathHelper);
 
                 // The interpreter stand-in's python imports both scripts and hands back the values.
                 ProcessStartInfo start = new ProcessStartInfo(Path.Combine(TestEnv.BaseDir, "python", "python.exe"),

@@ -122,7 +122,9 @@ namespace ValraNia.Tests
             for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(20))
             {
                 Application.DoEvents(); // the main window's thread: the runner hides and shows it through Invoke
-                if (done()) return true;
+                // The runner window's own thread adds to and removes from Application.OpenForms while
+                // a check reads it: a read that meets such a change is tried again.
+                try { if (done()) return true; } catch (InvalidOperationException) { }
             }
             return false;
         }

@@ -180,7 +180,10 @@ namespace ValraNia.Tests
             Queue("app-raise");
 
             Assert.True(Until(() => GlobalVariables.taskConQueue.IsEmpty));
-            Assert.True(Until(() => !(bool)typeof(ClassifyTasks).GetField("isRunning", Any).GetValue(tasks)));
+            // The second run has reached the runner and its start has failed too (the test's end must
+            // not come while it still runs).
+            Assert.True(Until(() => "app-raise".Equals(typeof(PythonRunnerProcess).GetField("appId", Any).GetValue(runner))
+                && !(bool)typeof(ClassifyTasks).GetField("isRunning", Any).GetValue(tasks)));
         }
 
         [Fact]

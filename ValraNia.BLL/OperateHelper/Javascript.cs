@@ -1,4 +1,5 @@
 using System;
+using ValraNia.BLL.MessageHandler;
 using ValraNia.Models;
 
 namespace ValraNia.BLL.OperateHelper
@@ -13,8 +14,8 @@ namespace ValraNia.BLL.OperateHelper
         /// Window handle that receives every message; it is set once in the constructor and never
         /// changed afterwards.
         /// </summary>
-        nint handler = IntPtr.Zero;
-        public Javascript(nint _handler) { 
+        IntPtr handler = IntPtr.Zero;
+        public Javascript(IntPtr _handler) { 
             handler = _handler;
         }
         /// <summary>
@@ -59,7 +60,7 @@ namespace ValraNia.BLL.OperateHelper
             };
             // Message numbers must match the host's handler table exactly; changing any number
             // here means changing the host as well.
-            sendMessage(handler, 1281, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_PAGEURL, 100, ref p);
         }
 
         public void startChooseElement(string id, string url)
@@ -78,7 +79,7 @@ namespace ValraNia.BLL.OperateHelper
                 id = id,
                 flow=flowId
             };
-            sendMessage(handler, 1283, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_STARTEXECUTE, 100, ref p);
         }
         public void runProjectManual(string id, string project)
         {
@@ -87,7 +88,7 @@ namespace ValraNia.BLL.OperateHelper
                 project = project,
                 id = id,
             };
-            sendMessage(handler, 1328, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_ManualData, 100, ref p);
         }
         /// <summary>
         /// The project field carries the app id and the content field carries the version number,
@@ -101,7 +102,7 @@ namespace ValraNia.BLL.OperateHelper
                 project=appId,
                 content=versionNum
             };
-            sendMessage(handler, 1416, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_EXECUTECHAIN, 100, ref p);
         }
 
         public void stopProject(string id)
@@ -110,7 +111,7 @@ namespace ValraNia.BLL.OperateHelper
             {
                 id = id
             };
-            sendMessage(handler, 1304, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_STOPEXECUTE, 100, ref p);
         }
         public void saveProjectInfo(string id,string project,string content)
         {
@@ -330,7 +331,7 @@ namespace ValraNia.BLL.OperateHelper
                 id=id,
                 content=path_type,
             };
-            sendMessage(handler, 1312, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_SYSTEMINFO, 100, ref p);
 
         }
 
@@ -405,7 +406,7 @@ namespace ValraNia.BLL.OperateHelper
             {
                 id = id
             };
-            sendMessage(handler, 1319, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_TASKCHANGED, 100, ref p);
         }
 
         /// <summary>
@@ -436,7 +437,7 @@ namespace ValraNia.BLL.OperateHelper
             {
                 id = id,
             };
-            sendMessage(handler, 1330, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_GETWINDOWINFO, 100, ref p);
         }
 
         public void startGetMousePosition(string id) {
@@ -636,7 +637,7 @@ namespace ValraNia.BLL.OperateHelper
                 id = id,
                 project=dataId,
             };
-            sendMessage(handler, 1361, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_RUNNINGSTATUS, 100, ref p);
         }
 
         /// <summary>
@@ -777,7 +778,7 @@ namespace ValraNia.BLL.OperateHelper
                 id = id,
                 content = videoName,
             };
-            sendMessage(handler, 1383, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_RPAVideo, 100, ref p);
         }
         public void getBrowserBridgeInstallStatus(string id)
         {
@@ -813,7 +814,7 @@ namespace ValraNia.BLL.OperateHelper
             {
                 id = id
             };
-            sendMessage(handler, 1393, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_GetAccountUserInfo, 100, ref p);
         }
 
         public void getElementLibXml(string id)
@@ -888,7 +889,7 @@ namespace ValraNia.BLL.OperateHelper
                 project=appId,
                 content=type
             };
-            sendMessage(handler, 1396, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_SWITCH, 100, ref p);
         }
 
         public void loadDevTool(string id)
@@ -898,7 +899,7 @@ namespace ValraNia.BLL.OperateHelper
                 id = id,
             };
 
-            sendMessage(handler, 1398, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_OPENDEVTOOLS, 100, ref p);
         }
 
         public void updateBalance(string id)
@@ -908,7 +909,7 @@ namespace ValraNia.BLL.OperateHelper
                 id = id,
             };
 
-            sendMessage(handler, 1399, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_GetRPAAccountBalance, 100, ref p);
         }
 
         /// <summary>
@@ -933,7 +934,7 @@ namespace ValraNia.BLL.OperateHelper
                 id = id,
             };
 
-            sendMessage(handler, 1401, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_GETCLIENTVERSION, 100, ref p);
         }
 
         public void openProjectDir(string id,string appId)
@@ -1013,7 +1014,7 @@ namespace ValraNia.BLL.OperateHelper
                 id = id,
             };
 
-            sendMessage(handler, 1424, 100, ref p);
+            sendMessage(handler, (int)MessageType.WM_CODE_GetMachineCode, 100, ref p);
         }
 
         #endregion

@@ -31,12 +31,11 @@ namespace ValraNia.BLL.OperateHelper
             message.Priority = MailPriority.High;
             message.From = new MailAddress(fromEmailAddress, "运行状态监测通知");
             //添加接收人
-            string result = toEmailAddress;
             // The recipients are split on ',' alone, so spaces around addresses are passed on; empty
             // entries are dropped, but a malformed entry makes MailAddressCollection.Add throw
             // before the try block, so the method throws instead of returning false.
-            string[] resultofstrArray = result.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            Array.ForEach(resultofstrArray.ToArray(), ToMail =>
+            string[] toEmailAddresses = toEmailAddress.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            Array.ForEach(toEmailAddresses, ToMail =>
             {
                 message.To.Add(ToMail);
             });

@@ -42,8 +42,7 @@ namespace ValraNia.BLL.DataRecord
         {
             try
             {
-                string bodyStr, md5Header;
-                bodyStr = GenerateRecordModel(operatorId, trackDictId,"", out md5Header);
+                string bodyStr = GenerateRecordModel(operatorId, trackDictId,"", out string md5Header);
                 return HttpRequest.PostRequest(trackCreatUrl, bodyStr, "", md5Header);
             }
             catch (Exception ex)
@@ -58,8 +57,7 @@ namespace ValraNia.BLL.DataRecord
         {
             try
             {
-                string bodyStr, md5Header;
-                bodyStr = GenerateRecordModel(operatorId, trackDictId, description, out md5Header);
+                string bodyStr = GenerateRecordModel(operatorId, trackDictId, description, out string md5Header);
                 return HttpRequest.PostRequest(trackCreatUrl, bodyStr, "", md5Header);
             }
             catch (Exception ex)
@@ -73,8 +71,7 @@ namespace ValraNia.BLL.DataRecord
         {
             try
             {
-                string bodyStr;
-                bodyStr = GenerateRecordModelV2(trackDictId, appId, versionNum, systemInfo);
+                string bodyStr = GenerateRecordModelV2(trackDictId, appId, versionNum, systemInfo);
                 return HttpRequest.PostRequest(trackNewUrl, bodyStr, token, "");
             }
             catch (Exception ex)

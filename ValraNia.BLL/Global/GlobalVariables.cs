@@ -241,11 +241,11 @@ namespace ValraNia.BLL.Global
                     using (Stream fs = new FileStream(filePath, FileMode.Create))
                     {
                         byte[] bt = new byte[1024];
-                        int temp = stream.Read(bt, 0, bt.Length);
-                        while (temp > 0)
+                        int bytesRead = stream.Read(bt, 0, bt.Length);
+                        while (bytesRead > 0)
                         {
-                            fs.Write(bt, 0, temp);
-                            temp = stream.Read(bt, 0, bt.Length);
+                            fs.Write(bt, 0, bytesRead);
+                            bytesRead = stream.Read(bt, 0, bt.Length);
                         }
                     }
                 }

@@ -93,11 +93,11 @@ namespace ValraNia.BLL.Log
             {
                 byte[] bt = new byte[1024];
                 // The stream is copied in 1024-byte chunks until Read returns 0.
-                int temp = stream.Read(bt, 0, bt.Length);
-                while (temp > 0)
+                int bytesRead = stream.Read(bt, 0, bt.Length);
+                while (bytesRead > 0)
                 {
-                    fs.Write(bt, 0, temp);
-                    temp = stream.Read(bt, 0, bt.Length);
+                    fs.Write(bt, 0, bytesRead);
+                    bytesRead = stream.Read(bt, 0, bt.Length);
                 }
             }
             stream.Close();

@@ -112,7 +112,7 @@ namespace ValraNia.BLL.OperateHelper
                         string title = msg.Subject;
                         string body = msg.Body;
                         string sendPeople = msg.From.ToString();
-                        List<string> receptiorPeople = msg.To.Select(p => p.Address).ToList();
+                        List<string> recipients = msg.To.Select(p => p.Address).ToList();
 
                         // screenType "1" needs any one criterion that is set to hold, and "0"
                         // needs all of them; a criterion left empty does not decide. Subject, body
@@ -120,14 +120,14 @@ namespace ValraNia.BLL.OperateHelper
                         // whole To address.
                         if (this.emailModel.screenType == "1")//1：或
                         {
-                            if ((this.emailModel.title != "" && title.Contains(this.emailModel.title)) || (this.emailModel.content != "" && body.Contains(this.emailModel.content)) || (this.emailModel.sendPeople != "" && sendPeople.Contains(this.emailModel.sendPeople)) || (this.emailModel.receiptPeople != "" && receptiorPeople.Contains(this.emailModel.receiptPeople)))
+                            if ((this.emailModel.title != "" && title.Contains(this.emailModel.title)) || (this.emailModel.content != "" && body.Contains(this.emailModel.content)) || (this.emailModel.sendPeople != "" && sendPeople.Contains(this.emailModel.sendPeople)) || (this.emailModel.receiptPeople != "" && recipients.Contains(this.emailModel.receiptPeople)))
                             {
                                 return true;
                             }
                         }
                         else if (this.emailModel.screenType == "0")//0：且
                         {
-                            if (title.Contains(this.emailModel.title) && body.Contains(this.emailModel.content) && sendPeople.Contains(this.emailModel.sendPeople) && (this.emailModel.receiptPeople == "" || receptiorPeople.Contains(this.emailModel.receiptPeople)))
+                            if (title.Contains(this.emailModel.title) && body.Contains(this.emailModel.content) && sendPeople.Contains(this.emailModel.sendPeople) && (this.emailModel.receiptPeople == "" || recipients.Contains(this.emailModel.receiptPeople)))
                             {
                                 return true;
                             }

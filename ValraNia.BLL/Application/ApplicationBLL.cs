@@ -411,8 +411,8 @@ namespace ValraNia.BLL.Application
                 totalLength = totalLength + file.Length;
             }
 
-            FileInfo f = new FileInfo(fileName);
-            totalLength = totalLength + f.Length;
+            FileInfo importFile = new FileInfo(fileName);
+            totalLength = totalLength + importFile.Length;
 
             return totalLength;
         }
@@ -513,15 +513,15 @@ namespace ValraNia.BLL.Application
                 {
                     for(int i = 0; i < installedOrderList.Count; i++)
                     {
-                        List<InstalledOrderModel> l = orderList.FindAll(p => p.orderCode == installedOrderList[i].orderCode);
-                        if (l.Count > 0)
+                        List<InstalledOrderModel> matchedOrders = orderList.FindAll(p => p.orderCode == installedOrderList[i].orderCode);
+                        if (matchedOrders.Count > 0)
                         {
-                            installedOrderList[i].appName = l[0].appName;
-                            installedOrderList[i].commit = l[0].commit;
-                            installedOrderList[i].latestCustomVersion = l[0].latestCustomVersion;
-                            installedOrderList[i].latestVersionNum = l[0].latestVersionNum;
-                            installedOrderList[i].version = l[0].version;
-                            installedOrderList[i].versionNum = l[0].versionNum;
+                            installedOrderList[i].appName = matchedOrders[0].appName;
+                            installedOrderList[i].commit = matchedOrders[0].commit;
+                            installedOrderList[i].latestCustomVersion = matchedOrders[0].latestCustomVersion;
+                            installedOrderList[i].latestVersionNum = matchedOrders[0].latestVersionNum;
+                            installedOrderList[i].version = matchedOrders[0].version;
+                            installedOrderList[i].versionNum = matchedOrders[0].versionNum;
                         }
                     }
                 }
@@ -583,13 +583,13 @@ namespace ValraNia.BLL.Application
                 int count = 0;              
                 for (int i = 0; i < dirs.Length; i++)
                 {
-                    string directory = dirs[i] + $@"\ibot_robot\package.json";
-                    if (!File.Exists(directory))
+                    string pkgJsonPath = dirs[i] + $@"\ibot_robot\package.json";
+                    if (!File.Exists(pkgJsonPath))
                     {
                         continue;
                     }
 
-                    var jsonStr = JsonFileUtil.ReadJsonFile(directory);
+                    var jsonStr = JsonFileUtil.ReadJsonFile(pkgJsonPath);
                     var appModel = jsonStr.FromJson<ApplicationModel>();
                     if (appModel.appName.StartsWith("未命名应用"))
                     {
@@ -612,13 +612,13 @@ namespace ValraNia.BLL.Application
                 int count = 0;
                 for (int i = 0; i < dirs.Length; i++)
                 {
-                    string directory = dirs[i] + $@"\ibot_robot\package.json";
-                    if (!File.Exists(directory))
+                    string pkgJsonPath = dirs[i] + $@"\ibot_robot\package.json";
+                    if (!File.Exists(pkgJsonPath))
                     {
                         continue;
                     }
 
-                    var jsonStr = JsonFileUtil.ReadJsonFile(directory);
+                    var jsonStr = JsonFileUtil.ReadJsonFile(pkgJsonPath);
                     var appModel = jsonStr.FromJson<ApplicationModel>();
                     if (appModel.appName.StartsWith("未命名指令"))
                     {
@@ -685,11 +685,11 @@ namespace ValraNia.BLL.Application
         private void CopyInitPython(string appId)
         {
             //Execute application Directory
-            string filePath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
-            string originFile = filePath + "\\Resources\\Templates\\__init__.py";
+            string exeDir = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+            string originFile = exeDir + "\\Resources\\Templates\\__init__.py";
 
-            string sourceDir = pathHelper.GetIBotRoBotPath(appId);            
-            string destFile = Path.Combine(sourceDir, Path.GetFileName(originFile));
+            string scriptPath = pathHelper.GetIBotRoBotPath(appId);            
+            string destFile = Path.Combine(scriptPath, Path.GetFileName(originFile));
 
             if (File.Exists(originFile))
             {               
@@ -945,21 +945,21 @@ namespace ValraNia.BLL.Application
                 for(int i = 0; i < appModel.resources.Count; i++)
                 {
                     var stream = resController.DownloadResourceFile(appModel.appId, appModel.resources[i].fileName, accountData.data.token);
-                    string f = Path.Combine(dir, Path.GetFileName(appModel.resources[i].fileName));
+                    string filePath = Path.Combine(dir, Path.GetFileName(appModel.resources[i].fileName));
 
-                    if (File.Exists(f))
+                    if (File.Exists(filePath))
                     {
-                        File.Delete(f);
+                        File.Delete(filePath);
                     }
 
-                    using (Stream myFileStream = new FileStream(f, FileMode.Create))
+                    using (Stream myFileStream = new FileStream(filePath, FileMode.Create))
                     {
                         byte[] buffer = new byte[1024];
-                        int i1 = stream.Read(buffer, 0, buffer.Length);
-                        while (i1 > 0)
+                        int readCount = stream.Read(buffer, 0, buffer.Length);
+                        while (readCount > 0)
                         {
-                            myFileStream.Write(buffer, 0, i1);
-                            i1 = stream.Read(buffer, 0, buffer.Length);
+                            myFileStream.Write(buffer, 0, readCount);
+                            readCount = stream.Read(buffer, 0, buffer.Length);
                         }
                     }
                     stream.Close();

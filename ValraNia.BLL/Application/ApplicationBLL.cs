@@ -134,7 +134,7 @@ namespace ValraNia.BLL.Application
             else
             {
                 ApplicationResponseListModel listModel = responseModel.data.ToString().FromJson<ApplicationResponseListModel>();
-                if (appType == 1)
+                if (appType == (int)AppType.order)
                 {
                     for (int i = 0; i < listModel.results.Count; i++)
                     {
@@ -455,8 +455,7 @@ namespace ValraNia.BLL.Application
         private T GetFieldValue<T>(string json,string fieldName)
         {
             JObject jObj = JObject.Parse(json);
-            T value = jObj.Value<T>(fieldName);
-            return value;
+            return jObj.Value<T>(fieldName);
         }
 
         public void EditApplication(ref ApplicationModel appModel,ref ResponseModel retModel)
@@ -485,8 +484,7 @@ namespace ValraNia.BLL.Application
             }
             else
             {
-                var data = responseModel.data.ToString().FromJson<List<ApplicationModel>>();
-                applicationModels = data;
+                applicationModels = responseModel.data.ToString().FromJson<List<ApplicationModel>>();
             }
         }
 

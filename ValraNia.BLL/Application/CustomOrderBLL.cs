@@ -65,8 +65,8 @@ namespace ValraNia.BLL.Application
         {
             //安装流程的前方部分
             string extensionDir = pathHelper.GetIBotExtensionPath(appId);
-            string orderJsonFile = pathHelper.GetPackageJsonPath(appId);
-            ApplicationModel orderAppModel = ConvertJsonFileToAppModel(orderJsonFile);
+            string applicationModelJsonFile = pathHelper.GetPackageJsonPath(appId);
+            ApplicationModel appModel = ConvertJsonFileToAppModel(applicationModelJsonFile);
 
             #region 获取订单市场中订单内容
 
@@ -97,12 +97,12 @@ namespace ValraNia.BLL.Application
             GeneratePackageFile(marketOrderAppModel);
 
             //更新APP下的package.json文件
-            ConvertOrderModelToAppModel(marketOrderAppModel, "install", ref orderAppModel);
+            ConvertOrderModelToAppModel(marketOrderAppModel, "install", ref appModel);
 
             // The server update has to succeed before anything local changes; on failure the
             // server response is passed back and neither package.json nor the extension folders
             // are touched, although flow and package files were already generated.
-            ResponseModel updateRetModel = appController.UpdateApplication(orderAppModel.ToJson(), accountData.data.token);
+            ResponseModel updateRetModel = appController.UpdateApplication(appModel.ToJson(), accountData.data.token);
             if (updateRetModel.code != "200")
             {
                 retModel = updateRetModel;
@@ -113,10 +113,10 @@ namespace ValraNia.BLL.Application
                 JObject retObject = JObject.Parse(retStr);
                 // The server assigns the new version number, and it is written into package.json
                 // only after a successful update.
-                var version = retObject.Value<int>("versionNum");
-                orderAppModel.versionNum = version;
-                JsonFileUtil.WriteJsonToFile(orderJsonFile, orderAppModel);
-                applicationModel = orderAppModel;
+                var versionNum = retObject.Value<int>("versionNum");
+                appModel.versionNum = versionNum;
+                JsonFileUtil.WriteJsonToFile(applicationModelJsonFile, appModel);
+                applicationModel = appModel;
 
 
                 //安装流程的后半部分
@@ -200,9 +200,9 @@ namespace ValraNia.BLL.Application
                 //更新版本
                 string retStr = ret.data.ToStringEx();
                 JObject retObject = JObject.Parse(retStr);
-                var version = retObject.Value<int>("versionNum");
+                var versionNum = retObject.Value<int>("versionNum");
 
-                appModel.versionNum = version;
+                appModel.versionNum = versionNum;
 
                 JsonFileUtil.WriteJsonToFile(applicationModelJsonFile, appModel);
                 applicationModel = appModel;
@@ -267,9 +267,9 @@ namespace ValraNia.BLL.Application
                 //更新版本
                 string retStr = ret.data.ToStringEx();
                 JObject retObject = JObject.Parse(retStr);
-                var version = retObject.Value<int>("versionNum");
+                var versionNum = retObject.Value<int>("versionNum");
 
-                appModel.versionNum = version;
+                appModel.versionNum = versionNum;
                 JsonFileUtil.WriteJsonToFile(applicationModelJsonFile, appModel);
                 applicationModel = appModel;
 
@@ -348,16 +348,16 @@ namespace ValraNia.BLL.Application
 
             for (int i = 0; i < orderAppModel.flow.processes.Count; i++)
             {
-                OrderModel os_orderModel = new OrderModel();
-                os_orderModel.flowId = orderAppModel.flow.processes[i].flowId;
-                os_orderModel.orderName = string.IsNullOrEmpty(orderAppModel.flow.processes[i].orderName) ? orderAppModel.flow.processes[i].flowName : orderAppModel.flow.processes[i].orderName;
-                os_orderModel.description = orderAppModel.flow.processes[i].description;
-                os_orderModel.icon = orderAppModel.flow.processes[i].icon;
-                os_orderModel.helpUrl = orderAppModel.flow.processes[i].helpUrl;
-                os_orderModel.orderVariables = orderAppModel.flow.processes[i].flowVariables;
-                os_orderModel.orderSwitch = orderAppModel.flow.processes[i].orderSwitch;
+                OrderModel processOrderModel = new OrderModel();
+                processOrderModel.flowId = orderAppModel.flow.processes[i].flowId;
+                processOrderModel.orderName = string.IsNullOrEmpty(orderAppModel.flow.processes[i].orderName) ? orderAppModel.flow.processes[i].flowName : orderAppModel.flow.processes[i].orderName;
+                processOrderModel.description = orderAppModel.flow.processes[i].description;
+                processOrderModel.icon = orderAppModel.flow.processes[i].icon;
+                processOrderModel.helpUrl = orderAppModel.flow.processes[i].helpUrl;
+                processOrderModel.orderVariables = orderAppModel.flow.processes[i].flowVariables;
+                processOrderModel.orderSwitch = orderAppModel.flow.processes[i].orderSwitch;
 
-                installedOrderModel.orderList.Add(os_orderModel);
+                installedOrderModel.orderList.Add(processOrderModel);
             }
 
             if (operate == "install")
@@ -502,8 +502,8 @@ namespace ValraNia.BLL.Application
                 string flowPath = appDir + "\\" + flowModelList[i].flowId + ".py";
 
 
-                PythonProcessFile ppfh = new PythonProcessFile(appModel.appId, flowModelList[i]);
-                ppfh.CreatePythonFile(flowPath);
+                PythonProcessFile processFile = new PythonProcessFile(appModel.appId, flowModelList[i]);
+                processFile.CreatePythonFile(flowPath);
             }
         }
 
@@ -627,10 +627,10 @@ namespace ValraNia.BLL.Application
                 Directory.CreateDirectory(extensionPath);
             }
 
-            string packagePath = pathHelper.GetVenvPath(appID);
-            if (!Directory.Exists(packagePath))
+            string venvPath = pathHelper.GetVenvPath(appID);
+            if (!Directory.Exists(venvPath))
             {
-                Directory.CreateDirectory(packagePath);
+                Directory.CreateDirectory(venvPath);
             }
 
             string resourcePath = pathHelper.GetAppResourcesPath(appID);

@@ -77,7 +77,7 @@ namespace ValraNia.BLL.Application
             IBotResponseModel resultModel = new IBotResponseModel();
             resultModel.command = command;
             resultModel.version = version;
-            resultModel.type = 1;
+            resultModel.type = (int)TransmitType.response;
             resultModel.request_serial_no = request_serial_no;
             resultModel.result_serial_no = Guid.NewGuid().ToString();
             // A matched UPDATE reports one row even when the content is unchanged, so an existing
@@ -111,7 +111,7 @@ namespace ValraNia.BLL.Application
             IBotResponseModel resultModel = new IBotResponseModel();
             resultModel.command = command;
             resultModel.version = version;
-            resultModel.type = 1;
+            resultModel.type = (int)TransmitType.response;
             resultModel.request_serial_no = request_serial_no;
             resultModel.result_serial_no = Guid.NewGuid().ToString();
 

@@ -65,13 +65,13 @@ namespace ValraNia.BLL.Application
             int resultCount = 0;
             if (exeTable != null && exeTable.Rows.Count > 0)
             {
-                string routeUpdateSql = string.Format("UPDATE app_storage_data SET content = '{0}' WHERE app_id = '{1}' AND key = '{2}'", EscapeSql(dataModel.content), EscapeSql(dataModel.appId), EscapeSql(md5Key));
-                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, routeUpdateSql);
+                string updateSql = string.Format("UPDATE app_storage_data SET content = '{0}' WHERE app_id = '{1}' AND key = '{2}'", EscapeSql(dataModel.content), EscapeSql(dataModel.appId), EscapeSql(md5Key));
+                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, updateSql);
             }
             else
             {
-                string routeInsertSql = string.Format("INSERT INTO app_storage_data(app_id,key,content) VALUES('{0}','{1}','{2}')", EscapeSql(dataModel.appId), EscapeSql(md5Key), EscapeSql(dataModel.content));
-                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, routeInsertSql);
+                string insertSql = string.Format("INSERT INTO app_storage_data(app_id,key,content) VALUES('{0}','{1}','{2}')", EscapeSql(dataModel.appId), EscapeSql(md5Key), EscapeSql(dataModel.content));
+                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, insertSql);
             }
 
             IBotResponseModel resultModel = new IBotResponseModel();

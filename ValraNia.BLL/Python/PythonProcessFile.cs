@@ -218,7 +218,7 @@ namespace ValraNia.BLL.Python
 
             // 错误参数，所有命令按默认忽略处理
             string templateVersion = flowStep.templateVersion;
-            int index = flowStep.stepIndent;
+            int indent = flowStep.stepIndent;
             Dictionary<string, string> map = new Dictionary<string, string>();
             // Only fields with type "0" are read; a key that appears twice makes map.Add throw.
             foreach (FlowStepField field in flowStep.errorHandling.fields)
@@ -266,7 +266,7 @@ namespace ValraNia.BLL.Python
 
             // The error wrapper sits one level deeper than the step indent, since the generated
             // body is already one level in.
-            string tab = OrderTemplate.RepeatTap(1 + index);
+            string tab = OrderTemplate.RepeatTap(1 + indent);
             return OrderTemplate.GenerateOrderCode(templateId, templateVersion, flowStep.disable, tab, null, map);
         }
 
@@ -687,59 +687,57 @@ namespace ValraNia.BLL.Python
                 foreach (JToken jt in ja)
                 {
                     JObject jo = JObject.FromObject(jt);
-                    JObject jo1 = (JObject)jo["object1"];
-                    JObject jo2 = (JObject)jo["relation"];
-                    JObject jo3 = (JObject)jo["object2"];
+                    JObject object1 = (JObject)jo["object1"];
+                    JObject relation = (JObject)jo["relation"];
+                    JObject object2 = (JObject)jo["object2"];
                     // Conditions missing object1, relation or object2 are skipped instead of
                     // failing the whole list.
-                    if (jo1 == null || jo2 == null || jo3 == null)
+                    if (object1 == null || relation == null || object2 == null)
                     {
                         continue;
                     }
 
-                    string value1;
+                    string object1Value;
                     // Value type "2" is used as it stands; any other type is built as a hybrid
                     // variable.
-                    if (jo1.GetValue("fieldValueType").ToString().Equals("2"))
+                    if (object1.GetValue("fieldValueType").ToString().Equals("2"))
                     {
-                        value1 = jo1["fieldValue"].ToString();
+                        object1Value = object1["fieldValue"].ToString();
                     }
                     else
                     {
-                        value1 = GetValueHybridVariable(fieldType, jo1["fieldValue"]);
+                        object1Value = GetValueHybridVariable(fieldType, object1["fieldValue"]);
                     }
 
-                    string value3;
-                    if (jo3["fieldValueType"].ToString().Equals("2"))
+                    string object2Value;
+                    if (object2["fieldValueType"].ToString().Equals("2"))
                     {
-                        value3 = jo3["fieldValue"].ToString();
+                        object2Value = object2["fieldValue"].ToString();
                     }
                     else
                     {
-                        value3 = GetValueHybridVariable(fieldType, jo3["fieldValue"]);
+                        object2Value = GetValueHybridVariable(fieldType, object2["fieldValue"]);
                     }
 
-                    if (string.IsNullOrEmpty(value1))
+                    if (string.IsNullOrEmpty(object1Value))
                     {
-                        value1 = "None";
+                        object1Value = "None";
                     }
-                    if (string.IsNullOrEmpty(value3))
+                    if (string.IsNullOrEmpty(object2Value))
                     {
-                        value3 = "None";
+                        object2Value = "None";
                     }
 
                     string temp = string.Empty;
                     // Builds a Python dict literal per condition, e.g.
                     // {"object1":a,"relation":"==","object2":"x"}.
-                    temp = temp + "{\"object1\":" + value1 + ",";
-                    temp = temp + "\"relation\":" + jo2.GetValue("fieldValue")?.ToString() + ",";
-                    temp = temp + "\"object2\":" + value3 + "}";
+                    temp = temp + "{\"object1\":" + object1Value + ",";
+                    temp = temp + "\"relation\":" + relation.GetValue("fieldValue")?.ToString() + ",";
+                    temp = temp + "\"object2\":" + object2Value + "}";
                     
                     tempList.Add(temp);
                 }
-                string strFrom = "[" + string.Join(", ", tempList) + "]";
-
-                return strFrom;
+                return "[" + string.Join(", ", tempList) + "]";
             }
             catch (Exception ex)
             {

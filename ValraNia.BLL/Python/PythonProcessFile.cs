@@ -659,12 +659,12 @@ namespace ValraNia.BLL.Python
             }
             else if (tempList.Count() > 1)
             {
-                List<string> tempList2 = new List<string>();
+                List<string> strWrappedList = new List<string>();
                 foreach (string strTemp in tempList)
                 {
-                    tempList2.Add("str(" + strTemp + ")");
+                    strWrappedList.Add("str(" + strTemp + ")");
                 }
-                return string.Join("+", tempList2);
+                return string.Join("+", strWrappedList);
             }
             else
             {
@@ -818,7 +818,7 @@ namespace ValraNia.BLL.Python
             returnKey = "";
             try
             {
-                List<string> tempList0 = new List<string>();
+                List<string> returnKeyList = new List<string>();
                 List<string> tempList = new List<string>();
                 JArray ja = fieldValue.ToString().FromJson<JArray>();
                 foreach (JToken jt in ja)
@@ -839,7 +839,7 @@ namespace ValraNia.BLL.Python
                         }
                         else
                         {
-                            string temp = "\"" + fvHV.ToString() + "\"";
+                            string temp = "\"" + fvHV + "\"";
                             tempList.Add(temp);
                         }
                     }
@@ -863,8 +863,8 @@ namespace ValraNia.BLL.Python
                         }
                         else
                         {
-                            string temp0 = "\"" + fieldKey + "\"";
-                            tempList0.Add(temp0);
+                            string quotedKey = "\"" + fieldKey + "\"";
+                            returnKeyList.Add(quotedKey);
 
                             string temp = "\"" + fv.ToString() + "\"";
                             tempList.Add(temp);
@@ -872,7 +872,7 @@ namespace ValraNia.BLL.Python
                     }
                 }
                 
-                returnKey = string.Join(", ", tempList0);
+                returnKey = string.Join(", ", returnKeyList);
                 string outputsArray = string.Join(", ", tempList);
                 if (fieldType.Equals("0"))
                 {

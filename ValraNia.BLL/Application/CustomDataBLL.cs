@@ -65,19 +65,19 @@ namespace ValraNia.BLL.Application
             int resultCount = 0;
             if (exeTable != null && exeTable.Rows.Count > 0)
             {
-                string routeUpdateSql = string.Format("UPDATE app_storage_data SET content = '{0}' WHERE app_id = '{1}' AND key = '{2}'", EscapeSql(dataModel.content), EscapeSql(dataModel.appId), EscapeSql(md5Key));
-                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, routeUpdateSql);
+                string updateSql = string.Format("UPDATE app_storage_data SET content = '{0}' WHERE app_id = '{1}' AND key = '{2}'", EscapeSql(dataModel.content), EscapeSql(dataModel.appId), EscapeSql(md5Key));
+                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, updateSql);
             }
             else
             {
-                string routeInsertSql = string.Format("INSERT INTO app_storage_data(app_id,key,content) VALUES('{0}','{1}','{2}')", EscapeSql(dataModel.appId), EscapeSql(md5Key), EscapeSql(dataModel.content));
-                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, routeInsertSql);
+                string insertSql = string.Format("INSERT INTO app_storage_data(app_id,key,content) VALUES('{0}','{1}','{2}')", EscapeSql(dataModel.appId), EscapeSql(md5Key), EscapeSql(dataModel.content));
+                resultCount = SQLiteDBHelper.ExecuteNonQuery(dbFilePath, insertSql);
             }
 
             IBotResponseModel resultModel = new IBotResponseModel();
             resultModel.command = command;
             resultModel.version = version;
-            resultModel.type = 1;
+            resultModel.type = (int)TransmitType.response;
             resultModel.request_serial_no = request_serial_no;
             resultModel.result_serial_no = Guid.NewGuid().ToString();
             // A matched UPDATE reports one row even when the content is unchanged, so an existing
@@ -111,7 +111,7 @@ namespace ValraNia.BLL.Application
             IBotResponseModel resultModel = new IBotResponseModel();
             resultModel.command = command;
             resultModel.version = version;
-            resultModel.type = 1;
+            resultModel.type = (int)TransmitType.response;
             resultModel.request_serial_no = request_serial_no;
             resultModel.result_serial_no = Guid.NewGuid().ToString();
 

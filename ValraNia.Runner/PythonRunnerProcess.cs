@@ -1047,21 +1047,21 @@ namespace ValraNia.Runner
             // The line two above the prompt is pdb's location, a path whose last part is like
             // "name.py(12)<module>"; the name before the first dot is the flow file and the number
             // in parentheses is the line.
-            string iPath = OutStringList[OutStringList.Count - 3];
-            string[] temp = iPath.Split('\\');
-            string temp1 = temp[temp.Length - 1];
-            string temp2 = temp1.Split('.')[0];
-            int index1 = temp1.IndexOf("(");
-            int index2 = temp1.IndexOf(")");
-            string temp3 = temp1.Substring(index1 + 1, index2 - index1 - 1);
+            string locationLine = OutStringList[OutStringList.Count - 3];
+            string[] pathParts = locationLine.Split('\\');
+            string fileName = pathParts[pathParts.Length - 1];
+            string currentFlowId = fileName.Split('.')[0];
+            int index1 = fileName.IndexOf("(");
+            int index2 = fileName.IndexOf(")");
+            string lineNoText = fileName.Substring(index1 + 1, index2 - index1 - 1);
             // If the line number does not parse it stays 0, and no step will match.
-            int.TryParse(temp3, out int currentLineNo);
+            int.TryParse(lineNoText, out int currentLineNo);
             //读取断点信息
 
             //根据调试类型自动化调试还是手动
             if (debugModel.DebugType == "0")
             {
-                string filePath = pathHelper.GetBreakPointPath(appId, temp2);
+                string filePath = pathHelper.GetBreakPointPath(appId, currentFlowId);
                 List<BreakPointModel> bpList = JsonFileUtil.ReadJsonFile(filePath).FromJson<List<BreakPointModel>>();
                 string stepNo = string.Empty;
                 foreach (var item in bpList)
@@ -1079,22 +1079,22 @@ namespace ValraNia.Runner
                 //情形2：点击继续执行按钮，如果存断点，就要继续运行到下一个断点再中断
                 if (debugModel.isContinueRun)
                 {
-                    ProgramInterruptEvent.Invoke("1", currentStepNo, temp2);
+                    ProgramInterruptEvent.Invoke("1", currentStepNo, currentFlowId);
                 }
                 //情形1：程序断住了，还没得到继续指令
                 else
                 {
-                    ProgramInterruptEvent.Invoke("2", currentStepNo, temp2);
+                    ProgramInterruptEvent.Invoke("2", currentStepNo, currentFlowId);
                 }
             }
             else if (debugModel.DebugType == "1")
             {
-                string filePath = pathHelper.GetPdbPath(appId, temp2);
+                string filePath = pathHelper.GetPdbPath(appId, currentFlowId);
                 // This file maps step numbers to line numbers, so the step is the key whose value
                 // equals the current line.
-                Dictionary<string, int> bpList = JsonFileUtil.ReadJsonFile(filePath).FromJson<Dictionary<string, int>>();
+                Dictionary<string, int> stepLineMap = JsonFileUtil.ReadJsonFile(filePath).FromJson<Dictionary<string, int>>();
                 string stepNo = string.Empty;
-                foreach (var item in bpList)
+                foreach (var item in stepLineMap)
                 {
                     if (item.Value == currentLineNo)
                     {
@@ -1103,7 +1103,7 @@ namespace ValraNia.Runner
                     }
                 }
                 int.TryParse(stepNo, out int currentStepNo);
-                ProgramInterruptEvent.Invoke("1", currentStepNo, temp2);
+                ProgramInterruptEvent.Invoke("1", currentStepNo, currentFlowId);
             }
         }
 

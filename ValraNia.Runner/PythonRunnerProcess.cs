@@ -1180,7 +1180,7 @@ namespace ValraNia.Runner
         private void CloseDialogForms()
         {
             //274为WM_SYSCOMMAND，61536为SC_CLOSE
-            int WM_CLOSE = 274;
+            int WM_SYSCOMMAND = 274;
             int SC_CLOSE = 61536;
             if (GlobalVariables.formTitleList.Count > 0)
             {
@@ -1191,7 +1191,7 @@ namespace ValraNia.Runner
                     {
                         // Each recorded dialog title is looked up and sent WM_SYSCOMMAND with
                         // SC_CLOSE; titles with no open window are skipped.
-                        Win32Helper.SendMessage(hwndDialog, WM_CLOSE, SC_CLOSE, 0);
+                        Win32Helper.SendMessage(hwndDialog, WM_SYSCOMMAND, SC_CLOSE, 0);
                     }
                 }
                 // The title list is cleared afterwards so the next run starts with none.

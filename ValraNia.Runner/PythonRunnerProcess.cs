@@ -528,10 +528,10 @@ namespace ValraNia.Runner
             {
                 //应用测试接口
                 var messageModel = GenerateLogMessage(logContent);
-                var logModel2 = GenerateLogModel((LogType)(logMessage.logType), logModel.datetime, messageModel);
-                PrintLogEvent.Invoke(logModel2);
+                var printModel = GenerateLogModel((LogType)(logMessage.logType), logModel.datetime, messageModel);
+                PrintLogEvent.Invoke(printModel);
                 //添加到界面
-                AddRowToDataTable(logModel2.type, logModel2.time, logContent);
+                AddRowToDataTable(printModel.type, printModel.time, logContent);
             }
             if (runType == "1")
             {
@@ -612,8 +612,8 @@ namespace ValraNia.Runner
             {
                 //应用测试接口
                 var messageModel = GenerateErrorMessage(errMessage);
-                var logModel2 = GenerateLogModel(LogType.错误, logModel.datetime, messageModel);
-                PrintLogEvent.Invoke(logModel2);
+                var printModel = GenerateLogModel(LogType.错误, logModel.datetime, messageModel);
+                PrintLogEvent.Invoke(printModel);
                 //添加到界面
                 string flowName = string.Empty;
                 if (!string.IsNullOrWhiteSpace(errMessage.flowId))
@@ -638,7 +638,7 @@ namespace ValraNia.Runner
                 // The error text names the flow and the step number, e.g. flow "main" step 3 gives
                 // "指令出错：【main】中第【3】条指令" followed by the error.
                 string errText = "指令出错：【" + flowName + "】中第【" + errMessage.lineNo + "】条指令\r\n" + errMessage.error;
-                AddRowToDataTable(logModel2.type, logModel2.time, errText);
+                AddRowToDataTable(printModel.type, printModel.time, errText);
 
                 ErrorMessage em = new ErrorMessage();
                 em.error = errMessage.error;

@@ -479,8 +479,7 @@ namespace ValraNia.Runner
             // The parameter JSON is sent as Base64 of its UTF-8 bytes, so it fits on one stdin
             // line whatever characters it holds.
             byte[] bytes = Encoding.UTF8.GetBytes(paramModel.ToJson());
-            var param = Convert.ToBase64String(bytes);
-            return param;
+            return Convert.ToBase64String(bytes);
         }
 
         //开始运行应用
@@ -1016,8 +1015,7 @@ namespace ValraNia.Runner
         {
             try
             {
-                var appModel = GlobalVariables.appModelList.FirstOrDefault(p => p.appId == appId);
-                return appModel;
+                return GlobalVariables.appModelList.FirstOrDefault(p => p.appId == appId);
             }
             catch
             {

@@ -72,10 +72,10 @@ namespace ValraNia.Runner
         }
         private void NewRunnerFrm_Load(object sender, EventArgs e)
         {
-            SWP_FLAG sWP_FLAG = SWP_FLAG.SWP_NOSIZE | SWP_FLAG.SWP_NOMOVE;
+            SWP_FLAG swpFlags = SWP_FLAG.SWP_NOSIZE | SWP_FLAG.SWP_NOMOVE;
             // A hWndInsertAfter of -1 is HWND_TOPMOST. This keeps the panel above other topmost
             // windows, and NOSIZE|NOMOVE keep its bounds.
-            Win32Helper.SetWindowPos(this.Handle, -1, 0, 0, 0, 0, (int)sWP_FLAG);
+            Win32Helper.SetWindowPos(this.Handle, -1, 0, 0, 0, 0, (int)swpFlags);
             // Focus goes to an empty label so no button shows a focus rectangle.
             this.lblFocus.Focus();
         }
@@ -148,10 +148,10 @@ namespace ValraNia.Runner
             // The region is one pixel larger than the form so the right and bottom edges are not
             // clipped. Once SetWindowRgn succeeds the system owns the handle, so it is deleted only
             // when SetWindowRgn fails.
-            int ptr = Win32Helper.CreateRoundRectRgn(0, 0, form.Width + 1, form.Height + 1, rgnRadius, rgnRadius);// 传窗体的长和宽
-            if (Win32Helper.SetWindowRgn(form.Handle, ptr, true) == 0)
+            int hRgn = Win32Helper.CreateRoundRectRgn(0, 0, form.Width + 1, form.Height + 1, rgnRadius, rgnRadius);// 传窗体的长和宽
+            if (Win32Helper.SetWindowRgn(form.Handle, hRgn, true) == 0)
             {
-                Win32Helper.DeleteObject(ptr);
+                Win32Helper.DeleteObject(hRgn);
             }
         }
         private void InitTimer()

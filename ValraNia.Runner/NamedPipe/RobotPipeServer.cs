@@ -24,7 +24,7 @@ namespace ValraNia.Runner.NamedPipe
 {
     public class RobotPipeServer : IDisposable
     {
-        private static readonly object obj = new object();
+        private static readonly object writeLock = new object();
         private Delegate.ChooseFolderDelegate chooseFolderEvent;
         public string PipeName { get; private set; }
         public string ScreenshotPath { get; set; }
@@ -353,13 +353,13 @@ namespace ValraNia.Runner.NamedPipe
 
                         if (response != null)
                         {
-                            Byte[] bResponsesc = encoder.GetBytes(response.ToJson());
+                            Byte[] responseBytes = encoder.GetBytes(response.ToJson());
                             RPALog.Info("robot管道回写客户端:" + response.ToJson());
-                            lock (obj)
+                            lock (writeLock)
                             {
                                 if(PipeStream.IsConnected)
                                 {
-                                    PipeStream.Write(bResponsesc, 0, bResponsesc.Length);
+                                    PipeStream.Write(responseBytes, 0, responseBytes.Length);
                                 }                               
                             }
                         }
@@ -372,7 +372,7 @@ namespace ValraNia.Runner.NamedPipe
                 {
                     RPALog.Error("robot管道读取消息报错:" + ex.Message +"\r\n"+ex.StackTrace, ex);
                     Byte[] bError = encoder.GetBytes(new IBotResponseModel() { command = request?.command, version = request?.version, type = 1, request_serial_no = request?.request_serial_no, result_serial_no = Guid.NewGuid().ToString(), result_status = 1, result_status_reason = ex.Message }.ToJson());
-                    lock (obj)
+                    lock (writeLock)
                     {
                         if (PipeStream.IsConnected)
                         {

@@ -114,7 +114,7 @@ namespace ValraNia.Runner.NamedPipe
                         RPALog.Info("接收robot管道客户端消息: " + (builder.Contains("\"sendPasswordOfWin\"") ? "sendPasswordOfWin" : builder));
                         request = builder.FromJson<IBotRequestModel>();
                         string parameter = JsonConvert.SerializeObject(request.parameter_object);
-                        var response = (IBotResponseModel)null;
+                        IBotResponseModel response = null;
                         if("getObjectOfWin".Equals(request.command))
                         {
                             response = new GetWindow0190(request).WindowExist();
@@ -276,7 +276,7 @@ namespace ValraNia.Runner.NamedPipe
                         else if (request.command.Equals("alerts"))
                         {
                             var operation = parameter.GetFieldValue<int>("operation");
-                            var messageNotify = (MessageNotify)null;
+                            MessageNotify messageNotify = null;
                             if (operation == 0)
                             {
                                 AlertsParameter alertsParameter = parameter.FromJson<AlertsParameter>();

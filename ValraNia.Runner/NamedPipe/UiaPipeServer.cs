@@ -229,17 +229,17 @@ namespace ValraNia.Runner.NamedPipe
         /// </summary>
         private string SendMessageToApp(string msg)
         {
-            string str = string.Empty;
+            string reply = string.Empty;
             // Each call opens a new connection to the bridge, sends one message, reads one reply
             // and closes.
             string chromePipeName = "ChromeBridge6a1d7898c48a05e807413cf6ce517aac";
-            NamedPipeClientStream _streamWriter = new NamedPipeClientStream(".", chromePipeName, PipeDirection.InOut, PipeOptions.None, System.Security.Principal.TokenImpersonationLevel.None);
+            NamedPipeClientStream bridgePipe = new NamedPipeClientStream(".", chromePipeName, PipeDirection.InOut, PipeOptions.None, System.Security.Principal.TokenImpersonationLevel.None);
             
-            if (!_streamWriter.IsConnected)
+            if (!bridgePipe.IsConnected)
             {
                 try
                 {
-                    _streamWriter.Connect(1000);
+                    bridgePipe.Connect(1000);
                 }
                 catch (IOException ioe)
                 {
@@ -250,29 +250,29 @@ namespace ValraNia.Runner.NamedPipe
                 catch (TimeoutException te)
                 {
                     RPALog.Error("连接ChromeBridge管道服务端报错:" + te.Message + "\r\n" + te.StackTrace, te);
-                    _streamWriter.Dispose();
+                    bridgePipe.Dispose();
                     return "管道连接异常:" + te.Message;
                 }
             }
             UTF8Encoding encoder = new UTF8Encoding();
             byte[] msgByte = encoder.GetBytes(msg);
-            _streamWriter.Write(msgByte, 0, msgByte.Length);
-            byte[] totalSize = new byte[0x100000];
+            bridgePipe.Write(msgByte, 0, msgByte.Length);
+            byte[] buffer = new byte[0x100000];
 
             char[] charBuffer = new char[0x100000];
             Decoder decoder = UTF8Encoding.UTF8.GetDecoder();
             // The reply is read in message mode until the whole message has arrived, as the read
             // loop above does.
-            _streamWriter.ReadMode = PipeTransmissionMode.Message;
+            bridgePipe.ReadMode = PipeTransmissionMode.Message;
             do
             {
-                int bufferLength = _streamWriter.Read(totalSize, 0, totalSize.Length);
-                int length = decoder.GetChars(totalSize, 0, bufferLength, charBuffer, 0);
-                str += new string(charBuffer, 0, length);
-            } while (_streamWriter.IsConnected && !_streamWriter.IsMessageComplete);
-            _streamWriter.Close();
-            _streamWriter.Dispose();
-            return str;
+                int bufferLength = bridgePipe.Read(buffer, 0, buffer.Length);
+                int length = decoder.GetChars(buffer, 0, bufferLength, charBuffer, 0);
+                reply += new string(charBuffer, 0, length);
+            } while (bridgePipe.IsConnected && !bridgePipe.IsMessageComplete);
+            bridgePipe.Close();
+            bridgePipe.Dispose();
+            return reply;
         }
 
         public void PipeDisconnect()

@@ -149,7 +149,7 @@ namespace ValraNia.Runner.NamedPipe
 
                           
 
-                            bool run = false;
+                            bool isBridgeOn = false;
                             // Polls the bridge up to 10 times at 1 s spacing, about 10 s in all,
                             // before giving up.
                             for (int i = 0; i < 10; i++)
@@ -158,11 +158,11 @@ namespace ValraNia.Runner.NamedPipe
                                     System.Threading.Thread.Sleep(1000);
                                 else
                                 {
-                                    run = true;
+                                    isBridgeOn = true;
                                     break;
                                 }
                             }
-                            if (!run)
+                            if (!isBridgeOn)
                             {
                                 System.Windows.Forms.MessageBox.Show("Chrome插件还未启动,请先开启Chrome插件再运行应用!", "插件提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1, System.Windows.Forms.MessageBoxOptions.ServiceNotification);
                                 using (var openChromeBridgeSteps = new OpenChromeBridgeSteps())
@@ -194,15 +194,15 @@ namespace ValraNia.Runner.NamedPipe
                     }
 
                     // Commands other than the two browser ones are forwarded unchanged.
-                    string sendMsg = SendMessageToApp(dataString);
-                    if (!string.IsNullOrWhiteSpace(sendMsg))
+                    string reply = SendMessageToApp(dataString);
+                    if (!string.IsNullOrWhiteSpace(reply))
                     {
-                        byte[] msgByte = encoder.GetBytes(sendMsg);
+                        byte[] msgByte = encoder.GetBytes(reply);
 
                         if (PipeStream.IsConnected)
                         {
                             PipeStream.Write(msgByte, 0, msgByte.Length);
-                            RPALog.Info("uia_pip管道服务端返回给python数据：" + sendMsg);
+                            RPALog.Info("uia_pip管道服务端返回给python数据：" + reply);
                         }
 
                     }

@@ -91,19 +91,19 @@ namespace ValraNia.Runner.Model
 		{
 			BpStringAutoList.Clear();
 			string pdbPath = pathHelper.GetPdbPath(appId, flowId);
-			Dictionary<string, int> numDic = JsonFileUtil.ReadJsonFile(pdbPath).FromJson<Dictionary<string, int>>();
+			Dictionary<string, int> stepLineMap = JsonFileUtil.ReadJsonFile(pdbPath).FromJson<Dictionary<string, int>>();
 
 			string pyPath = pathHelper.GetPythonFilePath(appId, flowId);
 			// Only the line numbers are used; the step keys of the pdb map are ignored.
-			List<int> linNoList = numDic.Values.ToList();
-			for (int i = 0; i < linNoList.Count; i++)
+			List<int> lineNoList = stepLineMap.Values.ToList();
+			for (int i = 0; i < lineNoList.Count; i++)
 			{
-				string bpString = "break " + pyPath + ":" + linNoList[i];
+				string bpString = "break " + pyPath + ":" + lineNoList[i];
 				ExecuteCommand(bpString);
 				BpStringAutoList.Add(bpString);//记录添加的断点
 				RPALog.Info("写入断点信息:" + bpString);
 			}
-			breakPointsCount = linNoList.Count;
+			breakPointsCount = lineNoList.Count;
 		}
 
 		/// <summary>
@@ -185,11 +185,11 @@ namespace ValraNia.Runner.Model
 		{
 			string pdbPath = pathHelper.GetPdbPath(appId, flowId);
 			string contentString = JsonFileUtil.ReadJsonFile(pdbPath);
-			Dictionary<string, int> numDic = contentString.FromJson<Dictionary<string, int>>();
+			Dictionary<string, int> stepLineMap = contentString.FromJson<Dictionary<string, int>>();
 			// -1 marks a step with no mapped line; callers check for it before sending anything.
-			if (numDic.ContainsKey(stepNo))
+			if (stepLineMap.ContainsKey(stepNo))
 			{
-				return numDic[stepNo];
+				return stepLineMap[stepNo];
 			}
 			else
 			{

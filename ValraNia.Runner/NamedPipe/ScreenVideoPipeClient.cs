@@ -53,7 +53,7 @@ namespace ValraNia.Runner.NamedPipe
         {
             lock (pipeClient)
             if(pipeClient.IsConnected) { 
-                streamWriter?.WriteLine($"OK");
+                streamWriter?.WriteLine("OK");
             }
         }
 

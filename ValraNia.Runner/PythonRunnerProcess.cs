@@ -479,8 +479,7 @@ namespace ValraNia.Runner
             // The parameter JSON is sent as Base64 of its UTF-8 bytes, so it fits on one stdin
             // line whatever characters it holds.
             byte[] bytes = Encoding.UTF8.GetBytes(paramModel.ToJson());
-            var param = Convert.ToBase64String(bytes);
-            return param;
+            return Convert.ToBase64String(bytes);
         }
 
         //开始运行应用
@@ -528,10 +527,10 @@ namespace ValraNia.Runner
             {
                 //应用测试接口
                 var messageModel = GenerateLogMessage(logContent);
-                var logModel2 = GenerateLogModel((LogType)(logMessage.logType), logModel.datetime, messageModel);
-                PrintLogEvent.Invoke(logModel2);
+                var printModel = GenerateLogModel((LogType)(logMessage.logType), logModel.datetime, messageModel);
+                PrintLogEvent.Invoke(printModel);
                 //添加到界面
-                AddRowToDataTable(logModel2.type, logModel2.time, logContent);
+                AddRowToDataTable(printModel.type, printModel.time, logContent);
             }
             if (runType == "1")
             {
@@ -612,8 +611,8 @@ namespace ValraNia.Runner
             {
                 //应用测试接口
                 var messageModel = GenerateErrorMessage(errMessage);
-                var logModel2 = GenerateLogModel(LogType.错误, logModel.datetime, messageModel);
-                PrintLogEvent.Invoke(logModel2);
+                var printModel = GenerateLogModel(LogType.错误, logModel.datetime, messageModel);
+                PrintLogEvent.Invoke(printModel);
                 //添加到界面
                 string flowName = string.Empty;
                 if (!string.IsNullOrWhiteSpace(errMessage.flowId))
@@ -638,7 +637,7 @@ namespace ValraNia.Runner
                 // The error text names the flow and the step number, e.g. flow "main" step 3 gives
                 // "指令出错：【main】中第【3】条指令" followed by the error.
                 string errText = "指令出错：【" + flowName + "】中第【" + errMessage.lineNo + "】条指令\r\n" + errMessage.error;
-                AddRowToDataTable(logModel2.type, logModel2.time, errText);
+                AddRowToDataTable(printModel.type, printModel.time, errText);
 
                 ErrorMessage em = new ErrorMessage();
                 em.error = errMessage.error;
@@ -1016,8 +1015,7 @@ namespace ValraNia.Runner
         {
             try
             {
-                var appModel = GlobalVariables.appModelList.FirstOrDefault(p => p.appId == appId);
-                return appModel;
+                return GlobalVariables.appModelList.FirstOrDefault(p => p.appId == appId);
             }
             catch
             {
@@ -1047,21 +1045,21 @@ namespace ValraNia.Runner
             // The line two above the prompt is pdb's location, a path whose last part is like
             // "name.py(12)<module>"; the name before the first dot is the flow file and the number
             // in parentheses is the line.
-            string iPath = OutStringList[OutStringList.Count - 3];
-            string[] temp = iPath.Split('\\');
-            string temp1 = temp[temp.Length - 1];
-            string temp2 = temp1.Split('.')[0];
-            int index1 = temp1.IndexOf("(");
-            int index2 = temp1.IndexOf(")");
-            string temp3 = temp1.Substring(index1 + 1, index2 - index1 - 1);
+            string locationLine = OutStringList[OutStringList.Count - 3];
+            string[] pathParts = locationLine.Split('\\');
+            string fileName = pathParts[pathParts.Length - 1];
+            string currentFlowId = fileName.Split('.')[0];
+            int index1 = fileName.IndexOf("(");
+            int index2 = fileName.IndexOf(")");
+            string lineNoText = fileName.Substring(index1 + 1, index2 - index1 - 1);
             // If the line number does not parse it stays 0, and no step will match.
-            int.TryParse(temp3, out int currentLineNo);
+            int.TryParse(lineNoText, out int currentLineNo);
             //读取断点信息
 
             //根据调试类型自动化调试还是手动
             if (debugModel.DebugType == "0")
             {
-                string filePath = pathHelper.GetBreakPointPath(appId, temp2);
+                string filePath = pathHelper.GetBreakPointPath(appId, currentFlowId);
                 List<BreakPointModel> bpList = JsonFileUtil.ReadJsonFile(filePath).FromJson<List<BreakPointModel>>();
                 string stepNo = string.Empty;
                 foreach (var item in bpList)
@@ -1079,22 +1077,22 @@ namespace ValraNia.Runner
                 //情形2：点击继续执行按钮，如果存断点，就要继续运行到下一个断点再中断
                 if (debugModel.isContinueRun)
                 {
-                    ProgramInterruptEvent.Invoke("1", currentStepNo, temp2);
+                    ProgramInterruptEvent.Invoke("1", currentStepNo, currentFlowId);
                 }
                 //情形1：程序断住了，还没得到继续指令
                 else
                 {
-                    ProgramInterruptEvent.Invoke("2", currentStepNo, temp2);
+                    ProgramInterruptEvent.Invoke("2", currentStepNo, currentFlowId);
                 }
             }
             else if (debugModel.DebugType == "1")
             {
-                string filePath = pathHelper.GetPdbPath(appId, temp2);
+                string filePath = pathHelper.GetPdbPath(appId, currentFlowId);
                 // This file maps step numbers to line numbers, so the step is the key whose value
                 // equals the current line.
-                Dictionary<string, int> bpList = JsonFileUtil.ReadJsonFile(filePath).FromJson<Dictionary<string, int>>();
+                Dictionary<string, int> stepLineMap = JsonFileUtil.ReadJsonFile(filePath).FromJson<Dictionary<string, int>>();
                 string stepNo = string.Empty;
-                foreach (var item in bpList)
+                foreach (var item in stepLineMap)
                 {
                     if (item.Value == currentLineNo)
                     {
@@ -1103,7 +1101,7 @@ namespace ValraNia.Runner
                     }
                 }
                 int.TryParse(stepNo, out int currentStepNo);
-                ProgramInterruptEvent.Invoke("1", currentStepNo, temp2);
+                ProgramInterruptEvent.Invoke("1", currentStepNo, currentFlowId);
             }
         }
 
@@ -1180,7 +1178,7 @@ namespace ValraNia.Runner
         private void CloseDialogForms()
         {
             //274为WM_SYSCOMMAND，61536为SC_CLOSE
-            int WM_CLOSE = 274;
+            int WM_SYSCOMMAND = 274;
             int SC_CLOSE = 61536;
             if (GlobalVariables.formTitleList.Count > 0)
             {
@@ -1191,7 +1189,7 @@ namespace ValraNia.Runner
                     {
                         // Each recorded dialog title is looked up and sent WM_SYSCOMMAND with
                         // SC_CLOSE; titles with no open window are skipped.
-                        Win32Helper.SendMessage(hwndDialog, WM_CLOSE, SC_CLOSE, 0);
+                        Win32Helper.SendMessage(hwndDialog, WM_SYSCOMMAND, SC_CLOSE, 0);
                     }
                 }
                 // The title list is cleared afterwards so the next run starts with none.

@@ -1,4 +1,5 @@
 using ValraNia.BLL.Global;
+using ValraNia.BLL.MessageHandler;
 using ValraNia.BLL.OperateHelper;
 using ValraNia.Models;
 using System;
@@ -61,7 +62,7 @@ namespace ValraNia.Runner.WinFormInstruction
             
             // PostMessage queues the request and returns without waiting. Success is reported
             // whether or not the host window was found or showed anything.
-            PostMessage(mainHWnd, 2307, 0, 0);
+            PostMessage(mainHWnd, (int)MessageType.WM_CODE_MESSAGE, 0, 0);
 
             IBotResponseModel responseData = new IBotResponseModel();
             responseData.command = command;

@@ -57,16 +57,14 @@ namespace ValraNia.Runner.WinFormInstruction
             AutomationElement root = AutomationElement.RootElement;
             // 查找子节点
             var condition = new PropertyCondition(AutomationElement.NameProperty, name);
-            AutomationElement targetElement = root.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
-            return targetElement;
+            return root.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
         }
 
         protected AutomationElement FindElementByName(AutomationElement parent, string name)
         {
             // 查找子节点
             var condition = new PropertyCondition(AutomationElement.NameProperty, name);
-            AutomationElement targetElement = parent.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
-            return targetElement;
+            return parent.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
         }
 
         protected AutomationElement FindElementByClassName(string className)
@@ -74,16 +72,14 @@ namespace ValraNia.Runner.WinFormInstruction
             AutomationElement root = AutomationElement.RootElement;
             // 查找子节点
             var condition = new PropertyCondition(AutomationElement.ClassNameProperty, className);
-            AutomationElement targetElement = root.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
-            return targetElement;
+            return root.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
         }
 
         protected AutomationElement FindElementByClassName(AutomationElement parent, string className)
         {
             // 查找子节点
             var condition = new PropertyCondition(AutomationElement.ClassNameProperty, className);
-            AutomationElement targetElement = parent.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
-            return targetElement;
+            return parent.FindFirst(TreeScope.Descendants | TreeScope.Children, condition);
         }
 
         /// <summary>

@@ -53,37 +53,37 @@ namespace ValraNia.Runner.WinFormInstruction
 
                 var uiaTarget = elementObject.findUIATarget();
                 var position = uiaTarget.Current.BoundingRectangle;
-                Dictionary<string, object> dic1 = new Dictionary<string, object>();
+                Dictionary<string, object> positionInfo = new Dictionary<string, object>();
                 // relativeType 0 reports screen coordinates. With 1, the edges and the centre are
                 // taken relative to the main window's top-left corner. Any other value yields an
                 // empty winElementPosition.
                 if (relativeType == 0)
                 {
-                    dic1.Add("width", (int)position.Width);
-                    dic1.Add("height", (int)position.Height);
-                    dic1.Add("left", (int)position.X);
-                    dic1.Add("top", (int)position.Y);
-                    dic1.Add("right", (int)position.Right);
-                    dic1.Add("bottom", (int)position.Bottom);
+                    positionInfo.Add("width", (int)position.Width);
+                    positionInfo.Add("height", (int)position.Height);
+                    positionInfo.Add("left", (int)position.X);
+                    positionInfo.Add("top", (int)position.Y);
+                    positionInfo.Add("right", (int)position.Right);
+                    positionInfo.Add("bottom", (int)position.Bottom);
                     // Each term is cast to int before halving. For example, X = 10.7 and Width =
                     // 5.0 give 10 + 5 / 2 = 10 + 2 = 12.
-                    dic1.Add("center_x", (int)position.X + (int)position.Width / 2);
-                    dic1.Add("center_y", (int)position.Y + (int)position.Height / 2);
+                    positionInfo.Add("center_x", (int)position.X + (int)position.Width / 2);
+                    positionInfo.Add("center_y", (int)position.Y + (int)position.Height / 2);
                 }
                 else if (relativeType == 1)
                 {
                     // The main window's bounds are read only in this branch.
                     var mainPosition = mainWindow.Current.BoundingRectangle;
-                    dic1.Add("width", (int)position.Width);
-                    dic1.Add("height", (int)position.Height);
-                    dic1.Add("left", (int)(position.X - mainPosition.X));
-                    dic1.Add("top", (int)(position.Y - mainPosition.Y));
-                    dic1.Add("right", (int)(position.Right - mainPosition.X));
-                    dic1.Add("bottom", (int)(position.Bottom - mainPosition.Y));
-                    dic1.Add("center_x", (int)(position.X - mainPosition.X) + (int)position.Width / 2);
-                    dic1.Add("center_y", (int)(position.Y - mainPosition.Y) + (int)position.Height / 2);
+                    positionInfo.Add("width", (int)position.Width);
+                    positionInfo.Add("height", (int)position.Height);
+                    positionInfo.Add("left", (int)(position.X - mainPosition.X));
+                    positionInfo.Add("top", (int)(position.Y - mainPosition.Y));
+                    positionInfo.Add("right", (int)(position.Right - mainPosition.X));
+                    positionInfo.Add("bottom", (int)(position.Bottom - mainPosition.Y));
+                    positionInfo.Add("center_x", (int)(position.X - mainPosition.X) + (int)position.Width / 2);
+                    positionInfo.Add("center_y", (int)(position.Y - mainPosition.Y) + (int)position.Height / 2);
                 }
-                dic.Add("winElementPosition", dic1);
+                dic.Add("winElementPosition", positionInfo);
 
                 response.parameter_object = dic;
 

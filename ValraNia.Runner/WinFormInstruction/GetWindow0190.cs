@@ -47,7 +47,7 @@ namespace ValraNia.Runner.WinFormInstruction
             // falls through to "not found".
             int getWinformType = parameters["getWinformType"].Value<int>();
             var respparameters = new System.Collections.Generic.Dictionary<string, dynamic>();
-            bool flag = false;
+            bool found = false;
             if (getWinformType == 0)
             {
                 string winformTitle = parameters["winformTitle"].Value<string>();
@@ -77,13 +77,13 @@ namespace ValraNia.Runner.WinFormInstruction
                             // The caller's selector string is echoed back unchanged, not rebuilt
                             // from the found window.
                             respparameters.Add("winObject", winformTitle);
-                            flag = true;
+                            found = true;
                         }
                     }
                     else
                     {
                         respparameters.Add("winObject", winformTitle);
-                        flag = true;
+                        found = true;
                     }
                 }
             }
@@ -97,7 +97,7 @@ namespace ValraNia.Runner.WinFormInstruction
                     // The JSON is built as a JObject, so a quote or backslash in a window name is
                     // escaped and the string parses again in getWinformType 0.
                     respparameters.Add("winObject", new JObject { { "Name", targetTreeNodeWinObj.MainWindow.Name }, { "ClassName", targetTreeNodeWinObj.MainWindow.ClassName }, { "ControlType", targetTreeNodeWinObj.MainWindow.ControlType } }.ToString(Newtonsoft.Json.Formatting.None));
-                    flag = true;
+                    found = true;
                 }
             }
             else if (getWinformType == 2)
@@ -109,7 +109,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 if (winform != null)
                 {
                     respparameters.Add("winObject", new JObject { { "Name", winform.Current.Name }, { "ClassName", winform.Current.ClassName }, { "ControlType", winform.Current.ControlType.ProgrammaticName } }.ToString(Newtonsoft.Json.Formatting.None));
-                    flag = true;
+                    found = true;
                 }
             }
             else if (getWinformType == 3)
@@ -129,7 +129,7 @@ namespace ValraNia.Runner.WinFormInstruction
                     if (winform != null)
                     {
                         respparameters.Add("winObject", new JObject { { "Name", winform.Current.Name }, { "ClassName", winform.Current.ClassName }, { "ControlType", winform.Current.ControlType.ProgrammaticName } }.ToString(Newtonsoft.Json.Formatting.None));
-                        flag = true;
+                        found = true;
                     }
                 }
                 catch (Exception exp)
@@ -150,13 +150,13 @@ namespace ValraNia.Runner.WinFormInstruction
                 if (winform != null)
                 {
                     respparameters.Add("winObject", new JObject { { "Name", winform.Current.Name }, { "ClassName", winform.Current.ClassName }, { "ControlType", winform.Current.ControlType.ProgrammaticName } }.ToString(Newtonsoft.Json.Formatting.None));
-                    flag = true;
+                    found = true;
                 }
             }
 
             // Every failed branch ends here with winObject set to null. No branch adds the key
-            // before setting flag, so the key is never added twice.
-            if (flag)
+            // before setting found, so the key is never added twice.
+            if (found)
             {
                 responseData.result_status = 0;
                 responseData.result_status_reason = "success";

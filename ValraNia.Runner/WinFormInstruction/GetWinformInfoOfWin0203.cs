@@ -55,18 +55,18 @@ namespace ValraNia.Runner.WinFormInstruction
                     foreach (AutomationElement textElement in textElementList)
                         resString += textElement.Current.Name;
 
-                    AutomationElementCollection labeltList = mainWindow.FindAll(TreeScope.Children | TreeScope.Descendants, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Document));
-                    foreach (AutomationElement label in labeltList)
+                    AutomationElementCollection documentList = mainWindow.FindAll(TreeScope.Children | TreeScope.Descendants, new PropertyCondition(AutomationElement.ControlTypeProperty, ControlType.Document));
+                    foreach (AutomationElement document in documentList)
                     {
-                        object tempObj;
+                        object patternObj;
                         // Only documents that expose TextPattern contribute. Others are skipped
                         // silently.
-                        bool istextpatter = label.TryGetCurrentPattern(TextPattern.Pattern, out tempObj);
-                        if (istextpatter)
+                        bool supportsTextPattern = document.TryGetCurrentPattern(TextPattern.Pattern, out patternObj);
+                        if (supportsTextPattern)
                         {
                             // int.MaxValue asks for the whole document range, with no length
                             // limit.
-                            resString += ((TextPattern)tempObj).DocumentRange.GetText(int.MaxValue);
+                            resString += ((TextPattern)patternObj).DocumentRange.GetText(int.MaxValue);
                         }
                     }
 

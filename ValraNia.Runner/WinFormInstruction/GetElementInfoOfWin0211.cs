@@ -87,11 +87,11 @@ namespace ValraNia.Runner.WinFormInstruction
                 }
                 else if (operation == 2)
                 {
-                    AutomationElement mianWindow = winObj.findMainWindow();
+                    AutomationElement mainWindow = winObj.findMainWindow();
                     // Left and Top are the main window's screen origin plus winObj.Rect. For
                     // example, a window at X=200 and Rect.X=15 gives "215". Width and Height are
                     // taken from Rect unchanged. An unknown attributeName yields an empty string.
-                    System.Windows.Rect bounds = mianWindow.Current.BoundingRectangle;
+                    System.Windows.Rect bounds = mainWindow.Current.BoundingRectangle;
                     String attributeName = (String)parameters["attributeName"];
                     if ("Width".Equals(attributeName))
                         resultText = winObj.Rect.Width.ToString();

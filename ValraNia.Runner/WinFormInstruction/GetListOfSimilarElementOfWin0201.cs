@@ -180,9 +180,9 @@ namespace ValraNia.Runner.WinFormInstruction
                         }
                         else if (elementOperation == 1)
                         {
-                            var aaa = getAccLabel(accChild);
-                            Console.WriteLine(aaa);
-                            list.Add(aaa);
+                            var label = getAccLabel(accChild);
+                            Console.WriteLine(label);
+                            list.Add(label);
                         }
                         else if (elementOperation == 2)
                         {
@@ -236,17 +236,17 @@ namespace ValraNia.Runner.WinFormInstruction
             List<AutomationElement> list = new List<AutomationElement>();
             // Elements count as similar when they share the target's control type and sit at the
             // same depth below win. The child indexes along the path are not compared.
-            string Path = GetUIAPath2(win, target);
-            var targetPathArr = Path.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            string targetPath = GetRelativeUIAPath(win, target);
+            var targetPathArr = targetPath.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 
             // Children | Descendants searches the whole subtree. This can be slow on large windows
             // because each match then walks back up to win.
-            var desTemp = win.FindAll(TreeScope.Children | TreeScope.Descendants, new PropertyCondition(AutomationElement.ControlTypeProperty, target.Current.ControlType));
+            var sameTypeElements = win.FindAll(TreeScope.Children | TreeScope.Descendants, new PropertyCondition(AutomationElement.ControlTypeProperty, target.Current.ControlType));
 
 
-            foreach (AutomationElement item in desTemp)
+            foreach (AutomationElement item in sameTypeElements)
             {
-                var itemPath = GetUIAPath2(win, item);
+                var itemPath = GetRelativeUIAPath(win, item);
                 var itemPathArr = itemPath.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
                 if (targetPathArr.Length == itemPathArr.Length)
                 {
@@ -262,7 +262,7 @@ namespace ValraNia.Runner.WinFormInstruction
         /// <param name="win">主窗口</param>
         /// <param name="target">目标元素</param>
         /// <returns></returns>
-        private string GetUIAPath2(AutomationElement win, AutomationElement target)
+        private string GetRelativeUIAPath(AutomationElement win, AutomationElement target)
         {
             //坐标——ControlTypeProperty——className
             string uiaPath = string.Empty;
@@ -275,7 +275,7 @@ namespace ValraNia.Runner.WinFormInstruction
             // loop forever.
             while (!IsSameElementByAbsolute(win, temp) && index < 50)
             {
-                int p = GetElementIndex2(temp);
+                int p = GetElementIndex(temp);
                 // If an ancestor's index cannot be found, the partial path built so far is
                 // returned.
                 if (p < 0) return uiaPath;
@@ -302,7 +302,7 @@ namespace ValraNia.Runner.WinFormInstruction
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        private int GetElementIndex2(AutomationElement element)
+        private int GetElementIndex(AutomationElement element)
         {
             string elementAbs = GetAbsolute(element);
             TreeWalker walker = TreeWalker.ControlViewWalker;
@@ -314,12 +314,12 @@ namespace ValraNia.Runner.WinFormInstruction
                 parent = walker.GetParent(element);
             }
             if (parent == null) return -1;
-            var verOfParentAndOfBrother = parent.FindAll(TreeScope.Children, Condition.TrueCondition);
-            for (int i = 0; i < verOfParentAndOfBrother.Count; i++)
+            var siblings = parent.FindAll(TreeScope.Children, Condition.TrueCondition);
+            for (int i = 0; i < siblings.Count; i++)
             {
                 // Siblings are matched by the GetAbsolute fingerprint, so two siblings with
                 // identical bounds sum and identical properties resolve to the first one.
-                if (GetAbsolute(verOfParentAndOfBrother[i]).Equals(elementAbs)) return i;
+                if (GetAbsolute(siblings[i]).Equals(elementAbs)) return i;
             }
             return -1;
         }

@@ -419,12 +419,9 @@ namespace ValraNia.Runner.WinFormInstruction
             object[] accEleArray = new object[paccContainer.accChildCount];
             // The array is sized from accChildCount and read again here. If the count changes
             // between the two reads, unfilled slots stay null.
-            IAccessible rgvarChildren = paccContainer; int iChildStart = 0; int cChildren = paccContainer.accChildCount; int pcObtained;
-            object[] rgvarChildren1 = accEleArray;
-
             // The return code and pcObtained are ignored. Children that come back as plain child
             // IDs rather than IAccessible objects, and unfilled slots, are skipped.
-            AccessibleChildren(rgvarChildren, iChildStart, cChildren, rgvarChildren1, out pcObtained);
+            AccessibleChildren(paccContainer, 0, paccContainer.accChildCount, accEleArray, out int pcObtained);
 
             return accEleArray.OfType<IAccessible>().ToArray();
 
@@ -572,7 +569,7 @@ namespace ValraNia.Runner.WinFormInstruction
             }
             // Recurses into the last containing child at this level, and appends its index before
             // descending.
-            if (temp != (AutomationElement)null && index >= 0)
+            if (temp != null && index >= 0)
             {
                 uiaPath += "/child[" + index + "]";
                 GetUIAPath(temp, target);

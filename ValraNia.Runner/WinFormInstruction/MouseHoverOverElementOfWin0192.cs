@@ -85,11 +85,11 @@ namespace ValraNia.Runner.WinFormInstruction
                     p.WaitForExit();
                     return responseData;
                 }
-                System.Windows.Rect temp = targetElement.Current.BoundingRectangle;
+                System.Windows.Rect bounds = targetElement.Current.BoundingRectangle;
                 // The cursor targets the centre of the box. For example, X=100 and Width=50 give
                 // 125. The width is truncated before halving.
-                hoverPosX = (int)temp.X + (int)temp.Width / 2;
-                hoverPosY = (int)temp.Y + (int)temp.Height / 2;
+                hoverPosX = (int)bounds.X + (int)bounds.Width / 2;
+                hoverPosY = (int)bounds.Y + (int)bounds.Height / 2;
             }
             else
             {
@@ -101,8 +101,8 @@ namespace ValraNia.Runner.WinFormInstruction
                 // accLocation with child id 0 gives the object's own screen rectangle as left,
                 // top, width and height.
                 acc.accLocation(out tempX, out tempY, out tempW, out tempH, 0);
-                hoverPosX = (int)tempX + (int)tempW / 2;
-                hoverPosY = (int)tempY + (int)tempH / 2;
+                hoverPosX = tempX + tempW / 2;
+                hoverPosY = tempY + tempH / 2;
             }
 
             MoveMouseTo(hoverPosX, hoverPosY);

@@ -50,7 +50,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 // SWP_NOMOVE keeps the current position; X and Y are ignored, and only the width
                 // and height in pixels change. The result of SetWindowPos is not checked, so
                 // success is reported whenever the window was found.
-                SetWindowPos((IntPtr)win.Current.NativeWindowHandle, (IntPtr)HWND_TOP, 0, 0, newWidth, newHeight, (uint)SWP_NOMOVE);
+                SetWindowPos((IntPtr)win.Current.NativeWindowHandle, (IntPtr)HWND_TOP, 0, 0, newWidth, newHeight, SWP_NOMOVE);
                 response.result_status = 0;
                 response.result_status_reason = "success";
 

@@ -77,31 +77,31 @@ namespace ValraNia.Runner.WinFormInstruction
             //api  1：返回进程信息
             else if (afterRun == 1)
             {
-                Process process_for_process = null;
+                Process matchedProcess = null;
                 // Mode 1 waits for a matching process: with flag 0 it retries every 2.5 seconds
                 // while the started program runs, and with flag 1 it tries about once a second up
                 // to waitingTimeout+1 times.
                 int waitingTimeoutFlag = parameters["waitingTimeoutFlag"].Value<int>();
                 if (waitingTimeoutFlag == 0)
                 {
-                    while (process_for_process == null && !process.HasExited)
+                    while (matchedProcess == null && !process.HasExited)
                     {
                         Process[] ps_all = Process.GetProcesses();
                         foreach (Process p in ps_all)
                         {
                             if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                             {
-                                process_for_process = p;
+                                matchedProcess = p;
                                 break;
                             }
                         }
-                        if (process_for_process == null)
+                        if (matchedProcess == null)
                         {
                             Thread.Sleep(2500);
                         }
                     }
                     // The started program has ended with no matching process left to report.
-                    if (process_for_process == null)
+                    if (matchedProcess == null)
                     {
                         response.result_status = 1;
                         response.result_status_reason = "进程已退出";
@@ -112,33 +112,33 @@ namespace ValraNia.Runner.WinFormInstruction
                 {
                     int timeout = parameters["waitingTimeout"].Value<int>();
                     int num = 0;
-                    while (num <= timeout && process_for_process == null)
+                    while (num <= timeout && matchedProcess == null)
                     {
                         Process[] ps_all = Process.GetProcesses();
                         foreach (Process p in ps_all)
                         {
                             if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                             {
-                                process_for_process = p;
+                                matchedProcess = p;
                                 break;
                             }
                         }
                         num++;
-                        if (process_for_process == null)
+                        if (matchedProcess == null)
                         {
                             Thread.Sleep(1000);
                         }
                     }
                     // A timeout returns status 1 with no parameter_object set.
-                    if (process_for_process == null)
+                    if (matchedProcess == null)
                     {
                         response.result_status = 1;
                         response.result_status_reason = "超时";
                         return response;
                     }
                 }
-                processInfo.Add("pid", process_for_process.Id);
-                processInfo.Add("mainWindowHandle", process_for_process.MainWindowHandle);
+                processInfo.Add("pid", matchedProcess.Id);
+                processInfo.Add("mainWindowHandle", matchedProcess.MainWindowHandle);
                 processInfo.Add("exitCode", 0);
                 //2：进程启动后,直接等待程序退出
             }
@@ -148,35 +148,35 @@ namespace ValraNia.Runner.WinFormInstruction
                 // second. If nothing matches at the start, it returns at once with an empty
                 // processInfo.
                 int num = 0;
-                Process process_for_process = null;
+                Process matchedProcess = null;
                 Process[] ps_all = Process.GetProcesses();
                 foreach (Process p in ps_all)
                 {
                     if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                     {
-                        process_for_process = p;
+                        matchedProcess = p;
                         break;
                     }
                 }
-                if(process_for_process!=null)
+                if(matchedProcess!=null)
                 {
-                    processInfo.Add("pid", process_for_process.Id);
-                    processInfo.Add("mainWindowHandle", process_for_process.MainWindowHandle);
+                    processInfo.Add("pid", matchedProcess.Id);
+                    processInfo.Add("mainWindowHandle", matchedProcess.MainWindowHandle);
                     processInfo.Add("exitCode", 0);
                 }
-                while (process_for_process != null)
+                while (matchedProcess != null)
                 {
-                    process_for_process = null;
+                    matchedProcess = null;
                     Process[] ps = Process.GetProcesses();
                     foreach (Process p in ps)
                     {
                         if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
                         {
-                            process_for_process = p;
+                            matchedProcess = p;
                             break;
                         }
                     }
-                    if (process_for_process != null)
+                    if (matchedProcess != null)
                     {
                         Thread.Sleep(1000);
                         num++;

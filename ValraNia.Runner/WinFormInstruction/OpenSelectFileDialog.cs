@@ -32,7 +32,7 @@ namespace ValraNia.Runner.WinFormInstruction
         /// </summary>
         private DialogReturnObject ShowSelectFileDialog()
         {
-            DialogReturnObject select_folder_dialog= null;
+            DialogReturnObject select_file_dialog= null;
 
             // The dialog is built and shown inside the delegate's action, so the thread it runs on
             // is chosen by whoever supplies the delegate.
@@ -84,14 +84,14 @@ namespace ValraNia.Runner.WinFormInstruction
                 DialogResult result = openFileDialog.ShowDialog();
                 if (result == DialogResult.OK)
                 {
-                    select_folder_dialog = new DialogReturnObject();
-                    select_folder_dialog.pressed_button = "确定";
-                    select_folder_dialog.value = string.Join(";", openFileDialog.FileNames);
+                    select_file_dialog = new DialogReturnObject();
+                    select_file_dialog.pressed_button = "确定";
+                    select_file_dialog.value = string.Join(";", openFileDialog.FileNames);
                 }
                 else {
-                    select_folder_dialog = new DialogReturnObject();
-                    select_folder_dialog.pressed_button = "取消";
-                    select_folder_dialog.value = string.Empty;
+                    select_file_dialog = new DialogReturnObject();
+                    select_file_dialog.pressed_button = "取消";
+                    select_file_dialog.value = string.Empty;
                 }
             }));
             // Polls every 200 ms until the action has filled in both the button and the value;
@@ -99,7 +99,7 @@ namespace ValraNia.Runner.WinFormInstruction
             // the action never runs.
             while (true)
             {
-                if(select_folder_dialog!=null && select_folder_dialog.pressed_button != null && select_folder_dialog.value != null)
+                if(select_file_dialog!=null && select_file_dialog.pressed_button != null && select_file_dialog.value != null)
                 {
                     break;
                 }
@@ -107,7 +107,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 System.Threading.Thread.Sleep(200);
             }
 
-            return select_folder_dialog;
+            return select_file_dialog;
 
         }
         /// <summary>

@@ -35,15 +35,15 @@ namespace ValraNia.Runner.WinFormInstruction
             // This is the ShellWindows CLSID. The collection covers all open shell windows,
             // including browser windows.
             Type type = Type.GetTypeFromCLSID(Guid.Parse("9BA05972-F6A8-11CF-A442-00A0C90A8F39"));
-            ShellWindows Windows = (ShellWindows)Activator.CreateInstance(type);//实例化ShellWindows对象
-            foreach (InternetExplorer item in Windows)//返回已在运行的Shell窗口集合。
+            ShellWindows shellWindows = (ShellWindows)Activator.CreateInstance(type);//实例化ShellWindows对象
+            foreach (InternetExplorer item in shellWindows)//返回已在运行的Shell窗口集合。
             {
 
                 // Windows are kept only when their host executable's file name is explorer or its
                 // localized name.
-                string mypath = Path.GetFileNameWithoutExtension(item.FullName).ToLower();
+                string exeName = Path.GetFileNameWithoutExtension(item.FullName).ToLower();
                 //防止打开其他的文件资源，如IE，并不严谨
-                if (mypath.ToLowerInvariant() == "explorer" || mypath.ToLowerInvariant() == "资源管理器")
+                if (exeName.ToLowerInvariant() == "explorer" || exeName.ToLowerInvariant() == "资源管理器")
                 {
                     //通过该方式获取资源管理器中被选择的对象
                     FolderItems Items = ((Shell32.IShellFolderViewDual2)item.Document).SelectedItems();

@@ -61,7 +61,7 @@ namespace ValraNia.Runner.WinFormInstruction
             // The Clipboard API requires an STA thread, so the read runs on a dedicated STA
             // thread. A clipboard that another application holds open makes the read throw;
             // content is then null.
-            Thread t1 = new Thread(() => {
+            Thread readThread = new Thread(() => {
                 try
                 {
                     content = Clipboard.GetText(TextDataFormat.Text);
@@ -71,17 +71,17 @@ namespace ValraNia.Runner.WinFormInstruction
                     content = null;
                 }
             });
-            t1.SetApartmentState(ApartmentState.STA);
-            t1.Start();
+            readThread.SetApartmentState(ApartmentState.STA);
+            readThread.Start();
             int i = 0;
             // Waits up to about 1 second for the read. An empty clipboard gives an empty string
             // with status 0; a read that failed or has not finished gives status 1.
-            while (i < 10 && t1.IsAlive)
+            while (i < 10 && readThread.IsAlive)
             {
                 i++;
                 Thread.Sleep(100);
             }
-            if (!t1.Join(0) || content == null)
+            if (!readThread.Join(0) || content == null)
             {
                 response.result_status = 1;
                 response.result_status_reason = "读取剪贴板失败";

@@ -115,7 +115,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             SetWindowLong(new HandleRef(this, this.Handle), (-16), style | WS_SYSMENU | WS_MINIMIZEBOX);
         }
 
-        private void MagicBoxLogin_Load(object sender, System.EventArgs e)
+        private void MagicBoxLoginByMobileCode_Load(object sender, System.EventArgs e)
         {
             // Load comes once on Windows. Under Mono, once a ShowInTaskbar change (ReadAccount's,
             // the logout's) has recreated the handle, showing the form raises Load again; that pass
@@ -1118,7 +1118,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "闪电魔盒登录";
             this.FormClosing += new FormClosingEventHandler(this.MagicBoxLoginByMobileCode_FormClosing);
-            this.Load += new EventHandler(this.MagicBoxLogin_Load);
+            this.Load += new EventHandler(this.MagicBoxLoginByMobileCode_Load);
             this.Shown += new EventHandler(this.MagicBoxLoginByMobileCode_Shown);
             this.Paint += new PaintEventHandler(this.MagicBoxLoginByMobileCode_Paint);
             this.panelFill.ResumeLayout(false);

@@ -64,12 +64,12 @@ namespace ValraNia.MagicBox.LoginAndRegister
         private ValraNia.TWinControls.TWinCheckBox.CheckBox chkAgreement;
         private Label lblUserAgreement;
         private Panel panelVerifyCode;
-        private Panel panelEmail;
+        private Panel panelMobile;
         private ValraNia.TWinControls.TWinButton.TWinButton btnLogin;
         private Label lblLogin;
-        private ValraNia.TWinControls.TWinTextBox.UcTextBox txtEmail;
+        private ValraNia.TWinControls.TWinTextBox.UcTextBox txtMobile;
         private Label lblMobileLogin;
-        private ValraNia.TWinControls.TWinTextBox.UcTextBox txtEmailVerifyCode;
+        private ValraNia.TWinControls.TWinTextBox.UcTextBox txtVerifyCode;
         private Label lblGetVerifyCode;
         private Panel panelLabel;
 
@@ -311,8 +311,8 @@ namespace ValraNia.MagicBox.LoginAndRegister
         private string GenerateLoginData()
         {
             MobileLoginModel loginModel = new MobileLoginModel();
-            loginModel.loginAccount = txtEmail.InputText.Trim();
-            loginModel.verificationCode = txtEmailVerifyCode.InputText.Trim();
+            loginModel.loginAccount = txtMobile.InputText.Trim();
+            loginModel.verificationCode = txtVerifyCode.InputText.Trim();
             loginModel.imgVerificationCode = string.Empty;
             loginModel.from = "BOX";
             loginModel.clientId = ReadClientIdFromRegistryKey();
@@ -347,7 +347,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
         {
             RegisterCaptchaRequestModel captchaModel = new RegisterCaptchaRequestModel();
             captchaModel.captchaTypeEnum = "LOGIN";
-            captchaModel.loginAccount = txtEmail.InputText.Trim();
+            captchaModel.loginAccount = txtMobile.InputText.Trim();
             captchaModel.verificationCode = pictureValidationCode;
             captchaModel.from = "BOX";
 
@@ -360,7 +360,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
 
             if (type == "account")
             {
-                if (string.IsNullOrWhiteSpace(txtEmail.InputText.Trim()))
+                if (string.IsNullOrWhiteSpace(txtMobile.InputText.Trim()))
                 {
                     msg = "手机号不能为空!";
                     return false;
@@ -369,7 +369,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 // This accepts 11 digits starting with 1, for example 13800000000. It tests the
                 // untrimmed text, so surrounding spaces fail here even though the blank check
                 // trims.
-                if (!Regex.IsMatch(txtEmail.InputText, "^(1)\\d{10}$"))
+                if (!Regex.IsMatch(txtMobile.InputText, "^(1)\\d{10}$"))
                 {
                     msg = "手机号码错误，请重新输入!";
                     return false;
@@ -378,13 +378,13 @@ namespace ValraNia.MagicBox.LoginAndRegister
 
             if (type == "validate")
             {
-                if (string.IsNullOrWhiteSpace(txtEmailVerifyCode.InputText.Trim()))
+                if (string.IsNullOrWhiteSpace(txtVerifyCode.InputText.Trim()))
                 {
                     msg = "手机验证码不能为空!";
                     return false;
                 }
                 // The SMS code must be exactly six digits, for example 012345.
-                if (!Regex.IsMatch(txtEmailVerifyCode.InputText, "^\\d{6}$"))
+                if (!Regex.IsMatch(txtVerifyCode.InputText, "^\\d{6}$"))
                 {
                     msg = "手机验证码为6位数字，输入有误，请重新输入!";
                     return false;
@@ -513,7 +513,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             if (Color.FromArgb(224, 224, 224) == btnLogin.NormalColor)
             {
                 MessageBoxTimeout(IntPtr.Zero, "请先阅读并同意《用户协议》", "登录提示", 0, 0, 3000);
-                txtEmail.Focus();
+                txtMobile.Focus();
                 tabIndex = 1;
             }
             else
@@ -525,7 +525,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 if (!Validate("account", out msg))
                 {
                     MessageBox.Show(msg, "登录提示", MessageBoxButtons.OK);
-                    txtEmail.Focus();
+                    txtMobile.Focus();
                     tabIndex = 1;
                     return;
                 }
@@ -533,7 +533,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 if (!Validate("validate", out msg))
                 {
                     MessageBox.Show(msg, "登录提示", MessageBoxButtons.OK);
-                    txtEmailVerifyCode.Focus();
+                    txtVerifyCode.Focus();
                     return;
                 }
 
@@ -556,7 +556,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
 
                     // The encrypted token is saved so ReadAccount can sign in on the next start.
                     RecordToken(resData.data.token);
-                    RPALog.Info(txtEmail.InputText + " 登录成功!");
+                    RPALog.Info(txtMobile.InputText + " 登录成功!");
                     Hide();
                     // Any earlier main window is disposed first so only one exists.
                     if (magicBox != null)
@@ -594,7 +594,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
         private bool GetVerificationCode(out string base64String)
         {
             CaptchaRequestModel captchaRequest = new CaptchaRequestModel();
-            captchaRequest.loginAccount = txtEmail.InputText.Trim();
+            captchaRequest.loginAccount = txtMobile.InputText.Trim();
             captchaRequest.from = "BOX";
             string retString = HttpRequest.PostRequest(pictureCaptchaUrl, captchaRequest.ToJson());
             CaptchaResponseModel captchaResponse = retString.FromJson<CaptchaResponseModel>();
@@ -649,7 +649,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 // finishes. The early return skips clearing pictureValidationCode.
                 this.BeginInvoke(new Action(() =>
                 {
-                    using (PicValidationCodeFrm validationFrm = new PicValidationCodeFrm(txtEmail.InputText.Trim(), pictureCaptchaUrl))
+                    using (PicValidationCodeFrm validationFrm = new PicValidationCodeFrm(txtMobile.InputText.Trim(), pictureCaptchaUrl))
                     {
                         validationFrm.TransmitCode += new TransmitPictureValidationCodeDelegate(ValidationFrm_TransmitCode);
                         validationFrm.ShowDialog();
@@ -743,7 +743,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 XmlUtil.RemoveExistNode(accountXmlPath, "users/magicbox", "users/magicbox/token");
             }
             XmlUtil.AddXmlNode(accountXmlPath, "users/magicbox", "user", "");
-            XmlUtil.AddXmlNode(accountXmlPath, "users/magicbox/user", "account", txtEmail.InputText.Trim());
+            XmlUtil.AddXmlNode(accountXmlPath, "users/magicbox/user", "account", txtMobile.InputText.Trim());
             // Mobile-code sign-in stores no password, remember or autoLogin values. Only the
             // account and token matter.
             XmlUtil.AddXmlNode(accountXmlPath, "users/magicbox/user", "password", string.Empty);
@@ -782,8 +782,8 @@ namespace ValraNia.MagicBox.LoginAndRegister
             lblGetVerifyCode.ForeColor = Color.FromArgb(3, 190, 142);
             // A non-mobile account, such as one from password sign-in, is not copied into the
             // mobile field.
-            txtEmail.InputText = Regex.IsMatch(account, "^(1)\\d{10}$")?account:string.Empty;
-            txtEmailVerifyCode.InputText = string.Empty;
+            txtMobile.InputText = Regex.IsMatch(account, "^(1)\\d{10}$")?account:string.Empty;
+            txtVerifyCode.InputText = string.Empty;
             // Removing the saved token stops the next start from signing in automatically.
             XmlUtil.RemoveExistNode(accountXmlPath, "users/magicbox", "users/magicbox/token");
         }
@@ -812,12 +812,12 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 // Tab.
                 if (tabIndex == 0)
                 {
-                    txtEmail.Focus();
+                    txtMobile.Focus();
                     tabIndex = 1;
                 }
                 else if (tabIndex == 1)
                 {
-                    txtEmailVerifyCode.Focus();
+                    txtVerifyCode.Focus();
                     tabIndex = 0;
                 }
 
@@ -849,10 +849,10 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.lblMobileLogin = new Label();
             this.btnLogin = new ValraNia.TWinControls.TWinButton.TWinButton();
             this.panelVerifyCode = new Panel();
-            this.txtEmailVerifyCode = new ValraNia.TWinControls.TWinTextBox.UcTextBox();
+            this.txtVerifyCode = new ValraNia.TWinControls.TWinTextBox.UcTextBox();
             this.lblGetVerifyCode = new Label();
-            this.panelEmail = new Panel();
-            this.txtEmail = new ValraNia.TWinControls.TWinTextBox.UcTextBox();
+            this.panelMobile = new Panel();
+            this.txtMobile = new ValraNia.TWinControls.TWinTextBox.UcTextBox();
             this.panelPic = new Panel();
             this.lblLogin = new Label();
             this.panelTitle = new Panel();
@@ -861,7 +861,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.panelFill.SuspendLayout();
             this.panelLabel.SuspendLayout();
             this.panelVerifyCode.SuspendLayout();
-            this.panelEmail.SuspendLayout();
+            this.panelMobile.SuspendLayout();
             this.panelPic.SuspendLayout();
             this.panelTitle.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxMin)).BeginInit();
@@ -876,7 +876,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.panelFill.Controls.Add(this.lblMobileLogin);
             this.panelFill.Controls.Add(this.btnLogin);
             this.panelFill.Controls.Add(this.panelVerifyCode);
-            this.panelFill.Controls.Add(this.panelEmail);
+            this.panelFill.Controls.Add(this.panelMobile);
             this.panelFill.Controls.Add(this.panelPic);
             this.panelFill.Controls.Add(this.panelTitle);
             this.panelFill.Dock = DockStyle.Fill;
@@ -962,7 +962,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             // 
             // panelVerifyCode
             // 
-            this.panelVerifyCode.Controls.Add(this.txtEmailVerifyCode);
+            this.panelVerifyCode.Controls.Add(this.txtVerifyCode);
             this.panelVerifyCode.Controls.Add(this.lblGetVerifyCode);
             this.panelVerifyCode.Dock = DockStyle.Top;
             this.panelVerifyCode.Location = new Point(0, 200);
@@ -970,27 +970,27 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.panelVerifyCode.Size = new Size(356, 50);
             this.panelVerifyCode.TabIndex = 5;
             // 
-            // txtEmailVerifyCode
+            // txtVerifyCode
             // 
-            this.txtEmailVerifyCode.BackColor = Color.Transparent;
-            this.txtEmailVerifyCode.ConerRadius = 6;
-            this.txtEmailVerifyCode.FillColor = Color.Empty;
-            this.txtEmailVerifyCode.FocusBorderColor = Color.FromArgb(3, 192, 142);
-            this.txtEmailVerifyCode.InputText = "";
-            this.txtEmailVerifyCode.IsFocusColor = true;
-            this.txtEmailVerifyCode.IsRadius = true;
-            this.txtEmailVerifyCode.IsShowRect = true;
-            this.txtEmailVerifyCode.Location = new Point(31, 9);
-            this.txtEmailVerifyCode.Margin = new Padding(2, 2, 2, 2);
-            this.txtEmailVerifyCode.Name = "txtEmailVerifyCode";
-            this.txtEmailVerifyCode.Padding = new Padding(4, 3, 4, 3);
-            this.txtEmailVerifyCode.PasswordChar = '\0';
-            this.txtEmailVerifyCode.PromptColor = Color.Gray;
-            this.txtEmailVerifyCode.PromptText = "短信验证码";
-            this.txtEmailVerifyCode.RectColor = Color.FromArgb(220, 220, 220);
-            this.txtEmailVerifyCode.RectWidth = 1;
-            this.txtEmailVerifyCode.Size = new Size(150, 32);
-            this.txtEmailVerifyCode.TabIndex = 7;
+            this.txtVerifyCode.BackColor = Color.Transparent;
+            this.txtVerifyCode.ConerRadius = 6;
+            this.txtVerifyCode.FillColor = Color.Empty;
+            this.txtVerifyCode.FocusBorderColor = Color.FromArgb(3, 192, 142);
+            this.txtVerifyCode.InputText = "";
+            this.txtVerifyCode.IsFocusColor = true;
+            this.txtVerifyCode.IsRadius = true;
+            this.txtVerifyCode.IsShowRect = true;
+            this.txtVerifyCode.Location = new Point(31, 9);
+            this.txtVerifyCode.Margin = new Padding(2, 2, 2, 2);
+            this.txtVerifyCode.Name = "txtVerifyCode";
+            this.txtVerifyCode.Padding = new Padding(4, 3, 4, 3);
+            this.txtVerifyCode.PasswordChar = '\0';
+            this.txtVerifyCode.PromptColor = Color.Gray;
+            this.txtVerifyCode.PromptText = "短信验证码";
+            this.txtVerifyCode.RectColor = Color.FromArgb(220, 220, 220);
+            this.txtVerifyCode.RectWidth = 1;
+            this.txtVerifyCode.Size = new Size(150, 32);
+            this.txtVerifyCode.TabIndex = 7;
             // 
             // lblGetVerifyCode
             // 
@@ -1006,36 +1006,36 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.lblGetVerifyCode.MouseEnter += new EventHandler(this.LblGetVerifyCode_MouseEnter);
             this.lblGetVerifyCode.MouseLeave += new EventHandler(this.LblGetVerifyCode_MouseLeave);
             // 
-            // panelEmail
+            // panelMobile
             // 
-            this.panelEmail.Controls.Add(this.txtEmail);
-            this.panelEmail.Dock = DockStyle.Top;
-            this.panelEmail.Location = new Point(0, 152);
-            this.panelEmail.Name = "panelEmail";
-            this.panelEmail.Size = new Size(356, 48);
-            this.panelEmail.TabIndex = 4;
+            this.panelMobile.Controls.Add(this.txtMobile);
+            this.panelMobile.Dock = DockStyle.Top;
+            this.panelMobile.Location = new Point(0, 152);
+            this.panelMobile.Name = "panelMobile";
+            this.panelMobile.Size = new Size(356, 48);
+            this.panelMobile.TabIndex = 4;
             // 
-            // txtEmail
+            // txtMobile
             // 
-            this.txtEmail.BackColor = Color.Transparent;
-            this.txtEmail.ConerRadius = 6;
-            this.txtEmail.FillColor = Color.Empty;
-            this.txtEmail.FocusBorderColor = Color.FromArgb(3, 192, 142);
-            this.txtEmail.InputText = "";
-            this.txtEmail.IsFocusColor = true;
-            this.txtEmail.IsRadius = true;
-            this.txtEmail.IsShowRect = true;
-            this.txtEmail.Location = new Point(31, 9);
-            this.txtEmail.Margin = new Padding(2, 2, 2, 2);
-            this.txtEmail.Name = "txtEmail";
-            this.txtEmail.Padding = new Padding(4, 3, 4, 3);
-            this.txtEmail.PasswordChar = '\0';
-            this.txtEmail.PromptColor = Color.Gray;
-            this.txtEmail.PromptText = "手机号码";
-            this.txtEmail.RectColor = Color.FromArgb(220, 220, 220);
-            this.txtEmail.RectWidth = 1;
-            this.txtEmail.Size = new Size(297, 32);
-            this.txtEmail.TabIndex = 0;
+            this.txtMobile.BackColor = Color.Transparent;
+            this.txtMobile.ConerRadius = 6;
+            this.txtMobile.FillColor = Color.Empty;
+            this.txtMobile.FocusBorderColor = Color.FromArgb(3, 192, 142);
+            this.txtMobile.InputText = "";
+            this.txtMobile.IsFocusColor = true;
+            this.txtMobile.IsRadius = true;
+            this.txtMobile.IsShowRect = true;
+            this.txtMobile.Location = new Point(31, 9);
+            this.txtMobile.Margin = new Padding(2, 2, 2, 2);
+            this.txtMobile.Name = "txtMobile";
+            this.txtMobile.Padding = new Padding(4, 3, 4, 3);
+            this.txtMobile.PasswordChar = '\0';
+            this.txtMobile.PromptColor = Color.Gray;
+            this.txtMobile.PromptText = "手机号码";
+            this.txtMobile.RectColor = Color.FromArgb(220, 220, 220);
+            this.txtMobile.RectWidth = 1;
+            this.txtMobile.Size = new Size(297, 32);
+            this.txtMobile.TabIndex = 0;
             // 
             // panelPic
             // 
@@ -1126,7 +1126,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.panelLabel.PerformLayout();
             this.panelVerifyCode.ResumeLayout(false);
             this.panelVerifyCode.PerformLayout();
-            this.panelEmail.ResumeLayout(false);
+            this.panelMobile.ResumeLayout(false);
             this.panelPic.ResumeLayout(false);
             this.panelPic.PerformLayout();
             this.panelTitle.ResumeLayout(false);

@@ -161,9 +161,9 @@ namespace ValraNia.Tests
 
         MagicBoxForm SmsLogin(MagicBoxLoginByMobileCode login)
         {
-            Type(login, "txtEmail", Mobile);
+            Type(login, "txtMobile", Mobile);
             Click(Get(login, "lblGetVerifyCode"));
-            Type(login, "txtEmailVerifyCode", server.LastSmsCode(Mobile));
+            Type(login, "txtVerifyCode", server.LastSmsCode(Mobile));
             Click(Get(login, "btnLogin"));
             return Main();
         }
@@ -182,7 +182,7 @@ namespace ValraNia.Tests
         public void SmsLogin_ChecksNumber_SavesTokenEncrypted_NextStartLogsIn_10002AsksPicture()
         {
             var login = Start();
-            Type(login, "txtEmail", "1380000000");
+            Type(login, "txtMobile", "1380000000");
             Click(Get(login, "lblGetVerifyCode"));
             Assert.Equal(new[] { "提示|手机号码错误，请重新输入!" }, boxes);
 
@@ -218,9 +218,9 @@ namespace ValraNia.Tests
         public void MainWindow_KeepsAnswering_UntilTheServiceUrlIsSet()
         {
             var login = Start();
-            Type(login, "txtEmail", Mobile);
+            Type(login, "txtMobile", Mobile);
             Click(Get(login, "lblGetVerifyCode"));
-            Type(login, "txtEmailVerifyCode", server.LastSmsCode(Mobile));
+            Type(login, "txtVerifyCode", server.LastSmsCode(Mobile));
             ServiceUrl(""); // the main window's loader finds none: it is set later here
             Click(Get(login, "btnLogin"));
             var main = Application.OpenForms.OfType<MagicBoxForm>().Single();
@@ -255,7 +255,7 @@ namespace ValraNia.Tests
                 Click(Get(pw, "注册账号"));
                 Click(Get(pw, "立即登录"));
             });
-            Type(login, "txtEmail", Mobile);
+            Type(login, "txtMobile", Mobile);
             Click(Get(login, "lblGetVerifyCode")); // its countdown goes on after the password form
             Click(Get(login, "lblMobileLogin"));
             var main = Main();

@@ -68,7 +68,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
         private ValraNia.TWinControls.TWinButton.TWinButton btnLogin;
         private Label lblLogin;
         private ValraNia.TWinControls.TWinTextBox.UcTextBox txtMobile;
-        private Label lblMobileLogin;
+        private Label lblAccountLogin;
         private ValraNia.TWinControls.TWinTextBox.UcTextBox txtVerifyCode;
         private Label lblGetVerifyCode;
         private Panel panelLabel;
@@ -88,7 +88,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             Size size = TextRenderer.MeasureText("账号密码登录", font);
             // The width adds 16 pixels to the measured text to leave room for the icon at the
             // left.
-            lblMobileLogin.Size = new Size(size.Width + 16, size.Height);
+            lblAccountLogin.Size = new Size(size.Width + 16, size.Height);
         }
 
         private void InitUrls()
@@ -469,12 +469,12 @@ namespace ValraNia.MagicBox.LoginAndRegister
             Cursor = Cursors.Hand;
         }
 
-        private void LblMobileLogin_MouseLeave(object sender, EventArgs e)
+        private void LblAccountLogin_MouseLeave(object sender, EventArgs e)
         {
             Cursor = Cursors.Arrow;
         }
 
-        private void LblMobileLogin_MouseEnter(object sender, EventArgs e)
+        private void LblAccountLogin_MouseEnter(object sender, EventArgs e)
         {
             Cursor = Cursors.Hand;
         }
@@ -683,7 +683,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.lblGetVerifyCode_Click(null, null);
         }
 
-        private void lblMobileLogin_Click(object sender, EventArgs e)
+        private void lblAccountLogin_Click(object sender, EventArgs e)
         {
             DataRecordBLL bll = new DataRecordBLL(serviceUrl);
             bll.UploadDataByDescription("", "0a33fe5f854e48d7ab164fafb4fce03a", "点击账号密码登录按钮");
@@ -846,7 +846,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.panelLabel = new Panel();
             this.chkAgreement = new ValraNia.TWinControls.TWinCheckBox.CheckBox();
             this.lblUserAgreement = new Label();
-            this.lblMobileLogin = new Label();
+            this.lblAccountLogin = new Label();
             this.btnLogin = new ValraNia.TWinControls.TWinButton.TWinButton();
             this.panelVerifyCode = new Panel();
             this.txtVerifyCode = new ValraNia.TWinControls.TWinTextBox.UcTextBox();
@@ -873,7 +873,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.panelFill.BackColor = Color.White;
             this.panelFill.BackgroundImageLayout = ImageLayout.Zoom;
             this.panelFill.Controls.Add(this.panelLabel);
-            this.panelFill.Controls.Add(this.lblMobileLogin);
+            this.panelFill.Controls.Add(this.lblAccountLogin);
             this.panelFill.Controls.Add(this.btnLogin);
             this.panelFill.Controls.Add(this.panelVerifyCode);
             this.panelFill.Controls.Add(this.panelMobile);
@@ -923,21 +923,21 @@ namespace ValraNia.MagicBox.LoginAndRegister
             this.lblUserAgreement.MouseEnter += new EventHandler(this.LblUserAgreement_MouseEnter);
             this.lblUserAgreement.MouseLeave += new EventHandler(this.LblUserAgreement_MouseLeave);
             // 
-            // lblMobileLogin
+            // lblAccountLogin
             // 
-            this.lblMobileLogin.Font = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
-            this.lblMobileLogin.ForeColor = Color.FromArgb(3, 169, 244);
-            this.lblMobileLogin.Image = Properties.Resources.ic_login_account;
-            this.lblMobileLogin.ImageAlign = ContentAlignment.MiddleLeft;
-            this.lblMobileLogin.Location = new Point(31, 394);
-            this.lblMobileLogin.Name = "lblMobileLogin";
-            this.lblMobileLogin.Size = new Size(125, 20);
-            this.lblMobileLogin.TabIndex = 11;
-            this.lblMobileLogin.Text = "账号密码登录";
-            this.lblMobileLogin.TextAlign = ContentAlignment.MiddleRight;
-            this.lblMobileLogin.Click += new EventHandler(this.lblMobileLogin_Click);
-            this.lblMobileLogin.MouseEnter += new EventHandler(this.LblMobileLogin_MouseEnter);
-            this.lblMobileLogin.MouseLeave += new EventHandler(this.LblMobileLogin_MouseLeave);
+            this.lblAccountLogin.Font = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134)));
+            this.lblAccountLogin.ForeColor = Color.FromArgb(3, 169, 244);
+            this.lblAccountLogin.Image = Properties.Resources.ic_login_account;
+            this.lblAccountLogin.ImageAlign = ContentAlignment.MiddleLeft;
+            this.lblAccountLogin.Location = new Point(31, 394);
+            this.lblAccountLogin.Name = "lblAccountLogin";
+            this.lblAccountLogin.Size = new Size(125, 20);
+            this.lblAccountLogin.TabIndex = 11;
+            this.lblAccountLogin.Text = "账号密码登录";
+            this.lblAccountLogin.TextAlign = ContentAlignment.MiddleRight;
+            this.lblAccountLogin.Click += new EventHandler(this.lblAccountLogin_Click);
+            this.lblAccountLogin.MouseEnter += new EventHandler(this.LblAccountLogin_MouseEnter);
+            this.lblAccountLogin.MouseLeave += new EventHandler(this.LblAccountLogin_MouseLeave);
             // 
             // btnLogin
             // 

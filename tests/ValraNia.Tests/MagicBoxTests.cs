@@ -257,7 +257,7 @@ namespace ValraNia.Tests
             });
             Type(login, "txtMobile", Mobile);
             Click(Get(login, "lblGetVerifyCode")); // its countdown goes on after the password form
-            Click(Get(login, "lblMobileLogin"));
+            Click(Get(login, "lblAccountLogin"));
             var main = Main();
             Assert.EndsWith("/useAgreement", agreement);
             Assert.EndsWith("，" + NewMobile, welcome);

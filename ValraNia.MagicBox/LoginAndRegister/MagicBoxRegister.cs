@@ -28,7 +28,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
         /// <summary>
         /// 登录窗体
         /// </summary>
-        MagicBoxLogin magicBoxForm = null;
+        MagicBoxLogin magicBoxLogin = null;
 
         string serviceUrl = string.Empty;
         string emailCaptchaUrl = string.Empty;//发送邮箱验证码地址
@@ -75,9 +75,9 @@ namespace ValraNia.MagicBox.LoginAndRegister
             InitControls();
         }
 
-        public MagicBoxRegister(MagicBoxLogin _magicBoxForm, string _serviceUrl) : this()
+        public MagicBoxRegister(MagicBoxLogin _magicBoxLogin, string _serviceUrl) : this()
         {
-            magicBoxForm = _magicBoxForm;
+            magicBoxLogin = _magicBoxLogin;
 
             serviceUrl = _serviceUrl;
             InitUrls();
@@ -231,7 +231,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             UploadDataAfterExitRegisterForm("点击右上角关闭按钮");
 
             this.Close();
-            magicBoxForm.Show();
+            magicBoxLogin.Show();
         }
         #endregion
         
@@ -248,7 +248,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             UploadDataAfterExitRegisterForm("点击返回登录");
 
             this.Close();
-            magicBoxForm.Show(); 
+            magicBoxLogin.Show(); 
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 {
                     UploadDataAfterExitRegisterForm("点击任务栏右键关闭窗口");
 
-                    magicBoxForm.Show();
+                    magicBoxLogin.Show();
                 }
             }
         }
@@ -358,7 +358,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 RecordRegisterSucceedInfo(registerResModel.data.id.ToString());
 
                 this.Hide();
-                using (MagicBoxRegisterSucceed magicBoxRegisterSucceed = new MagicBoxRegisterSucceed(magicBoxForm, this, txtEmailAddress.InputText, txtLoginPwd.InputText))
+                using (MagicBoxRegisterSucceed magicBoxRegisterSucceed = new MagicBoxRegisterSucceed(magicBoxLogin, this, txtEmailAddress.InputText, txtLoginPwd.InputText))
                 {
                     magicBoxRegisterSucceed.ShowDialog();
                 }

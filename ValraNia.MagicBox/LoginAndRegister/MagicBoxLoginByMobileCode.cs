@@ -237,8 +237,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
             string token = XmlUtil.ReadNodeText(accountXmlPath, "users/magicbox/token");
             if (!string.IsNullOrWhiteSpace(token))
             {
-                string tokenDecrypt= EncryptUtil.AESDecryptString(AES_KEY, token);
-                return tokenDecrypt;
+                return EncryptUtil.AESDecryptString(AES_KEY, token);
             }
             return string.Empty;
         }
@@ -571,9 +570,7 @@ namespace ValraNia.MagicBox.LoginAndRegister
                 else if (resData.code == "10002")
                 {
                     bll.UploadDataByDescription("", "58c5073a8c04445da8091891aa054796", resData.message);
-                    string base64String = string.Empty;
-                    bool isSuccess = GetVerificationCode(out base64String);
-                    if (isSuccess)
+                    if (GetVerificationCode(out string base64String))
                     {
                         MessageBox.Show(resData.message, "登录提示", MessageBoxButtons.OK);
                     }
@@ -766,8 +763,8 @@ namespace ValraNia.MagicBox.LoginAndRegister
 
         private void lblUserAgreement_Click(object sender, EventArgs e)
         {
-            string path = "https://www.vendor.example/useAgreement";
-            using (UserAgreementFrm userAgreementFrm = new UserAgreementFrm(path))
+            string url = "https://www.vendor.example/useAgreement";
+            using (UserAgreementFrm userAgreementFrm = new UserAgreementFrm(url))
             {
                 userAgreementFrm.ShowDialog();
             }

@@ -205,7 +205,7 @@ namespace ValraNia.MagicBox.Runner
                     structParam.id = key;
                     // The form handle is used here, so this must run while the form's window still
                     // exists.
-                    SendMessage(magicBoxForm.Handle, 2306, 0, ref structParam);
+                    SendMessage(magicBoxForm.Handle, (int)MessageType.WM_MAGIC_UNREGIST_HRESKEY, 0, ref structParam);
                     GlobalDeleteAtom(key);
                 }
                 GlobalVariables.dicShortcut.Clear();

@@ -376,8 +376,7 @@ namespace ValraNia.MagicBox.Runner
         private T GetFieldValue<T>(string json, string fieldName)
         {
             JObject jobject = JObject.Parse(json);
-            T result = jobject.Value<T>(fieldName);
-            return result;
+            return jobject.Value<T>(fieldName);
         }
 
         /// <summary>

@@ -444,19 +444,19 @@ namespace ValraNia.MagicBox.Runner
                             if (taskList[i].taskDetailTime.type == "0")
                             {
                                 //分钟
-                                Timer halfdayTimer = new Timer();
+                                Timer minuteTimer = new Timer();
                                 // Minute jobs fire on the timer's own interval rather than by
                                 // clock match. For example, minute = "15" gives 15 * 60 * 1000 =
                                 // 900000 ms. A value of 0 makes the interval zero, which Timer
                                 // rejects.
-                                halfdayTimer.Interval = Convert.ToInt32(taskList[i].taskDetailTime.minute) * 60 * 1000; ;
-                                halfdayTimer.Enabled = true;
-                                halfdayTimer.Start();
+                                minuteTimer.Interval = Convert.ToInt32(taskList[i].taskDetailTime.minute) * 60 * 1000;
+                                minuteTimer.Enabled = true;
+                                minuteTimer.Start();
                                 // The handler is attached after Start. A tick that came before the
                                 // attach would be lost, but for intervals of at least a minute
                                 // this cannot happen.
-                                halfdayTimer.Elapsed += MinuteTimer_Elapsed;
-                                dicTimeTimers.Add(halfdayTimer, entity);
+                                minuteTimer.Elapsed += MinuteTimer_Elapsed;
+                                dicTimeTimers.Add(minuteTimer, entity);
                                 // NextTime here only serves the range check. Each tick advances it
                                 // by Minute whether or not the job is queued.
                                 entity.NextTime = DateTime.Now.AddMinutes(Convert.ToInt32(taskList[i].taskDetailTime.minute));

@@ -300,10 +300,10 @@ namespace ValraNia.MagicBox
             // In SetWindowLong, -16 is GWL_STYLE. 0x00080000 is WS_SYSMENU and 0x00020000 is
             // WS_MINIMIZEBOX. OR-ing them into the current style keeps the existing bits and adds
             // the system menu and minimize behaviour to the custom-drawn window.
-            int border = 0x00080000;//系统菜单
-            int resize = 0x00020000;//最小化按钮
+            int sysMenu = 0x00080000;//系统菜单
+            int minimizeBox = 0x00020000;//最小化按钮
             int currstyle = BLL.OperateHelper.Win32Helper.GetWindowLong(new HandleRef(this, Handle), -16);
-            BLL.OperateHelper.Win32Helper.SetWindowLong(new HandleRef(this, Handle), -16, (currstyle | border | resize));
+            BLL.OperateHelper.Win32Helper.SetWindowLong(new HandleRef(this, Handle), -16, (currstyle | sysMenu | minimizeBox));
         }
 
         #region windows窗体按钮事件

@@ -870,12 +870,12 @@ namespace ValraNia.MagicBox
             else if (m.Msg == (int)MessageType.WM_MAGIC_UNREGIST_HRESKEY)
             {
                 var hotKeyInfo = (HotKeyParam)m.GetLParam(typeof(HotKeyParam));
-                var res = MagicBoxForm.UnregisterHotKey(hotKeyInfo.hWnd, hotKeyInfo.id);
+                MagicBoxForm.UnregisterHotKey(hotKeyInfo.hWnd, hotKeyInfo.id);
             }
             else if (m.Msg == (int)MessageType.WM_MAGIC_REGIST_HRESKEY)
             {
                 var hotKeyInfo = (HotKeyParam)m.GetLParam(typeof(HotKeyParam));
-                var res = MagicBoxForm.RegisterHotKey(hotKeyInfo.hWnd, hotKeyInfo.id, hotKeyInfo.keyFlags, hotKeyInfo.key);
+                MagicBoxForm.RegisterHotKey(hotKeyInfo.hWnd, hotKeyInfo.id, hotKeyInfo.keyFlags, hotKeyInfo.key);
             }
             else if (m.Msg == (int)MessageType.WM_HOTKEY)
             {

@@ -91,10 +91,10 @@ namespace ValraNia.MagicBox.Setting
         private bool IsExistKey()
         {
 
-            RegistryKey LocalMachine = Registry.CurrentUser;
+            RegistryKey currentUser = Registry.CurrentUser;
             try
             {
-                RegistryKey rk = LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false);
+                RegistryKey rk = currentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false);
                 if (rk == null)
                     return false;
                 string appName = "ValraNia.MagicBox";
@@ -122,11 +122,11 @@ namespace ValraNia.MagicBox.Setting
         {
             try
             {
-                RegistryKey LocalMachine = Registry.CurrentUser;
-                RegistryKey rk = LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                RegistryKey currentUser = Registry.CurrentUser;
+                RegistryKey rk = currentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
                 if (rk == null)
                 {
-                    rk = LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
+                    rk = currentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
                 }
                 string appName = "ValraNia.MagicBox";
 

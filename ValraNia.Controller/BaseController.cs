@@ -16,17 +16,15 @@ namespace ValraNia.Controller
         /// </summary>
         public ResponseModel PostRequest(string url, string json, string token = "")
         {
-            HttpWebResponse webResponse;
             string errorMessage;
-            webResponse = RequestUtil.PostRequest(url, json, out errorMessage, token);
+            HttpWebResponse webResponse = RequestUtil.PostRequest(url, json, out errorMessage, token);
             return ExecuteResponseData(webResponse, errorMessage);
 
         }
         public ResponseModel GetRequestWithoutParams(string url, string token = "")
         {
-            HttpWebResponse webResponse;
             string errorMessage;
-            webResponse = RequestUtil.GetRequest(url, out errorMessage, token);
+            HttpWebResponse webResponse = RequestUtil.GetRequest(url, out errorMessage, token);
             return ExecuteResponseData(webResponse, errorMessage);
         }
 
@@ -36,9 +34,8 @@ namespace ValraNia.Controller
         /// <param name="dic">参数</param>
         public ResponseModel GetRequestWithParams(string url, Dictionary<string, string> dic, string token = "")
         {
-            HttpWebResponse webResponse;
             string errorMessage;
-            webResponse = RequestUtil.GetRequest(url, dic, out errorMessage, token);
+            HttpWebResponse webResponse = RequestUtil.GetRequest(url, dic, out errorMessage, token);
             return ExecuteResponseData(webResponse, errorMessage);
         }
         private ResponseModel ExecuteResponseData(HttpWebResponse webResponse, string errorMessage)

@@ -115,8 +115,7 @@ namespace ValraNia.Controller
             {
                 // The data payload is turned back into text and parsed again as a list, so data
                 // must hold a JSON array here.
-                List<ApplicationModel> list = result.data.ToString().FromJson<List<ApplicationModel>>();
-                return list;
+                return result.data.ToString().FromJson<List<ApplicationModel>>();
             }
             return new List<ApplicationModel>();
         }
@@ -126,8 +125,7 @@ namespace ValraNia.Controller
         /// </summary>
         public ResponseModel GetOrderList(string token)
         {
-            ResponseModel result = PostRequest(listOrderAll, "{}", token);
-            return result;
+            return PostRequest(listOrderAll, "{}", token);
         }
 
         /// <summary>
@@ -161,8 +159,7 @@ namespace ValraNia.Controller
             Console.WriteLine("UploadImage:" + resultStr);
             // If the upload returns text that is not a ResponseModel, parsing fails here. No
             // "10000" error object is made on this path.
-            ResponseModel result = resultStr.FromJson<ResponseModel>();
-            return result;
+            return resultStr.FromJson<ResponseModel>();
         }
 
         public Stream DownloadImage(string appId, string imageName, string token, string userId)
@@ -172,8 +169,7 @@ namespace ValraNia.Controller
             dic.Add("imgName", imageName);
             dic.Add("operatorId", userId);
             // The caller owns the returned stream and must dispose it.
-            Stream result = HttpRequest.GetDownloadFile(imageDownload, dic, token);
-            return result;
+            return HttpRequest.GetDownloadFile(imageDownload, dic, token);
         }
 
         /// <summary>
@@ -195,8 +191,7 @@ namespace ValraNia.Controller
             ResponseModel result = PostRequest(listMagicBoxAll, obj.ToJson(), token);
             if (result.code == "200")
             {
-                List<ApplicationModel> list = result.data.ToString().FromJson<List<ApplicationModel>>();
-                return list;
+                return result.data.ToString().FromJson<List<ApplicationModel>>();
             }
             return new List<ApplicationModel>();
         }

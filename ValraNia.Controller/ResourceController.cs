@@ -44,8 +44,7 @@ namespace ValraNia.Controller
                 Value = appId
             });
             string resultStr = HttpRequest.PostUploadFile(uploadUrl, list, token);
-            ResponseModel result = resultStr.FromJson<ResponseModel>();
-            return result;
+            return resultStr.FromJson<ResponseModel>();
         }
 
         public ResponseModel DeleteResourceFile(string appId, string name, string token)
@@ -75,8 +74,7 @@ namespace ValraNia.Controller
             dic.Add("appId", appId);
             dic.Add("fileName", name);
             // The returned stream belongs to the caller, who must dispose it.
-            Stream result = HttpRequest.GetDownloadFile(downLoadUrl, dic, token);
-            return result;
+            return HttpRequest.GetDownloadFile(downLoadUrl, dic, token);
         }
     }
 }

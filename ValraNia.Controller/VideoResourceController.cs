@@ -34,8 +34,7 @@ namespace ValraNia.Controller
                 FileContent = File.OpenRead(filePath)
             });
             string resultStr = HttpRequest.PostUploadFile(uploadUrl, list, token);
-            ResponseModel result = resultStr.FromJson<ResponseModel>();
-            return result;
+            return resultStr.FromJson<ResponseModel>();
         }
         
         public Stream DownloadVideoFile(string fileName, string operatorId)
@@ -45,8 +44,7 @@ namespace ValraNia.Controller
             dic.Add("operatorId", operatorId);
             // The download sends an empty token and identifies the user only through operatorId.
             // The caller must dispose the returned stream.
-            Stream result = HttpRequest.GetDownloadFile(downloadUrl, dic, "");
-            return result;
+            return HttpRequest.GetDownloadFile(downloadUrl, dic, "");
         }
     }
 }

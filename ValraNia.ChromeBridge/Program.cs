@@ -39,7 +39,7 @@ namespace ValraNia.ChromeBridge
         public static void WriteInfoLog(string logContent)
         {
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "ValraNia\\log");
-            string logPath = Path.Combine(path, "ChromeBridge_" + DateTime.Now.ToString("yyyyMMdd").ToString() + ".log");
+            string logPath = Path.Combine(path, "ChromeBridge_" + DateTime.Now.ToString("yyyyMMdd") + ".log");
 
             WriteLog(logContent, "Info", logPath);
         }
@@ -118,7 +118,7 @@ namespace ValraNia.ChromeBridge
         /// </summary>
         private void ReceiveMessageFromClient()
         {
-            Decoder d = Encoding.UTF8.GetDecoder();
+            Decoder decoder = Encoding.UTF8.GetDecoder();
             System.Text.UTF8Encoding encoder = new System.Text.UTF8Encoding();
 
             byte[] buffer = new byte[1048576];
@@ -137,7 +137,7 @@ namespace ValraNia.ChromeBridge
             do
             {
                 count = serverStream.Read(buffer, 0, buffer.Length);
-                int charLen = d.GetChars(buffer, 0, count, charbuf, 0);
+                int charLen = decoder.GetChars(buffer, 0, count, charbuf, 0);
                 tempClientContent += new string(charbuf, 0, charLen);
             }
             while (serverStream.IsConnected && !serverStream.IsMessageComplete);

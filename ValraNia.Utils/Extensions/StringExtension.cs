@@ -34,9 +34,7 @@ namespace ValraNia.Utils.Extensions
         public static T GetFieldValue<T>(this string json, string fieldName)
         {
             var o = JObject.Parse(json);
-            var value = o.Value<T>(fieldName);
-
-            return value;
+            return o.Value<T>(fieldName);
         }
     }
 }

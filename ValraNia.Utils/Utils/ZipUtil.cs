@@ -39,10 +39,9 @@ namespace ValraNia.Utils.Utils
                     }
                     else if (theEntry.IsDirectory)
                     {
-                        var dirInfo = entryPath;
-                        if (!Directory.Exists(dirInfo))
+                        if (!Directory.Exists(entryPath))
                         {
-                            Directory.CreateDirectory(dirInfo);
+                            Directory.CreateDirectory(entryPath);
                         }
                     }
 

@@ -40,10 +40,10 @@ namespace ValraNia.Selector
         {
             InitializeComponent();
         }
-        public FormWeb(IntPtr intptr, string url)
+        public FormWeb(IntPtr handle, string url)
         {
             InitializeComponent();
-            mainWindowHandle = intptr;
+            mainWindowHandle = handle;
             //导航高亮背景层
             layer = new Panel();
             layer.Width = 34;
@@ -99,11 +99,11 @@ namespace ValraNia.Selector
                 if (!record.Contains(url) && !record.Contains("http://" + url))
                 {
                     record.Add(url);
-                    Hashtable param = new Hashtable();
-                    param.Add("url", e.Browser.MainFrame.Url);
-                    param.Add("title", title);
-                    param.Add("time", DateTime.Now);
-                    history.Add(param);
+                    Hashtable entry = new Hashtable();
+                    entry.Add("url", e.Browser.MainFrame.Url);
+                    entry.Add("title", title);
+                    entry.Add("time", DateTime.Now);
+                    history.Add(entry);
                 }
                 this.txtUrl.Text = e.Browser.MainFrame.Url;
             }
@@ -137,9 +137,9 @@ namespace ValraNia.Selector
         {
             webview.Focus();
         }
-        public void SetChooseSimilar(bool chooseType,string xml)
+        public void SetChooseSimilar(bool chooseSimilar,string xml)
         {
-            this.chooseSimilar = chooseType;
+            this.chooseSimilar = chooseSimilar;
             if (this.chooseSimilar)
             {
                 this.currentNodeXmlForSimilar = xml;
@@ -381,15 +381,15 @@ namespace ValraNia.Selector
         //判断URL是否需要跳转
         private bool needToNavigate(string url)
         {
-            bool bad = true;
+            bool navigate = true;
             if (record.Count > 0)
             {
                 string last = record[record.Count - 1].ToString();
                 last = last.Replace("https", "http").TrimEnd('/');
-                string newHost = url.Replace("https", "http").TrimEnd('/');
-                if (last.Equals(newHost)) bad = false;
+                string newUrl = url.Replace("https", "http").TrimEnd('/');
+                if (last.Equals(newUrl)) navigate = false;
             }
-            return bad;
+            return navigate;
         }
         private void txtUrl_KeyDown(object sender, KeyEventArgs e)
         {

@@ -169,7 +169,7 @@ namespace ValraNia.Selector
             this.Text = "网页";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormWeb_FormClosing);
-            this.Load += new System.EventHandler(this.MainForm_Load);
+            this.Load += new System.EventHandler(this.FormWeb_Load);
             this.split.Panel1.ResumeLayout(false);
             this.split.Panel1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.split)).EndInit();

@@ -215,7 +215,7 @@ namespace ValraNia.Selector
         {
             return txtUrl.Text.Trim();
         }
-        private void MainForm_Load(object sender, EventArgs e)
+        private void FormWeb_Load(object sender, EventArgs e)
         {
             Control.CheckForIllegalCrossThreadCalls = false;
             split.SplitterDistance = 50;

@@ -32,18 +32,18 @@ namespace ValraNia.Selector
             this.picSetup = new System.Windows.Forms.PictureBox();
             this.panelUrl = new System.Windows.Forms.Panel();
             this.picGO = new System.Windows.Forms.PictureBox();
-            this.pictureBox3 = new System.Windows.Forms.PictureBox();
+            this.picForward = new System.Windows.Forms.PictureBox();
             this.picRefresh = new System.Windows.Forms.PictureBox();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.picBack = new System.Windows.Forms.PictureBox();
             this.txtUrl = new System.Windows.Forms.TextBox();
             ((System.ComponentModel.ISupportInitialize)(this.split)).BeginInit();
             this.split.Panel1.SuspendLayout();
             this.split.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picSetup)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picGO)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picForward)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.picRefresh)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picBack)).BeginInit();
             this.SuspendLayout();
             // 
             // split
@@ -63,9 +63,9 @@ namespace ValraNia.Selector
             this.split.Panel1.Controls.Add(this.picSetup);
             this.split.Panel1.Controls.Add(this.panelUrl);
             this.split.Panel1.Controls.Add(this.picGO);
-            this.split.Panel1.Controls.Add(this.pictureBox3);
+            this.split.Panel1.Controls.Add(this.picForward);
             this.split.Panel1.Controls.Add(this.picRefresh);
-            this.split.Panel1.Controls.Add(this.pictureBox1);
+            this.split.Panel1.Controls.Add(this.picBack);
             this.split.Panel1.Controls.Add(this.txtUrl);
             // 
             // split.Panel2
@@ -108,17 +108,17 @@ namespace ValraNia.Selector
             this.picGO.MouseEnter += new System.EventHandler(this.picGO_MouseEnter);
             this.picGO.MouseLeave += new System.EventHandler(this.picGO_MouseLeave);
             // 
-            // pictureBox3
+            // picForward
             // 
-            this.pictureBox3.Image = global::ValraNia.Selector.Resource.forward;
-            this.pictureBox3.Location = new System.Drawing.Point(101, 11);
-            this.pictureBox3.Name = "forward";
-            this.pictureBox3.Size = new System.Drawing.Size(24, 24);
-            this.pictureBox3.TabIndex = 3;
-            this.pictureBox3.TabStop = false;
-            this.pictureBox3.Click += new System.EventHandler(this.pictureBox3_Click);
-            this.pictureBox3.MouseEnter += new System.EventHandler(this.pictureBox3_MouseEnter);
-            this.pictureBox3.MouseLeave += new System.EventHandler(this.pictureBox3_MouseLeave);
+            this.picForward.Image = global::ValraNia.Selector.Resource.forward;
+            this.picForward.Location = new System.Drawing.Point(101, 11);
+            this.picForward.Name = "forward";
+            this.picForward.Size = new System.Drawing.Size(24, 24);
+            this.picForward.TabIndex = 3;
+            this.picForward.TabStop = false;
+            this.picForward.Click += new System.EventHandler(this.picForward_Click);
+            this.picForward.MouseEnter += new System.EventHandler(this.picForward_MouseEnter);
+            this.picForward.MouseLeave += new System.EventHandler(this.picForward_MouseLeave);
             // 
             // picRefresh
             // 
@@ -136,17 +136,17 @@ namespace ValraNia.Selector
             this.picRefresh.MouseEnter += new System.EventHandler(this.picRefresh_MouseEnter);
             this.picRefresh.MouseLeave += new System.EventHandler(this.picRefresh_MouseLeave);
             // 
-            // pictureBox1
+            // picBack
             // 
-            this.pictureBox1.Image = global::ValraNia.Selector.Resource.back;
-            this.pictureBox1.Location = new System.Drawing.Point(33, 11);
-            this.pictureBox1.Name = "back";
-            this.pictureBox1.Size = new System.Drawing.Size(24, 24);
-            this.pictureBox1.TabIndex = 1;
-            this.pictureBox1.TabStop = false;
-            this.pictureBox1.Click += new System.EventHandler(this.pictureBox1_Click);
-            this.pictureBox1.MouseEnter += new System.EventHandler(this.pictureBox1_MouseEnter);
-            this.pictureBox1.MouseLeave += new System.EventHandler(this.pictureBox1_MouseLeave);
+            this.picBack.Image = global::ValraNia.Selector.Resource.back;
+            this.picBack.Location = new System.Drawing.Point(33, 11);
+            this.picBack.Name = "back";
+            this.picBack.Size = new System.Drawing.Size(24, 24);
+            this.picBack.TabIndex = 1;
+            this.picBack.TabStop = false;
+            this.picBack.Click += new System.EventHandler(this.picBack_Click);
+            this.picBack.MouseEnter += new System.EventHandler(this.picBack_MouseEnter);
+            this.picBack.MouseLeave += new System.EventHandler(this.picBack_MouseLeave);
             // 
             // txtUrl
             // 
@@ -176,9 +176,9 @@ namespace ValraNia.Selector
             this.split.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.picSetup)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picGO)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox3)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picForward)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.picRefresh)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.picBack)).EndInit();
             this.ResumeLayout(false);
 
         }
@@ -187,9 +187,9 @@ namespace ValraNia.Selector
 
         private System.Windows.Forms.SplitContainer split;
         private System.Windows.Forms.TextBox txtUrl;
-        private System.Windows.Forms.PictureBox pictureBox3;
+        private System.Windows.Forms.PictureBox picForward;
         private System.Windows.Forms.PictureBox picRefresh;
-        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.PictureBox picBack;
         private System.Windows.Forms.PictureBox picGO;
         private System.Windows.Forms.Panel panelUrl;
         private System.Windows.Forms.PictureBox picSetup;

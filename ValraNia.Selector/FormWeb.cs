@@ -504,7 +504,7 @@ namespace ValraNia.Selector
             layer.Visible = false;
         }
 
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void picBack_Click(object sender, EventArgs e)
         {
             if (record.Count > 1)
             {
@@ -524,20 +524,20 @@ namespace ValraNia.Selector
             }
         }
 
-        private void pictureBox1_MouseEnter(object sender, EventArgs e)
+        private void picBack_MouseEnter(object sender, EventArgs e)
         {
-            pictureBox1.BackColor = Color.FromArgb(224, 224, 224);
+            picBack.BackColor = Color.FromArgb(224, 224, 224);
             layer.Visible = true;
-            layer.Left = pictureBox1.Left - 5;
+            layer.Left = picBack.Left - 5;
         }
 
-        private void pictureBox1_MouseLeave(object sender, EventArgs e)
+        private void picBack_MouseLeave(object sender, EventArgs e)
         {
-            pictureBox1.BackColor = Color.White;
+            picBack.BackColor = Color.White;
             layer.Visible = false;
         }
 
-        private void pictureBox3_Click(object sender, EventArgs e)
+        private void picForward_Click(object sender, EventArgs e)
         {
             if (record.Count > 1)
             {
@@ -557,16 +557,16 @@ namespace ValraNia.Selector
             }
         }
 
-        private void pictureBox3_MouseEnter(object sender, EventArgs e)
+        private void picForward_MouseEnter(object sender, EventArgs e)
         {
-            pictureBox3.BackColor = Color.FromArgb(224, 224, 224);
+            picForward.BackColor = Color.FromArgb(224, 224, 224);
             layer.Visible = true;
-            layer.Left = pictureBox3.Left - 5;
+            layer.Left = picForward.Left - 5;
         }
 
-        private void pictureBox3_MouseLeave(object sender, EventArgs e)
+        private void picForward_MouseLeave(object sender, EventArgs e)
         {
-            pictureBox3.BackColor = Color.White;
+            picForward.BackColor = Color.White;
             layer.Visible = false;
         }
         public void saveSelector(string json,string app_path)

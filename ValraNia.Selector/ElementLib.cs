@@ -130,10 +130,10 @@ namespace ValraNia.Selector
                     bool hasId = false;
                     for (int j = 0; j < props.Count; j++)
                     {
-                        JObject obj2 = props[j].Value<JObject>();
+                        JObject propObj = props[j].Value<JObject>();
                         // The id is matched in three spellings, but only the first property object
                         // that has one supplies the node id.
-                        JToken idToken = obj2["id"] ?? obj2["Id"] ?? obj2["ID"];
+                        JToken idToken = propObj["id"] ?? propObj["Id"] ?? propObj["ID"];
                         if (idToken != null)
                         {
                             hasId = true;
@@ -276,13 +276,13 @@ namespace ValraNia.Selector
             // and the GetAttribute calls below throw.
             XmlElement nodeElement = (XmlElement)root.SelectSingleNode(xpath);
             String newname = nodename + "_相似元素组";
-            String xpath2 = String.Format("group/selector[@name={0}]", XPathLiteral(newname));
+            String newXPath = String.Format("group/selector[@name={0}]", XPathLiteral(newname));
             int n = 1;
-            while (root.SelectSingleNode(xpath2) != null)//生成唯一的查找器名称，如果重复了就在后面加上数字
+            while (root.SelectSingleNode(newXPath) != null)//生成唯一的查找器名称，如果重复了就在后面加上数字
             {
                 n++;
                 newname = nodename + "_相似元素组" + n;
-                xpath2 = String.Format("group/selector[@name={0}]", XPathLiteral(newname));
+                newXPath = String.Format("group/selector[@name={0}]", XPathLiteral(newname));
             }
             XmlElement similarElement = doc.CreateElement("selector");
             similarElement.SetAttribute("name", newname);

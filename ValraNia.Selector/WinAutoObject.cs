@@ -79,16 +79,16 @@ namespace ValraNia.Selector
         {
             try
             {
-                var pObj = JObject.Parse(json);
+                var rootObj = JObject.Parse(json);
                 System.Console.WriteLine(json);
                 // Expected shape: selector{name, screenshot} and tag_list[], where tag_list[0].wnd
                 // is the main window and later entries carry wnd/uia, acc or java parts. Any parse
                 // or missing-key error is rethrown with a message prefix, and the original stack
                 // is lost.
-                var selectorObj = pObj["selector"].Value<JObject>();
+                var selectorObj = rootObj["selector"].Value<JObject>();
                 Label = selectorObj["name"].Value<string>();
                 Screenshot = selectorObj["screenshot"].Value<string>();
-                var tagListObj = pObj["tag_list"].Value<JArray>();
+                var tagListObj = rootObj["tag_list"].Value<JArray>();
                 var mainWndObj = tagListObj[0]["wnd"].Value<JObject>();
                 UIAObject main = new UIAObject();
                 main.AutomationId = mainWndObj["aid"] != null ? mainWndObj["aid"].Value<string>() : string.Empty;
@@ -205,7 +205,7 @@ namespace ValraNia.Selector
                 main.ControlType = string.IsNullOrEmpty(wndNode.GetAttribute("type")) ? string.Empty : "ControlType." + wndNode.GetAttribute("type");
                 this.MainWindow = main;
                 var targetNode = wndNode;
-                var isExsit = false;
+                var foundUia = false;
                 // The target is the last "uia" element. If there is none, it is the last "wnd"
                 // after index 0, and failing that it is the main window node itself.
                 for (int i = selectorNode.ChildNodes.Count - 1; i >= 0; i--)
@@ -213,11 +213,11 @@ namespace ValraNia.Selector
                     if ("uia".Equals(selectorNode.ChildNodes[i].Name))
                     {
                         targetNode = (XmlElement)selectorNode.ChildNodes[i];
-                        isExsit = true;
+                        foundUia = true;
                         break;
                     }
                 }
-                if (!isExsit)
+                if (!foundUia)
                 {
                     for (int i = selectorNode.ChildNodes.Count - 1; i > 0; i--)
                     {
@@ -325,13 +325,13 @@ namespace ValraNia.Selector
         }
 
         //上传窗口句柄获取指定Acc接口
-        private void GetAccessibleWindow(IntPtr imWindowHwnd, ref Accessibility.IAccessible IACurrent)
+        private void GetAccessibleWindow(IntPtr hwnd, ref Accessibility.IAccessible IACurrent)
         {
             // The GUID is the IAccessible interface ID and -4 is OBJID_CLIENT, so this asks for
             // the client-area accessible object of the window; the HRESULT is ignored, so
             // IACurrent keeps its prior value (possibly null) on failure.
             Guid guid = new Guid(0x618736E0, 0x3C3D, 0x11CF, 0x81, 0x0C, 0x00, 0xAA, 0x00, 0x38, 0x9B, 0x71);
-            AccessibleObjectFromWindow(imWindowHwnd, -4, ref guid, ref IACurrent);
+            AccessibleObjectFromWindow(hwnd, -4, ref guid, ref IACurrent);
         }
 
         ////上传窗口对象获取所有Acc的子Acc对象
@@ -648,7 +648,7 @@ namespace ValraNia.Selector
                 // between '[' and the final character is the index, and the empty first segment is
                 // skipped.
                 var uia_path_list = uia_path.Split('/');
-                AutomationElement tmp = mainWindow;
+                AutomationElement current = mainWindow;
                 bool exist = false;
                 foreach (string child in uia_path_list)
                 {
@@ -658,10 +658,10 @@ namespace ValraNia.Selector
                     }
                     var child_index_str = child.Substring(child.IndexOf("[") + 1);
                     child_index_str = child_index_str.Substring(0, child_index_str.Length - 1);
-                    AutomationElementCollection children = tmp.FindAll(TreeScope.Children, Condition.TrueCondition);
+                    AutomationElementCollection children = current.FindAll(TreeScope.Children, Condition.TrueCondition);
                     if (Convert.ToInt32(child_index_str) < children.Count)
                     {
-                        tmp = children[Convert.ToInt32(child_index_str)];
+                        current = children[Convert.ToInt32(child_index_str)];
                         exist = true;
                     }
                     else

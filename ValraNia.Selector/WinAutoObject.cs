@@ -339,10 +339,9 @@ namespace ValraNia.Selector
         {
             // The array is sized from accChildCount, and AccessibleChildren fills it starting at
             // child 0. Entries may be VARIANT child IDs rather than IAccessible objects; those
-            // keep their place as null. The actual count obtained in i is discarded.
+            // keep their place as null. The actual count obtained is discarded.
             var accChildren = new object[paccContainer.accChildCount];
-            int i;
-            AccessibleChildren(paccContainer, 0, paccContainer.accChildCount, accChildren, out i);
+            AccessibleChildren(paccContainer, 0, paccContainer.accChildCount, accChildren, out _);
             return accChildren.Select(c => c as Accessibility.IAccessible).ToArray();
         }
 
@@ -522,24 +521,20 @@ namespace ValraNia.Selector
                     List<PropertyCondition> tmp_conditions = new List<PropertyCondition>();
                     if (!string.IsNullOrEmpty(node.AutomationId))
                     {
-                        var PC1 = new PropertyCondition(AutomationElement.AutomationIdProperty, node.AutomationId);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.AutomationIdProperty, node.AutomationId));
                     }
                     if (!string.IsNullOrEmpty(node.Name))
                     {
-                        var PC1 = new PropertyCondition(AutomationElement.NameProperty, node.Name);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.NameProperty, node.Name));
                     }
                     if (!string.IsNullOrEmpty(node.ClassName))
                     {
-                        var PC1 = new PropertyCondition(AutomationElement.ClassNameProperty, node.ClassName);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.ClassNameProperty, node.ClassName));
                     }
                     if (!string.IsNullOrEmpty(node.ControlType))
                     {
                         var pc = WinPicker.GetControlType(node.ControlType);
-                        var PC1 = new PropertyCondition(AutomationElement.ControlTypeProperty, pc);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.ControlTypeProperty, pc));
                     }
                     // With no index and no properties, nothing can identify the child, so the step
                     // fails at once instead of returning an arbitrary first child.
@@ -550,8 +545,7 @@ namespace ValraNia.Selector
                     }
                     else if (tmp_conditions.Count >= 2)
                     {
-                        AndCondition con1 = new AndCondition(tmp_conditions.ToArray());
-                        targetElement = parent.FindFirst(TreeScope.Children, con1);
+                        targetElement = parent.FindFirst(TreeScope.Children, new AndCondition(tmp_conditions.ToArray()));
                     }
                 }
                 cnt--;

@@ -40,10 +40,10 @@ namespace ValraNia.Selector
         {
             InitializeComponent();
         }
-        public FormWeb(IntPtr intptr, string url)
+        public FormWeb(IntPtr handle, string url)
         {
             InitializeComponent();
-            mainWindowHandle = intptr;
+            mainWindowHandle = handle;
             //导航高亮背景层
             layer = new Panel();
             layer.Width = 34;
@@ -99,11 +99,11 @@ namespace ValraNia.Selector
                 if (!record.Contains(url) && !record.Contains("http://" + url))
                 {
                     record.Add(url);
-                    Hashtable param = new Hashtable();
-                    param.Add("url", e.Browser.MainFrame.Url);
-                    param.Add("title", title);
-                    param.Add("time", DateTime.Now);
-                    history.Add(param);
+                    Hashtable entry = new Hashtable();
+                    entry.Add("url", e.Browser.MainFrame.Url);
+                    entry.Add("title", title);
+                    entry.Add("time", DateTime.Now);
+                    history.Add(entry);
                 }
                 this.txtUrl.Text = e.Browser.MainFrame.Url;
             }
@@ -137,9 +137,9 @@ namespace ValraNia.Selector
         {
             webview.Focus();
         }
-        public void SetChooseSimilar(bool chooseType,string xml)
+        public void SetChooseSimilar(bool chooseSimilar,string xml)
         {
-            this.chooseSimilar = chooseType;
+            this.chooseSimilar = chooseSimilar;
             if (this.chooseSimilar)
             {
                 this.currentNodeXmlForSimilar = xml;
@@ -215,7 +215,7 @@ namespace ValraNia.Selector
         {
             return txtUrl.Text.Trim();
         }
-        private void MainForm_Load(object sender, EventArgs e)
+        private void FormWeb_Load(object sender, EventArgs e)
         {
             Control.CheckForIllegalCrossThreadCalls = false;
             split.SplitterDistance = 50;
@@ -381,15 +381,15 @@ namespace ValraNia.Selector
         //判断URL是否需要跳转
         private bool needToNavigate(string url)
         {
-            bool bad = true;
+            bool navigate = true;
             if (record.Count > 0)
             {
                 string last = record[record.Count - 1].ToString();
                 last = last.Replace("https", "http").TrimEnd('/');
-                string newHost = url.Replace("https", "http").TrimEnd('/');
-                if (last.Equals(newHost)) bad = false;
+                string newUrl = url.Replace("https", "http").TrimEnd('/');
+                if (last.Equals(newUrl)) navigate = false;
             }
-            return bad;
+            return navigate;
         }
         private void txtUrl_KeyDown(object sender, KeyEventArgs e)
         {
@@ -504,7 +504,7 @@ namespace ValraNia.Selector
             layer.Visible = false;
         }
 
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void picBack_Click(object sender, EventArgs e)
         {
             if (record.Count > 1)
             {
@@ -524,20 +524,20 @@ namespace ValraNia.Selector
             }
         }
 
-        private void pictureBox1_MouseEnter(object sender, EventArgs e)
+        private void picBack_MouseEnter(object sender, EventArgs e)
         {
-            pictureBox1.BackColor = Color.FromArgb(224, 224, 224);
+            picBack.BackColor = Color.FromArgb(224, 224, 224);
             layer.Visible = true;
-            layer.Left = pictureBox1.Left - 5;
+            layer.Left = picBack.Left - 5;
         }
 
-        private void pictureBox1_MouseLeave(object sender, EventArgs e)
+        private void picBack_MouseLeave(object sender, EventArgs e)
         {
-            pictureBox1.BackColor = Color.White;
+            picBack.BackColor = Color.White;
             layer.Visible = false;
         }
 
-        private void pictureBox3_Click(object sender, EventArgs e)
+        private void picForward_Click(object sender, EventArgs e)
         {
             if (record.Count > 1)
             {
@@ -557,16 +557,16 @@ namespace ValraNia.Selector
             }
         }
 
-        private void pictureBox3_MouseEnter(object sender, EventArgs e)
+        private void picForward_MouseEnter(object sender, EventArgs e)
         {
-            pictureBox3.BackColor = Color.FromArgb(224, 224, 224);
+            picForward.BackColor = Color.FromArgb(224, 224, 224);
             layer.Visible = true;
-            layer.Left = pictureBox3.Left - 5;
+            layer.Left = picForward.Left - 5;
         }
 
-        private void pictureBox3_MouseLeave(object sender, EventArgs e)
+        private void picForward_MouseLeave(object sender, EventArgs e)
         {
-            pictureBox3.BackColor = Color.White;
+            picForward.BackColor = Color.White;
             layer.Visible = false;
         }
         public void saveSelector(string json,string app_path)

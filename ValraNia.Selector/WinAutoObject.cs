@@ -79,16 +79,16 @@ namespace ValraNia.Selector
         {
             try
             {
-                var pObj = JObject.Parse(json);
+                var rootObj = JObject.Parse(json);
                 System.Console.WriteLine(json);
                 // Expected shape: selector{name, screenshot} and tag_list[], where tag_list[0].wnd
                 // is the main window and later entries carry wnd/uia, acc or java parts. Any parse
                 // or missing-key error is rethrown with a message prefix, and the original stack
                 // is lost.
-                var selectorObj = pObj["selector"].Value<JObject>();
+                var selectorObj = rootObj["selector"].Value<JObject>();
                 Label = selectorObj["name"].Value<string>();
                 Screenshot = selectorObj["screenshot"].Value<string>();
-                var tagListObj = pObj["tag_list"].Value<JArray>();
+                var tagListObj = rootObj["tag_list"].Value<JArray>();
                 var mainWndObj = tagListObj[0]["wnd"].Value<JObject>();
                 UIAObject main = new UIAObject();
                 main.AutomationId = mainWndObj["aid"] != null ? mainWndObj["aid"].Value<string>() : string.Empty;
@@ -205,7 +205,7 @@ namespace ValraNia.Selector
                 main.ControlType = string.IsNullOrEmpty(wndNode.GetAttribute("type")) ? string.Empty : "ControlType." + wndNode.GetAttribute("type");
                 this.MainWindow = main;
                 var targetNode = wndNode;
-                var isExsit = false;
+                var foundUia = false;
                 // The target is the last "uia" element. If there is none, it is the last "wnd"
                 // after index 0, and failing that it is the main window node itself.
                 for (int i = selectorNode.ChildNodes.Count - 1; i >= 0; i--)
@@ -213,11 +213,11 @@ namespace ValraNia.Selector
                     if ("uia".Equals(selectorNode.ChildNodes[i].Name))
                     {
                         targetNode = (XmlElement)selectorNode.ChildNodes[i];
-                        isExsit = true;
+                        foundUia = true;
                         break;
                     }
                 }
-                if (!isExsit)
+                if (!foundUia)
                 {
                     for (int i = selectorNode.ChildNodes.Count - 1; i > 0; i--)
                     {
@@ -325,13 +325,13 @@ namespace ValraNia.Selector
         }
 
         //上传窗口句柄获取指定Acc接口
-        private void GetAccessibleWindow(IntPtr imWindowHwnd, ref Accessibility.IAccessible IACurrent)
+        private void GetAccessibleWindow(IntPtr hwnd, ref Accessibility.IAccessible IACurrent)
         {
             // The GUID is the IAccessible interface ID and -4 is OBJID_CLIENT, so this asks for
             // the client-area accessible object of the window; the HRESULT is ignored, so
             // IACurrent keeps its prior value (possibly null) on failure.
             Guid guid = new Guid(0x618736E0, 0x3C3D, 0x11CF, 0x81, 0x0C, 0x00, 0xAA, 0x00, 0x38, 0x9B, 0x71);
-            AccessibleObjectFromWindow(imWindowHwnd, -4, ref guid, ref IACurrent);
+            AccessibleObjectFromWindow(hwnd, -4, ref guid, ref IACurrent);
         }
 
         ////上传窗口对象获取所有Acc的子Acc对象
@@ -339,10 +339,9 @@ namespace ValraNia.Selector
         {
             // The array is sized from accChildCount, and AccessibleChildren fills it starting at
             // child 0. Entries may be VARIANT child IDs rather than IAccessible objects; those
-            // keep their place as null. The actual count obtained in i is discarded.
+            // keep their place as null. The actual count obtained is discarded.
             var accChildren = new object[paccContainer.accChildCount];
-            int i;
-            AccessibleChildren(paccContainer, 0, paccContainer.accChildCount, accChildren, out i);
+            AccessibleChildren(paccContainer, 0, paccContainer.accChildCount, accChildren, out _);
             return accChildren.Select(c => c as Accessibility.IAccessible).ToArray();
         }
 
@@ -522,24 +521,20 @@ namespace ValraNia.Selector
                     List<PropertyCondition> tmp_conditions = new List<PropertyCondition>();
                     if (!string.IsNullOrEmpty(node.AutomationId))
                     {
-                        var PC1 = new PropertyCondition(AutomationElement.AutomationIdProperty, node.AutomationId);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.AutomationIdProperty, node.AutomationId));
                     }
                     if (!string.IsNullOrEmpty(node.Name))
                     {
-                        var PC1 = new PropertyCondition(AutomationElement.NameProperty, node.Name);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.NameProperty, node.Name));
                     }
                     if (!string.IsNullOrEmpty(node.ClassName))
                     {
-                        var PC1 = new PropertyCondition(AutomationElement.ClassNameProperty, node.ClassName);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.ClassNameProperty, node.ClassName));
                     }
                     if (!string.IsNullOrEmpty(node.ControlType))
                     {
                         var pc = WinPicker.GetControlType(node.ControlType);
-                        var PC1 = new PropertyCondition(AutomationElement.ControlTypeProperty, pc);
-                        tmp_conditions.Add(PC1);
+                        tmp_conditions.Add(new PropertyCondition(AutomationElement.ControlTypeProperty, pc));
                     }
                     // With no index and no properties, nothing can identify the child, so the step
                     // fails at once instead of returning an arbitrary first child.
@@ -550,8 +545,7 @@ namespace ValraNia.Selector
                     }
                     else if (tmp_conditions.Count >= 2)
                     {
-                        AndCondition con1 = new AndCondition(tmp_conditions.ToArray());
-                        targetElement = parent.FindFirst(TreeScope.Children, con1);
+                        targetElement = parent.FindFirst(TreeScope.Children, new AndCondition(tmp_conditions.ToArray()));
                     }
                 }
                 cnt--;
@@ -648,7 +642,7 @@ namespace ValraNia.Selector
                 // between '[' and the final character is the index, and the empty first segment is
                 // skipped.
                 var uia_path_list = uia_path.Split('/');
-                AutomationElement tmp = mainWindow;
+                AutomationElement current = mainWindow;
                 bool exist = false;
                 foreach (string child in uia_path_list)
                 {
@@ -658,10 +652,10 @@ namespace ValraNia.Selector
                     }
                     var child_index_str = child.Substring(child.IndexOf("[") + 1);
                     child_index_str = child_index_str.Substring(0, child_index_str.Length - 1);
-                    AutomationElementCollection children = tmp.FindAll(TreeScope.Children, Condition.TrueCondition);
+                    AutomationElementCollection children = current.FindAll(TreeScope.Children, Condition.TrueCondition);
                     if (Convert.ToInt32(child_index_str) < children.Count)
                     {
-                        tmp = children[Convert.ToInt32(child_index_str)];
+                        current = children[Convert.ToInt32(child_index_str)];
                         exist = true;
                     }
                     else

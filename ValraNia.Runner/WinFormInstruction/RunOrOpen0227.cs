@@ -65,7 +65,7 @@ namespace ValraNia.Runner.WinFormInstruction
                     // Processes are matched by the program's file name in any letter case, with or
                     // without .exe, not through the Process just started, so another running
                     // instance with the same exe name may be picked.
-                    if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
+                    if (IsNamed(p, processName))
                     {
                         processInfo.Add("pid", p.Id);
                         processInfo.Add("mainWindowHandle", p.MainWindowHandle);
@@ -89,7 +89,7 @@ namespace ValraNia.Runner.WinFormInstruction
                         Process[] ps_all = Process.GetProcesses();
                         foreach (Process p in ps_all)
                         {
-                            if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
+                            if (IsNamed(p, processName))
                             {
                                 matchedProcess = p;
                                 break;
@@ -117,7 +117,7 @@ namespace ValraNia.Runner.WinFormInstruction
                         Process[] ps_all = Process.GetProcesses();
                         foreach (Process p in ps_all)
                         {
-                            if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
+                            if (IsNamed(p, processName))
                             {
                                 matchedProcess = p;
                                 break;
@@ -152,7 +152,7 @@ namespace ValraNia.Runner.WinFormInstruction
                 Process[] ps_all = Process.GetProcesses();
                 foreach (Process p in ps_all)
                 {
-                    if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
+                    if (IsNamed(p, processName))
                     {
                         matchedProcess = p;
                         break;
@@ -170,7 +170,7 @@ namespace ValraNia.Runner.WinFormInstruction
                     Process[] ps = Process.GetProcesses();
                     foreach (Process p in ps)
                     {
-                        if (p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase))
+                        if (IsNamed(p, processName))
                         {
                             matchedProcess = p;
                             break;
@@ -190,6 +190,20 @@ namespace ValraNia.Runner.WinFormInstruction
             response.result_status = 0;
             response.result_status_reason = "success";
             return response;
+        }
+
+        // A process that GetProcesses listed may have ended since: its name can no longer be read,
+        // and it is passed over.
+        private static bool IsNamed(Process p, string processName)
+        {
+            try
+            {
+                return p.ProcessName.Equals(processName, StringComparison.OrdinalIgnoreCase);
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
         }
     }
 }

@@ -73,6 +73,14 @@ namespace ValraNia.Tests
         private static object Get(object o, string name) =>
             o.GetType().GetField(name, Any)?.GetValue(o) ?? o.GetType().GetProperty(name).GetValue(o);
 
+        // The timers' ticks write dicTimeTimers while a test reads it: a copy is read (CopyTo checks for no change).
+        private static DictionaryEntry[] Entries(IDictionary timers)
+        {
+            var copy = new DictionaryEntry[timers.Count];
+            timers.CopyTo(copy, 0);
+            return copy;
+        }
+
         private List<TaskTotalModel> ServerTasks() => (List<TaskTotalModel>)Get(server, "tasks");
 
         private static TaskRunInfo Run(string taskName, int ms = 10000)
@@ -97,7 +105,7 @@ namespace ValraNia.Tests
 
             IDictionary timers = (IDictionary)Get(tasks, "dicTimeTimers");
             Assert.Equal(5, timers.Count);
-            foreach (Timer timer in timers.Keys)
+            foreach (Timer timer in Entries(timers).Select(d => d.Key))
             {
                 Assert.Equal(60000, timer.Interval); // the minute rule's "1", the others' poll
                 timer.Interval = 200;
@@ -106,12 +114,12 @@ namespace ValraNia.Tests
             Thread.Sleep(1000);
             Assert.Equal(new[] { rules[0] }, GlobalVariables.taskConQueue.Select(r => r.TaskName).Distinct());
 
-            foreach (object e in timers.Values)
+            foreach (object e in Entries(timers).Select(d => d.Value))
                 e.GetType().GetProperty("NextTime").SetValue(e, DateTime.Now); // the clock reaches NextTime
             foreach (string name in rules)
                 Assert.NotNull(Run(name));
             Thread.Sleep(1000);
-            foreach (object e in timers.Values)
+            foreach (object e in Entries(timers).Select(d => d.Value))
             {
                 string name = (string)Get(e, "taskName");
                 DateTime next = (DateTime)Get(e, "NextTime");
@@ -140,17 +148,17 @@ namespace ValraNia.Tests
             form.Deliver(MessageType.WM_CODE_TASKCHANGED);
 
             IDictionary timers = (IDictionary)Get(tasks, "dicTimeTimers");
-            foreach (Timer timer in timers.Keys)
+            foreach (Timer timer in Entries(timers).Select(d => d.Key))
                 timer.Interval = 200;
             Assert.NotNull(Run("minute-range"));
 
-            foreach (object e in timers.Values)
+            foreach (object e in Entries(timers).Select(d => d.Value))
                 if (new[] { "day-range", "month-today", "month-tomorrow" }.Contains((string)Get(e, "taskName")))
                     e.GetType().GetProperty("NextTime").SetValue(e, DateTime.Now); // the clock reaches NextTime
             Assert.NotNull(Run("month-today"));
             Thread.Sleep(1000);
             Assert.DoesNotContain(GlobalVariables.taskConQueue, r => r.TaskName == "month-tomorrow" || r.TaskName == "day-range");
-            object day = timers.Values.Cast<object>().Single(e => (string)Get(e, "taskName") == "day-range");
+            object day = Entries(timers).Select(d => d.Value).Single(e => (string)Get(e, "taskName") == "day-range");
             Assert.Equal(DateTime.Today.AddDays(1), ((DateTime)Get(day, "NextTime")).Date); // it moves on towards its start
         }
 

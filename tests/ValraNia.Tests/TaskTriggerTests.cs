@@ -73,7 +73,7 @@ namespace ValraNia.Tests
         private static object Get(object o, string name) =>
             o.GetType().GetField(name, Any)?.GetValue(o) ?? o.GetType().GetProperty(name).GetValue(o);
 
-        // The timers' ticks write dicTimeTimers while a test reads it: a copy is read (CopyTo checks for no change).
+        // The timers' ticks write dicTimeTimers while a test reads it: a copy is read (CopyTo doesn't check for changes).
         private static DictionaryEntry[] Entries(IDictionary timers)
         {
             var copy = new DictionaryEntry[timers.Count];
